@@ -1,0 +1,98 @@
+using System.Windows.Forms;
+
+namespace Comp
+{
+    /// <summary>
+    /// Обработка горячих клавиш
+    /// </summary>
+    public static class ClassKeyPressed
+    {
+        private static ClassConfig config;
+        private static Form _Form;
+        private static Keys key;
+        /// <summary>
+        /// Получение конфигурации, формы и нажатой комбинации
+        /// </summary>
+        public static void ControlForm(ClassConfig objConfig, Form frm)
+        {
+            config = objConfig;
+            _Form = frm;
+            // KeyPreview lets the form see keys before the focused control does.
+            frm.KeyPreview = true;
+
+            // Each call adds one more handler, so a form should be registered once.
+            frm.KeyDown += new KeyEventHandler(frm_KeyDown);
+        }
+        /// <summary>
+        /// Обработка нажатия горячей клавиши
+        /// </summary>
+        private static void frm_KeyDown(object sender, KeyEventArgs e)
+        {
+            // The static fields are reset from the form raising the event, so the last key press
+            // decides which form they point to.
+            _Form = (Form)sender;
+            key = e.KeyData;
+            FindControls(((Form)sender).Controls);
+        }
+
+        /// <summary>
+        /// Поиск выполняемых функций
+        /// </summary>
+        private static void FindControls(Control.ControlCollection Controls)
+        {
+            ToolStripButton btnView = null;
+            ToolStripButton btnAdd = null;
+            ToolStripButton btnFind = null;
+            ToolStripButton btnSelect = null;
+            // The search goes into nested containers. The checks below run at every level, using
+            // the buttons found at that level and deeper.
+            foreach (Control ctrl in Controls)
+            {
+                if (ctrl is ToolStrip)
+                {
+                    ToolStrip tsBar = ctrl as ToolStrip;
+                    if (tsBar != null)
+                    {
+                        for (int i = 0; i < tsBar.Items.Count; i++)
+                        {
+                            ToolStripButton objBtn = tsBar.Items[i] as ToolStripButton;
+                            if (objBtn != null)
+                            {
+                                // Buttons are matched by their exact item name. Renaming a button
+                                // in the designer breaks its hotkey.
+                                if (tsBar.Items[i].Name == "toolView") btnView = objBtn;
+                                if (tsBar.Items[i].Name == "toolAdd") btnAdd = objBtn;
+                                if (tsBar.Items[i].Name == "toolFind") btnFind = objBtn;
+                                if (tsBar.Items[i].Name == "toolSelect") btnSelect = objBtn;
+                            }//if
+                        }//for
+                    }//if
+                }//if
+
+                //Рекурсия
+                if (ctrl.HasChildren) FindControls(ctrl.Controls);
+            }//foreach
+
+            // A button is clicked only when it was found and is Enabled.
+            if (ClassFuncKeys.CheckKey(config.FKeys, key) == enumFunction.eFuncMenuView)
+                if (btnView != null)
+                    if (btnView.Enabled) btnView.PerformClick();
+            if (ClassFuncKeys.CheckKey(config.FKeys, key) == enumFunction.eFuncMenuAdd)
+                if (btnAdd != null)
+                    if (btnAdd.Enabled) btnAdd.PerformClick();
+            if (ClassFuncKeys.CheckKey(config.FKeys, key) == enumFunction.eFuncMenuFind)
+                if (btnFind != null)
+                    if (btnFind.Enabled) btnFind.PerformClick();
+            if (ClassFuncKeys.CheckKey(config.FKeys, key) == enumFunction.eFuncMenuSelect)
+                if (btnSelect != null)
+                    if (btnSelect.Enabled) btnSelect.PerformClick();
+            // Closing needs no button, and the return stops any further checks on a form that has
+            // been closed.
+            if (ClassFuncKeys.CheckKey(config.FKeys, key) == enumFunction.eFuncMenuClose)
+            {
+                _Form.Close();
+                return;
+            }
+        }//-----------------------------------
+    }//Конец класса
+}

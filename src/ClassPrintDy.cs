@@ -1,0 +1,213 @@
+namespace Comp
+{
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Drawing.Printing;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Prints a portrait price-history table for one part. It tracks the minimum and maximum price
+    /// across every printed row and shows their difference at the end.
+    /// </summary>
+    public class ClassPrintDy : ClassPrint
+    {
+        #region Fields (8)
+
+        private PrintDocument doc;
+        private PrintPreviewDialog dlg;
+        private ClassConfig Config;
+        private List<ClassRec> Recs;
+        private string CaptionComponent;
+        private string CaptionPeriod;
+        private float PriceMin;
+        private float PriceMax;
+
+        #endregion Fields
+
+        #region Constructors (1)
+
+        public ClassPrintDy(ClassConfig objConfig)
+        {
+            Config = objConfig;
+
+            doc = new PrintDocument();
+            doc.BeginPrint += new PrintEventHandler(doc_BeginPrint);
+            doc.PrintPage += new PrintPageEventHandler(doc_PrintPage);
+            // Portrait A4 gives about 210 x 297 mm. The table runs from 25 to 200 mm, and the page
+            // footer sits at 270 mm.
+            doc.DefaultPageSettings.PaperSize = new PaperSize("PaperA4", 826, 1169);
+            doc.DefaultPageSettings.Landscape = false;
+            doc.DocumentName = "Динамика цен";
+            dlg = new PrintPreviewDialog();
+            dlg.Width = 860;
+            dlg.Height = 660;
+            dlg.UseAntiAlias = true;
+            dlg.PrintPreviewControl.Zoom = 1;
+            dlg.Document = doc;
+        }
+
+        #endregion Constructors
+
+        #region Methods (4)
+
+        // Private Methods (2) 
+
+        private void doc_BeginPrint(object sender, PrintEventArgs e)
+        {
+            Page = 0;
+            Index = 0;
+            // PriceMin starts high and PriceMax at 0, so the first row sets both. They are reset
+            // per run because they accumulate across pages.
+            PriceMin = int.MaxValue;
+            PriceMax = 0;
+        }
+
+        private void doc_PrintPage(object sender, PrintPageEventArgs e)
+        {
+            Graphics f = e.Graphics;
+            f.PageUnit = GraphicsUnit.Millimeter;
+
+            Page += 1;
+
+            // The DocColon line and the rule at 20 mm are repeated on every page, unlike the
+            // page-1 title block.
+            int m = 20;
+            f.DrawString(Config.DocColon, f8, b, new RectangleF(100, m - 3, 100, 3), sfr);
+            f.DrawLine(p, 25, m, 200, m);
+
+            int q = 5;
+            if (Page == 1)
+            {
+                m += 10;
+                f.DrawString(Config.DocTop, f8b, b, new RectangleF(100, m, 100, q), sfr);
+
+                m += 10;
+                f.DrawString("ДИНАМИКА ЦЕН", f10b, b, 90, m);
+
+                m += 10;
+                f.DrawString("Запчасть: " + CaptionComponent, f8b, b, new RectangleF(25, m, 75, q), sfl);
+                f.DrawString(CaptionPeriod, f8b, b, new RectangleF(100, m, 100, q), sfr);
+            }
+
+            m += 9;
+            f.DrawLine(p, 25, m, 200, m);
+
+            m += 3;
+            f.DrawString("№ п/п", f8b, b, new RectangleF(25, m, 15, q), sfc);
+            f.DrawString("Дата", f8b, b, new RectangleF(45, m, 20, q), sfl);
+            f.DrawString("Поставщик", f8b, b, new RectangleF(70, m, 50, q), sfl);
+            f.DrawString("Кол-во", f8b, b, new RectangleF(125, m, 15, q), sfc);
+            f.DrawString("Цена", f8b, b, new RectangleF(145, m, 20, q), sfr);
+            f.DrawString("Сумма", f8b, b, new RectangleF(170, m, 20, q), sfr);
+
+            m += 5;
+            f.DrawLine(p, 25, m, 200, m);
+
+            m += 6;
+            for (int i = Index; i < Recs.Count; i++)
+            {
+                f.DrawString(Recs[i].SN.ToString(), f8, b, new RectangleF(25, m, 15, q), sfc);
+                f.DrawString(Recs[i].Doc.Data.ToShortDateString(), f8, b, new RectangleF(45, m, 20, q), sfl);
+                f.DrawString(Recs[i].Doc.ProviderName, f8, b, new RectangleF(70, m, 50, q), sfl);
+                f.DrawString(Recs[i].Num.ToString(), f8, b, new RectangleF(125, m, 15, q), sfc);
+                f.DrawString(Recs[i].sPrice, f8, b, new RectangleF(145, m, 20, q), sfr);
+                f.DrawString(Recs[i].sSumma, f8, b, new RectangleF(170, m, 20, q), sfr);
+
+                // Min and max are updated only as rows are drawn, so the final difference covers
+                // every page printed in this run.
+                if (Recs[i].Price < PriceMin) PriceMin = Recs[i].Price;
+                if (Recs[i].Price > PriceMax) PriceMax = Recs[i].Price;
+
+                m += 7;
+                // Rows are 7 mm apart. The break at 260 mm keeps the list above the footer line at
+                // 270 mm.
+                if (m >= 260)
+                {
+                    Index = i + 1;
+                    e.HasMorePages = true;
+                    break;
+                }
+            }
+
+            // With no rows, PriceMin stays above PriceMax, and the guard below keeps the printed
+            // change at 0.00. Example: prices 120.50 and 95.00 print 25.50.
+            if (!e.HasMorePages)
+            {
+                f.DrawLine(p, 25, m, 200, m);
+                m += 4;
+                float d = 0f;
+                if (PriceMax > PriceMin) d = PriceMax - PriceMin;
+                f.DrawString("Изменение цены:", f8b, b, 25, m);
+                f.DrawString(d.ToString("0.00"), f8b, b, new RectangleF(145, m, 20, q), sfr);
+                // The DocBottom text is drawn 15 mm below the change line. On a page that filled
+                // to near 260 mm, it can reach the 270 mm footer.
+                m += 15;
+                f.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, m, 100, q), sfl);
+            }
+
+            // The footer is drawn at a fixed height on every page regardless of where the list
+            // ended.
+            m = 270;
+            f.DrawLine(p, 25, m, 200, m);
+            m += 2;
+            f.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, m, 20, q), sfr);
+        }
+
+        /// <summary>
+        /// Captions and records are stored before the dialog opens, because the page handler reads
+        /// them during preview rendering.
+        /// </summary>
+        public bool Preview(string newCaptionPeriod, string newCaptionComponent, List<ClassRec> objRecs)
+        {
+            CaptionPeriod = newCaptionPeriod;
+            CaptionComponent = newCaptionComponent;
+            Recs = objRecs;
+            try
+            {
+                if (doc.PrinterSettings.IsValid)
+                {
+                    dlg.ShowDialog();
+                }
+                else
+                {
+                    return false;
+                }
+            }
+            catch
+            {
+                return false;
+            }
+            return true;
+        }
+
+        public bool Print(string newCaptionPeriod, string newCaptionComponent, List<ClassRec> objRecs)
+        {
+            CaptionPeriod = newCaptionPeriod;
+            CaptionComponent = newCaptionComponent;
+            Recs = objRecs;
+            PrintDialog pd = new PrintDialog();
+            pd.Document = doc;
+
+            if (pd.ShowDialog() != DialogResult.OK) return true;
+
+            try
+            {
+                if (doc.PrinterSettings.IsValid)
+                {
+                    doc.Print();
+                }
+                else
+                {
+                    return false;
+                }
+            }
+            catch
+            {
+                return false;
+            }
+            return true;
+        }
+
+        #endregion Methods
+    }
+}

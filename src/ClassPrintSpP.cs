@@ -1,0 +1,246 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing.Printing;
+using System.Collections.Generic;
+using System.Drawing;
+using Comp;
+
+namespace Comp
+{
+    /// <summary>
+    /// Prints write-offs grouped by repair object for the period in Filter, with a subtotal after
+    /// each group and a grand total on the last page.
+    /// </summary>
+    public class ClassPrintSpP : ClassPrint
+    {
+        private PrintDocument doc;          // объект для печати
+        private PrintPreviewDialog dlg;    // диалоговое окно предварительного просмотра
+
+        private ClassConfig Config;
+        private ClassFilterRec Filter;
+        private List<ClassRec> Recs;
+
+        private int Count;
+        private float Summa;
+
+        // Constructors...
+        /// <summary>
+        /// Конструктор аналитики
+        /// </summary>
+        /// <param name="objConfig"></param>
+        public ClassPrintSpP(ClassConfig objConfig)
+        {
+            Config = objConfig;
+
+            doc = new PrintDocument();
+            doc.BeginPrint += new PrintEventHandler(doc_BeginPrint);
+            doc.PrintPage += new PrintPageEventHandler(doc_PrintPage);
+            doc.DefaultPageSettings.PaperSize = new PaperSize("PaperA4", 826, 1169);
+            doc.DefaultPageSettings.Landscape = false;
+            doc.DocumentName = "Списание запчастей";
+
+            dlg = new PrintPreviewDialog();
+            dlg.Width = 860;
+            dlg.Height = 660;
+            dlg.UseAntiAlias = true;
+            dlg.PrintPreviewControl.Zoom = 1;
+            dlg.Document = doc;
+        }
+
+        /// <summary>
+        /// Начало печати
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void doc_BeginPrint(object sender, PrintEventArgs e)
+        {
+            // Reset on each render so preview and then print both start from page 1 with zero
+            // totals.
+            Page = 0;
+            Index = 0;
+
+            Count = 0;
+            Summa = 0;
+        }
+
+        /// <summary>
+        /// Печать страницы. Совместно используется при печати и предварительном просмотре
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void doc_PrintPage(object sender, PrintPageEventArgs e)
+        {
+            Graphics f = e.Graphics;
+            f.PageUnit = GraphicsUnit.Millimeter;
+
+            Page++;
+
+            int y = 20;
+            f.DrawString(Config.DocColon, f8, b, new RectangleF(100, y - 3, 100, 3), sfr);
+            f.DrawLine(p, 25, y, 200, y);
+
+            int height = 5;
+
+            // The first page adds the title, the repair object criterion and the period dates from
+            // Filter.
+            if (Page == 1)
+            {
+                y += 10;
+                f.DrawString(Config.DocTop, f8b, b, new RectangleF(100, y, 100, height), sfr);
+
+                y += 10;
+                f.DrawString("СПИСАНИЕ ЗАПЧАСТЕЙ", f10b, b, 90, y);
+
+                y += 10;
+                f.DrawString("Объект ремонта: " + Filter.Criteria, f8b, b, new RectangleF(25, y, 75, height), sfl);
+                f.DrawString("Период с " + Filter.DTBegin.ToShortDateString() + " по " + Filter.DTEnd.ToShortDateString(), f8b, b, new RectangleF(100, y, 100, height), sfr);
+            }
+
+            y += 9;
+            f.DrawLine(p, 25, y, 200, y);
+
+            y += 3;
+            f.DrawString("№ п/п", f8b, b, new RectangleF(25, y, 15, height), sfc);
+            f.DrawString("Дата", f8b, b, new RectangleF(40, y, 20, height), sfc);
+            f.DrawString("Наименование запчасти", f8b, b, new RectangleF(60, y, 50, height), sfl);
+            f.DrawString("Производитель", f8b, b, new RectangleF(110, y, 30, height), sfl);
+            f.DrawString("Кол-во", f8b, b, new RectangleF(140, y, 15, height), sfc);
+            f.DrawString("Цена", f8b, b, new RectangleF(155, y, 20, height), sfr);
+            f.DrawString("Сумма", f8b, b, new RectangleF(175, y, 20, height), sfr);
+            y += 5;
+            f.DrawLine(p, 25, y, 200, y);
+
+            y += 6;
+            // ID and Subsumma are local, so each new page repeats the current object's name as a
+            // group header, and a subtotal running at a page break is dropped.
+            int ID = 0;     // ID последнего объекта ремонта
+            float Subsumma = 0;
+            for (int i = Index; i < Recs.Count; i++)
+            {
+                // A change of object first closes the previous group with its subtotal and then
+                // prints the new object's name; records must be sorted by object for the groups to
+                // stay whole.
+                if (Recs[i].Vehicle.ID != ID)
+                {
+                    // A group whose sum is zero gets no subtotal line.
+                    if (Subsumma > 0)
+                    {
+                        f.DrawString(Subsumma.ToString("0.00"), f8b, b, new RectangleF(175, y, 20, height), sfr);
+                        y += 7;
+                        Subsumma = 0;
+                    }
+
+                    f.DrawString(Recs[i].Vehicle.Name, f8b, b, new RectangleF(40, y, 50, height), sfl);
+                    y += 7;
+                    ID = Recs[i].Vehicle.ID;
+                }
+
+                f.DrawString(Recs[i].SN.ToString(), f8, b, new RectangleF(25, y, 15, height), sfc);
+                f.DrawString(Recs[i].Doc.Data.ToShortDateString(), f8, b, new RectangleF(40, y, 20, height), sfc);
+                f.DrawString(Recs[i].Comp.Name, f8, b, new RectangleF(60, y, 50, height), sfl);
+                f.DrawString(Recs[i].Comp.ManufactName, f8, b, new RectangleF(110, y, 30, height), sfl);
+                f.DrawString(Recs[i].Num.ToString(), f8, b, new RectangleF(140, y, 15, height), sfc);
+                // Price and amount are shown from the record's formatted strings, while totals are
+                // worked out from Num * Price below, e.g. 3 x 12.50 adds 37.50.
+                f.DrawString(Recs[i].sPrice, f8, b, new RectangleF(155, y, 20, height), sfr);
+                f.DrawString(Recs[i].sSumma, f8, b, new RectangleF(175, y, 20, height), sfr);
+
+                float Summa2 = Recs[i].Num * Recs[i].Price;
+                Count += Recs[i].Num;
+                Subsumma += Summa2;
+                Summa += Summa2;
+
+                y += 7;
+                // The last record also closes its group, since no further object change will
+                // trigger the subtotal.
+                if (i == Recs.Count - 1)
+                {
+                    f.DrawString(Subsumma.ToString("0.00"), f8b, b, new RectangleF(175, y, 20, height), sfr);
+                    y += 7;
+                }
+
+                // The break check follows the subtotal, so a page may run up to 14 mm past 260 and
+                // still end above the footer at 270.
+                if (y >= 260)
+                {
+                    Index = i + 1;
+                    e.HasMorePages = true;
+                    break;
+                }
+            }
+
+            if (!e.HasMorePages)
+            {
+                f.DrawLine(p, 25, y, 200, y);
+
+                y += 4;
+                f.DrawString("Итого:", f8b, b, 25, y);
+                f.DrawString(Count.ToString(), f8b, b, new RectangleF(140, y, 15, height), sfc);
+                f.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(175, y, 20, height), sfr);
+
+                y += 15;
+                f.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, y, 100, height), sfl);
+            }
+
+            y = 270;
+            f.DrawLine(p, 25, y, 200, y);
+
+            y += 2;
+            f.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, y, 20, height), sfr);
+        }
+
+        /// <summary>
+        /// Предварительный просмотр.
+        /// </summary>
+        /// <returns></returns>
+        public bool Preview(ClassFilterRec objFilter, List<ClassRec> objRecs)
+        {
+            Filter = objFilter;
+            Recs = objRecs;
+
+            try
+            {
+                if (doc.PrinterSettings.IsValid)
+                    dlg.ShowDialog();
+                else
+                    return false;
+            }
+            catch
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Печать.
+        /// </summary>
+        /// <returns></returns>
+        public bool Print(ClassFilterRec objFilter, List<ClassRec> objRecs)
+        {
+            Filter = objFilter;
+            Recs = objRecs;
+
+            PrintDialog dlg = new PrintDialog();
+            dlg.Document = doc;
+            // Cancel returns true, so the caller treats it as no error.
+            if (dlg.ShowDialog() != DialogResult.OK)
+                return true;
+
+            try
+            {
+                if (doc.PrinterSettings.IsValid)
+                    doc.Print();
+                else
+                    return false;
+            }
+            catch
+            {
+                return false;
+            }
+
+            return true;
+        }
+    }
+}
