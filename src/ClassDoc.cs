@@ -1,6 +1,5 @@
 namespace Comp
 {
-    using Parts;
     using System;
     using System.Runtime.CompilerServices;
 

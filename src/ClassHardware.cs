@@ -112,8 +112,8 @@ namespace Comp
         public static string GetVolumeSerialNumber()
         {
             // The first character of the system folder path is the system drive letter, for
-            // example "C".
-            string drive = Environment.GetFolderPath(Environment.SpecialFolder.System).Substring(0, 1);
+            // example "C"; "C" also where the path is empty, as on Mono.
+            string drive = (Environment.GetFolderPath(Environment.SpecialFolder.System) + "C").Substring(0, 1);
             ManagementObject dsk = new ManagementObject(@"win32_logicaldisk.deviceid='" + drive + @":'");
             dsk.Get();
             // ToString throws if the property is null.

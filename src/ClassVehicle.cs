@@ -181,8 +181,8 @@ namespace Comp
             BrowsableAttribute attr = (BrowsableAttribute)TypeDescriptor.GetProperties(GetType())[strPropertyName].Attributes[typeof(BrowsableAttribute)];
 
             // The private field of BrowsableAttribute is set by reflection because the attribute
-            // has no setter.
-            attr.GetType().GetField("Browsable", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase).SetValue(attr, bIsBrowsable);
+            // has no setter. Mono names it "<Browsable>k__BackingField".
+            (attr.GetType().GetField("Browsable", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.IgnoreCase) ?? attr.GetType().GetField("<Browsable>k__BackingField", BindingFlags.NonPublic | BindingFlags.Instance)).SetValue(attr, bIsBrowsable);
         }
 	}
 }

@@ -1,5 +1,4 @@
 using Comp;
-using Parts;
 using System.Windows.Forms;
 
 namespace Comp

@@ -27,14 +27,14 @@ namespace Comp.Classes {
 			this.Adapter = new SqlDataAdapter();
 			this._Users = new ClassUsers();
 			this._Manufacturers = new ClassList<ClassManufacturer>();
-			this._Providers = new ClassList<Classes.ClassProvider>();
+			this._Providers = new ClassList<ClassProvider>();
 			this._Groups = new ClassGroups();
 			this._Vehicles = new ClassVehicles();
 			this._Stores = new ClassStores();
 			this._Persons = new BindingList<ClassPerson>();
-			this._Defects = new BindingList<Classes.ClassDefect>();
-			this._Units = new ClassList<Classes.ClassUnit>();
-			this._Currencies = new ClassList<Classes.ClassCurrency>();
+			this._Defects = new BindingList<ClassDefect>();
+			this._Units = new ClassList<ClassUnit>();
+			this._Currencies = new ClassList<ClassCurrency>();
 		}
 
 		public override bool Open() {
