@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Mono.Data.Sqlite;
+
+namespace Comp.Tests
+{
+    /// <summary>
+    /// A fresh database made from db/Parts.sql for each test, opened through ClassDB (the Jet
+    /// stand-in) and set as FormMain's settings and database, as startup phases 1-5 leave them.
+    /// </summary>
+    public static class TestDb
+    {
+        public static string Dir => AppDomain.CurrentDomain.BaseDirectory;
+
+        /// <summary>Makes a new database file from the schema and returns its path.</summary>
+        public static string Create(string name = null)
+        {
+            string path = Path.Combine(Dir, (name ?? "t" + Guid.NewGuid().ToString("N")) + ".mdb");
+            File.Delete(path);
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + path))
+            {
+                c.Open();
+                using (SqliteCommand cmd = new SqliteCommand(File.ReadAllText(Path.Combine(Dir, "Parts.sql")), c))
+                {
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            return path;
+        }
+
+        /// <summary>Sets FormMain.Conf and FormMain.DBase, which the classes read.</summary>
+        public static void SetMain(ClassConfig config, ClassDB db)
+        {
+            typeof(FormMain).GetField("config", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, config);
+            typeof(FormMain).GetField("db", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, db);
+        }
+
+        /// <summary>A fresh Jet database, opened with its data loaded.</summary>
+        public static ClassDB Open()
+        {
+            ClassConfig config = new ClassConfig();
+            config.DBMS = 0;
+            config.PathDB = Create();
+            ClassDB db = new ClassDB();
+            SetMain(config, db);
+            if (!db.Open())
+            {
+                throw new InvalidOperationException("database not opened: " + config.PathDB);
+            }
+            db.LoadData();
+            return db;
+        }
+    }
+}
