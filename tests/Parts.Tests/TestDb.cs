@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using System.Reflection;
 using Mono.Data.Sqlite;
+using Xunit;
+
+// The classes share FormMain's static settings and database, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Comp.Tests
 {
