@@ -30,6 +30,8 @@ namespace Comp.Tests
                 Assert.Equal("DB: " + config.PathDB, Status(f, "statusInfo"));
                 Assert.Equal("FREE", Status(f, "statusLic"));
                 Assert.Equal("Admin", Status(f, "statusUser"));
+                // Closes without the exit question.
+                typeof(FormMain).GetField("FlagClose", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(f, true);
             }
         }
     }
