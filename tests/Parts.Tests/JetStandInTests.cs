@@ -22,7 +22,9 @@ namespace Comp.Tests
             Assert.True(db.DocAddFull(doc, new BindingList<ClassRec> { new ClassRec { Comp = comp, Num = num, Price = 12.5f } }));
             BindingList<ClassComponentEx> stock = new BindingList<ClassComponentEx>();
             Assert.True(db.StocksLoadByFilter(new ClassFilter { IsName = true, CompName = name.ToUpper() }, stock));
-            return Assert.Single(stock);
+            ClassComponentEx s = Assert.Single(stock);
+            Assert.Equal(comp.ID, s.ID);   // the ID that SELECT @@IDENTITY gave after the insert
+            return s;
         }
 
         [Fact]
@@ -33,17 +35,6 @@ namespace Comp.Tests
             Assert.True(s.StockID > 0);
             Assert.Equal(("Масло моторное", "Полка 1", "шт", 4, 12.5f), (s.Name, s.Store.Name, s.Unit.Symbol, s.Num, s.Price));
             Assert.Equal(s.Store.ID, s.PrioritySection);
-        }
-
-        [Fact]
-        public void IdentityIsTheNewRowsId()
-        {
-            ClassDB db = TestDb.Open();
-            int a = db.ManufacturerAdd(new ClassManufacturer { Name = "A", FullName = "A" });
-            int b = db.ManufacturerAdd(new ClassManufacturer { Name = "B", FullName = "B" });
-            db.ManufacturersLoad();
-            Assert.Equal(new[] { a, b }, new[] { db.Manufacturers[0].ID, db.Manufacturers[1].ID });
-            Assert.Equal(a + 1, b);
         }
 
         [Fact]

@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using System.Reflection;
 using Mono.Data.Sqlite;
+using Xunit;
+
+// Tests share FormMain's static settings and database, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Comp.Tests
 {
@@ -39,10 +43,22 @@ namespace Comp.Tests
         /// <summary>A fresh Jet database, opened with its data loaded.</summary>
         public static ClassDB Open()
         {
+            return Open(0);
+        }
+
+        /// <summary>
+        /// A fresh database opened with its data loaded: DBMS 0 through ClassDB (the Jet file), 1 through ClassDB_SQL
+        /// (server localhost\SQLEXPRESS, database NAME: the SQL Server stand-in's file NAME.mdf beside the program).
+        /// </summary>
+        public static ClassDB Open(int dbms)
+        {
             ClassConfig config = new ClassConfig();
-            config.DBMS = 0;
+            config.DBMS = dbms;
             config.PathDB = Create();
-            ClassDB db = new ClassDB();
+            config.SQLServer = "localhost\\SQLEXPRESS";
+            config.SQLDB = Path.GetFileNameWithoutExtension(config.PathDB);
+            if (dbms == 1) File.Move(config.PathDB, Path.ChangeExtension(config.PathDB, ".mdf"));
+            ClassDB db = dbms == 1 ? new Classes.ClassDB_SQL() : new ClassDB();
             SetMain(config, db);
             if (!db.Open())
             {
