@@ -11,12 +11,11 @@ namespace Comp
 
 	/// <summary>
 	/// Splash that drives startup: shown, it raises phase 1; each StartDelay raises the next phase
-	/// after the delay. It stops when the main window closes during startup.
+	/// after the delay.
 	/// </summary>
 	public class FormInit : Form
 	{
 		private int _Phase;
-		private bool _Stopped;
 		private Timer timerPhase;
 		private PictureBox picIntro;
 		private Label lblInfo;
@@ -52,10 +51,6 @@ namespace Comp
 		/// </summary>
 		public void StartDelay(int ms)
 		{
-			if (_Stopped)
-			{
-				return;
-			}
 			timerPhase.Interval = ms;
 			timerPhase.Start();
 		}
@@ -71,24 +66,13 @@ namespace Comp
 
 		private void FormInit_Shown(object sender, EventArgs e)
 		{
-			// The main window closes itself when startup fails; the phases stop with it.
-			foreach (Form frm in Application.OpenForms)
-			{
-				if (frm != this)
-				{
-					frm.FormClosing += delegate { _Stopped = true; timerPhase.Stop(); Close(); };
-				}
-			}
 			NextPhase();
 		}
 
 		private void timerPhase_Tick(object sender, EventArgs e)
 		{
 			timerPhase.Stop();
-			if (!_Stopped)
-			{
-				NextPhase();
-			}
+			NextPhase();
 		}
 
 		private void InitializeComponent()

@@ -34,6 +34,7 @@ namespace Comp
 			{
 				cbUser.SelectedIndex = 0;
 			}
+			ActiveControl = txtPassword;
 		}
 
 		private void btnOK_Click(object sender, EventArgs e)

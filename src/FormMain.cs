@@ -246,9 +246,11 @@ public class FormMain : Form
                 statusInfo.Text = "MS SQL Server: " + config.SQLServer;
                 break;
         }
-        // Stops before login when a startup phase has already called Close().
+        // Stops before login when a startup phase has already called Close(). Mono drops a
+        // Close() made while FormInit is shown, so it is repeated here.
         if (FlagClose)
         {
+            Close();
             return;
         }
         if (db.Info.Login)
@@ -328,6 +330,12 @@ public class FormMain : Form
     /// </summary>
     private void OnEventInitPhase(object sender, int Phase)
     {
+        // Once a phase has asked to close, the remaining phases are skipped.
+        if (FlagClose)
+        {
+            (sender as FormInit).Close();
+            return;
+        }
         switch (Phase)
         {
             case 1:

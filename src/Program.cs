@@ -13,7 +13,14 @@ namespace Comp
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			Application.Run(new FormMain());
+			try
+			{
+				Application.Run(new FormMain());
+			}
+			catch (ObjectDisposedException)
+			{
+				// Mono shows the main window after its Load even when startup closed it there.
+			}
 		}
 	}
 }
