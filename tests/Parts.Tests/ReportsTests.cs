@@ -111,8 +111,8 @@ namespace Comp.Tests
             typeof(ClassPrintOb).GetMethod("Report", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ob, new object[] { recs });
             Assert.Equal(1, Pages(ob, "CaptionPeriod", "Период"));
             var rows = ((System.Collections.IList)Field(ob, "structRecs")).Cast<object>()
-                .Select(r => string.Join(" ", "Name sUnit CountIn SummaIn CountOut SummaOut".Split(' ').Select(n => r.GetType().GetField(n).GetValue(r)))).ToList();
-            Assert.Equal(new[] { "Болт  15 80 5 28", "Фильтр  4 400 2 200" }, rows);
+                .Select(r => string.Join(" ", "Name CountIn SummaIn CountOut SummaOut".Split(' ').Select(n => r.GetType().GetField(n).GetValue(r)))).ToList();
+            Assert.Equal(new[] { "Болт 15 80 5 28", "Фильтр 4 400 2 200" }, rows);
             Assert.Equal(new object[] { 19, 480f, 7, 228f }, new[] { "CountIn", "SummaIn", "CountOut", "SummaOut" }.Select(n => Field(ob, n)));
         }
 
