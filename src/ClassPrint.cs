@@ -3,7 +3,7 @@ namespace Comp
     using System.Drawing;
 
     /// <summary>
-    /// Common drawing tools of the printed reports: black brush and thin pen, the fonts in points,
+    /// Common drawing tools of the printed reports: black brush and thin pen, the fonts (points, given in mm),
     /// the string formats (l/c/r is the horizontal alignment, a second c also centres vertically,
     /// w allows wrapping) and the paging state Page and Index.
     /// </summary>
@@ -12,12 +12,12 @@ namespace Comp
         protected Brush b = Brushes.Black;
         protected Pen p = new Pen(Color.Black, 0.2f);
 
-        protected Font f7 = new Font("Arial", 7);
-        protected Font f8 = new Font("Arial", 8);
-        protected Font f8b = new Font("Arial", 8, FontStyle.Bold);
-        protected Font f9 = new Font("Arial", 9);
-        protected Font f9b = new Font("Arial", 9, FontStyle.Bold);
-        protected Font f10b = new Font("Arial", 10, FontStyle.Bold);
+        protected Font f7 = new Font("Arial", 7 * 25.4f / 72, FontStyle.Regular, GraphicsUnit.World);
+        protected Font f8 = new Font("Arial", 8 * 25.4f / 72, FontStyle.Regular, GraphicsUnit.World);
+        protected Font f8b = new Font("Arial", 8 * 25.4f / 72, FontStyle.Bold, GraphicsUnit.World);
+        protected Font f9 = new Font("Arial", 9 * 25.4f / 72, FontStyle.Regular, GraphicsUnit.World);
+        protected Font f9b = new Font("Arial", 9 * 25.4f / 72, FontStyle.Bold, GraphicsUnit.World);
+        protected Font f10b = new Font("Arial", 10 * 25.4f / 72, FontStyle.Bold, GraphicsUnit.World);
 
         protected StringFormat sfl = new StringFormat(StringFormatFlags.NoWrap) { Alignment = StringAlignment.Near };
         protected StringFormat sfc = new StringFormat(StringFormatFlags.NoWrap) { Alignment = StringAlignment.Center };
@@ -35,5 +35,19 @@ namespace Comp
         /// Первая еще не напечатанная запись
         /// </summary>
         protected int Index;
+
+        /// <summary>
+        /// Makes page coordinates millimetres. Instead of PageUnit = Millimeter it scales the world, with
+        /// the fonts in world units (mm), because libgdiplus places and sizes text in device units
+        /// whatever PageUnit is; the device unit of its print surface is the point, of a preview page the pixel.
+        /// </summary>
+        protected static void Millimeters(object sender, Graphics g)
+        {
+            bool preview = ((System.Drawing.Printing.PrintDocument)sender).PrintController.IsPreview;
+            g.ResetTransform();
+            g.PageUnit = preview ? GraphicsUnit.Pixel : GraphicsUnit.Point;
+            float k = (preview ? g.DpiX : 72) / 25.4f;
+            g.ScaleTransform(k, k);
+        }
     }
 }

@@ -66,7 +66,7 @@ namespace Comp
         {
             Graphics f = e.Graphics;
             // All coordinates below are in millimetres from the page origin.
-            f.PageUnit = GraphicsUnit.Millimeter;
+            Millimeters(sender, f);
 
             // Page is incremented before drawing, so the first page is 1 and the header block
             // draws only there.

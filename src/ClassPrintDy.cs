@@ -65,7 +65,7 @@ namespace Comp
         private void doc_PrintPage(object sender, PrintPageEventArgs e)
         {
             Graphics f = e.Graphics;
-            f.PageUnit = GraphicsUnit.Millimeter;
+            Millimeters(sender, f);
 
             Page += 1;
 

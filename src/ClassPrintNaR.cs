@@ -57,7 +57,7 @@ namespace Comp
         {
             Graphics g = e.Graphics;
             // All coordinates below are in millimetres on the page.
-            g.PageUnit = GraphicsUnit.Millimeter;
+            Millimeters(sender, g);
 
             Page++;
 

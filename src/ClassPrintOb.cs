@@ -78,7 +78,7 @@ namespace Comp
         private void doc_PrintPage(Object sender, PrintPageEventArgs e)
         {
             Graphics g = e.Graphics;
-            g.PageUnit = GraphicsUnit.Millimeter;
+            Millimeters(sender, g);
 
             Page++;
 

@@ -76,7 +76,7 @@ namespace Comp
             Graphics f = e.Graphics;
             // All coordinates below are millimetres from the page corner; the layout spans x 25 to
             // 200 and rows stop before the footer line at y 270.
-            f.PageUnit = GraphicsUnit.Millimeter;
+            Millimeters(sender, f);
 
             Page++;
 

@@ -71,7 +71,7 @@ namespace Comp
         private void doc_PrintPage(object sender, PrintPageEventArgs e)
         {
             Graphics f = e.Graphics;
-            f.PageUnit = GraphicsUnit.Millimeter;
+            Millimeters(sender, f);
 
             Page++;
 
