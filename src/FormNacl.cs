@@ -217,7 +217,8 @@ namespace Comp
             form.AutoScaleDimensions = new SizeF(6F, 13F);
             form.AutoScaleMode = AutoScaleMode.Font;
             form.ClientSize = new Size(844, 500);
-            split.SplitterDistance = 220;
+            split.Size = new Size(844, 475);
+            split.SplitterDistance = 180;
             form.Controls.Add(split);
             form.Controls.Add(toolStrip1);
             form.MinimizeBox = false;
