@@ -1,12 +1,15 @@
-using System.Windows.Forms;
-
 namespace Comp
 {
-	// Placeholder until its issue writes the form.
-	public class FormDefects : Form
-	{
-		public FormDefects(ClassDB db)
-		{
-		}
-	}
+    /// <summary>
+    /// Неисправности. A defect named in a write-off cannot be deleted (FK_Rec_Defects); the refusal is
+    /// reported.
+    /// </summary>
+    public class FormDefects : FormList<ClassDefect>
+    {
+        public FormDefects(ClassDB objDB)
+            : base(objDB, "Неисправности", objDB.Defects, objDB.DefectAdd, objDB.DefectEdit, objDB.DefectDel, true,
+                  "Name", "Название", "Description", "Описание")
+        {
+        }
+    }
 }

@@ -1,12 +1,14 @@
-using System.Windows.Forms;
-
 namespace Comp
 {
-	// Placeholder until its issue writes the form.
-	public class FormProvider : Form
-	{
-		public FormProvider(ClassDB db)
-		{
-		}
-	}
+    /// <summary>
+    /// Поставщики запчастей.
+    /// </summary>
+    public class FormProvider : FormList<ClassProvider>
+    {
+        public FormProvider(ClassDB objDB)
+            : base(objDB, "Поставщики запчастей", objDB.Providers, objDB.ProviderAdd, objDB.ProviderEdit, objDB.ProviderDel, true,
+                  "Name", "Наименование", "City", "Город")
+        {
+        }
+    }
 }
