@@ -99,10 +99,10 @@ namespace Comp
         private void toolAdd_Click(object sender, EventArgs e)
         {
             T obj = new T();
-            // A failure is usually a unique name or symbol that a not yet renamed new row holds.
             if (AddObj(obj) == 0)
             {
-                MessageBox.Show("Сбой при добавлении", "Добавить", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show("Сбой при добавлении" + Environment.NewLine + "Возможно, в списке уже есть новая запись с теми же наименованием и обозначением",
+                    "Добавить", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             grid.CurrentCell = grid.Rows[List.IndexOf(obj)].Cells[0];
