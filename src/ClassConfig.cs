@@ -286,6 +286,7 @@ namespace Comp
             SQLLogin        = "sa";
             SQLPassword     = "";
             SQLDB           = "parts";
+            FKeys           = new ClassFKeys();
             SetStatic();
 		}
 
@@ -363,6 +364,8 @@ namespace Comp
             SendFolder       = obj.SendFolder;
 
             OrderOnly        = obj.OrderOnly;
+            HeadersSizeManual = obj.HeadersSizeManual;
+            FKeys            = obj.FKeys;
 
             DBMS             = obj.DBMS;
             SQLServer        = obj.SQLServer;

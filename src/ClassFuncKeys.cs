@@ -109,6 +109,7 @@ namespace Comp
                 case enumFunction.eFuncMenuFind: FKeys.MenuFind = (int)NewKey; break;
                 case enumFunction.eFuncMenuSelect: FKeys.MenuSelect = (int)NewKey; break;
                 case enumFunction.eFuncMenuClose: FKeys.MenuClose = (int)NewKey; break;
+                case enumFunction.eFuncOpenBOM: FKeys.OpenBOM = (int)NewKey; break;
             }
         }//------------------
 

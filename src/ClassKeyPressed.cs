@@ -40,10 +40,10 @@ namespace Comp
         /// </summary>
         private static void FindControls(Control.ControlCollection Controls)
         {
-            ToolStripButton btnView = null;
-            ToolStripButton btnAdd = null;
-            ToolStripButton btnFind = null;
-            ToolStripButton btnSelect = null;
+            ToolStripItem btnView = null;
+            ToolStripItem btnAdd = null;
+            ToolStripItem btnFind = null;
+            ToolStripItem btnSelect = null;
             // The search goes into nested containers. The checks below run at every level, using
             // the buttons found at that level and deeper.
             foreach (Control ctrl in Controls)
@@ -55,7 +55,7 @@ namespace Comp
                     {
                         for (int i = 0; i < tsBar.Items.Count; i++)
                         {
-                            ToolStripButton objBtn = tsBar.Items[i] as ToolStripButton;
+                            ToolStripItem objBtn = (ToolStripItem)(tsBar.Items[i] as ToolStripButton) ?? tsBar.Items[i] as ToolStripDropDownButton;
                             if (objBtn != null)
                             {
                                 // Buttons are matched by their exact item name. Renaming a button
@@ -79,7 +79,8 @@ namespace Comp
                     if (btnView.Enabled) btnView.PerformClick();
             if (ClassFuncKeys.CheckKey(config.FKeys, key) == enumFunction.eFuncMenuAdd)
                 if (btnAdd != null)
-                    if (btnAdd.Enabled) btnAdd.PerformClick();
+                    // A drop-down button, as the catalogue's Add, runs its first item.
+                    if (btnAdd.Enabled) ((btnAdd as ToolStripDropDownItem)?.DropDownItems[0] ?? btnAdd).PerformClick();
             if (ClassFuncKeys.CheckKey(config.FKeys, key) == enumFunction.eFuncMenuFind)
                 if (btnFind != null)
                     if (btnFind.Enabled) btnFind.PerformClick();

@@ -61,6 +61,7 @@ namespace Comp
             InitializeComponent();
             DB = objDB;
             Config = objConfig;
+            ClassKeyPressed.ControlForm(Config, this);
             _Components = new ClassList<ClassComponent>();
             // Group 0 is the root until a tree node is selected.
             GroupID = 0;

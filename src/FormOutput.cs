@@ -36,6 +36,7 @@ namespace Comp
             InitializeComponent();
             DB = objDB;
             Config = objConfig;
+            ClassKeyPressed.ControlForm(Config, this);
             Recs = new BindingList<ClassRec>();
         }
 

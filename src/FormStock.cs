@@ -81,6 +81,7 @@ namespace Comp
             InitializeComponent();
             DB = objDB;
             Config = objConfig;
+            ClassKeyPressed.ControlForm(Config, this);
 
             Stocks = new ClassList<ClassComponentEx>();
             _Filter = new ClassFilter();

@@ -34,6 +34,7 @@ namespace Comp
         {
             InitializeComponent();
             DB = objDB;
+            ClassKeyPressed.ControlForm(FormMain.Conf, this);
         }
 
         private void FormUsers_Load(object sender, EventArgs e)

@@ -37,6 +37,7 @@ namespace Comp
             
             DB = objDB;
             Config = objConfig;
+            ClassKeyPressed.ControlForm(Config, this);
         }
 
         private void FormVedNal_Load(object sender, EventArgs e)

@@ -31,6 +31,7 @@ namespace Comp
         {
             InitializeComponent();
             Comps = newComps;
+            ClassKeyPressed.ControlForm(FormMain.Conf, this);
         }
 
         private void FormWhere_Load(object sender, EventArgs e)
