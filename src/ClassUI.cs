@@ -297,7 +297,7 @@ namespace Comp
 
 				// Меняем ручками высоту заголовка таблицы
 
-				if (FormMain.Conf.HeadersSizeManual)
+				if (FormMain.Conf.HeadersSizeManual && pFormLoaded != null)
 				{
 					pGridLoaded.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.EnableResizing;
 					// A saved header height of 20 or less is replaced by 40, so a collapsed header
