@@ -29,7 +29,7 @@ namespace Comp.Tests
                 c.Open();
                 new SqliteCommand("INSERT INTO Groups VALUES (1, 0, 'Фильтры', '');" +
                     "INSERT INTO Store VALUES (1, 0, 'A', '', 0, 0, 0); INSERT INTO Store VALUES (2, 0, 'B', '', 0, 0, 0);" +
-                    "INSERT INTO Component (ID, [Group], Name, Store, Description, Unit) VALUES (1, 1, 'Фильтр', 1, '', 1);" +
+                    "INSERT INTO Component (ID, [Group], Name, Manufact, Store, Description, Unit) VALUES (1, 1, 'Фильтр', 0, 1, '', 1);" +
                     "INSERT INTO Stock VALUES (1, 1, 1, 3, 10); INSERT INTO Stock VALUES (2, 2, 1, 2, 5);" +
                     "INSERT INTO Vehicle (ID, Parent, Name, Description) VALUES (1, 0, 'КамАЗ', '');" +
                     "INSERT INTO Doc (ID, Kind, Data, DocN, CurrID) VALUES (1, 1, '2024-01-01', '1', 1);" +
@@ -101,6 +101,7 @@ namespace Comp.Tests
             ClassDB db = TestDb.Open();
             ClassUser user = new ClassUser { Name = "Новый пользователь", Grants = 255 };
             FormUser fu = new FormUser(db, user);
+            fu.Show();
             F<TextBox>(fu, "txtName").Text = "Кладовщик";
             F<TextBox>(fu, "txtPassword").Text = "111";
             F<CheckBox>(fu, "cbDel").Checked = false;
@@ -108,6 +109,7 @@ namespace Comp.Tests
             Assert.Equal(DialogResult.OK, fu.DialogResult);
             Assert.NotEqual(0, user.ID);
             FormAuth fa = new FormAuth(db);
+            fa.Show();
             F<CheckBox>(fa, "cbLogin").Checked = true;
             F<Button>(fa, "btnOK").PerformClick();
             Assert.True(db.InfoLoad());
@@ -115,6 +117,7 @@ namespace Comp.Tests
 
             Assert.True(db.UsersLoad());
             FormLogin fl = new FormLogin(db);
+            fl.Show();
             F<ComboBox>(fl, "cbUser").SelectedItem = db.Users.Items.Single(u => u.Name == "Кладовщик");
             F<TextBox>(fl, "txtPassword").Text = "111";
             F<Button>(fl, "btnOK").PerformClick();
@@ -131,6 +134,7 @@ namespace Comp.Tests
             ClassDB db = TestDb.Open();
             ClassUser admin = db.Users.Items.Single(u => u.ID == 1);
             FormUser fu = new FormUser(db, admin);
+            fu.Show();
             F<CheckBox>(fu, "cbAdm").Checked = false;
             F<CheckBox>(fu, "cbAdd").Checked = false;
             F<Button>(fu, "btnOK").PerformClick();
