@@ -16,7 +16,7 @@ namespace Comp
 		public FormAbout()
 		{
 			InitializeComponent();
-			lblInfo.Text = "Версия программы: " + Application.ProductVersion + Environment.NewLine +
+			lblInfo.Text = "Версия программы: " + Application.ProductVersion.Split('+')[0] + Environment.NewLine +
 				"Версия базы данных: " + ClassDB.Version + Environment.NewLine +
 				"Лицензия: " + ClassLic.LicName;
 		}

@@ -51,18 +51,18 @@ namespace Comp
 			// list
 			// 
 			list.Columns.Add("Параметр", 170);
-			list.Columns.Add("Значение", 300);
+			list.Columns.Add("Значение", 420);
 			list.FullRowSelect = true;
 			list.Location = new Point(12, 12);
 			list.Name = "list";
-			list.Size = new Size(490, 290);
+			list.Size = new Size(610, 290);
 			list.TabIndex = 0;
 			list.View = View.Details;
 			// 
 			// btnOK
 			// 
 			btnOK.DialogResult = DialogResult.OK;
-			btnOK.Location = new Point(420, 310);
+			btnOK.Location = new Point(540, 310);
 			btnOK.Name = "btnOK";
 			btnOK.Size = new Size(82, 30);
 			btnOK.TabIndex = 1;
@@ -75,7 +75,7 @@ namespace Comp
 			this.AutoScaleDimensions = new SizeF(6F, 13F);
 			this.AutoScaleMode = AutoScaleMode.Font;
 			this.CancelButton = btnOK;
-			this.ClientSize = new Size(514, 352);
+			this.ClientSize = new Size(634, 352);
 			this.Controls.Add(list);
 			this.Controls.Add(btnOK);
 			this.FormBorderStyle = FormBorderStyle.FixedSingle;
