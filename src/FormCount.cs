@@ -1,14 +1,136 @@
+using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Comp
 {
-	// Placeholder until its issue writes the form.
+	/// <summary>
+	/// Количество перемещаемых запчастей: от 1 до имеющегося в строке остатка.
+	/// </summary>
 	public class FormCount : Form
 	{
-		public int Num { get; }
+		private ClassComponentEx _Obj;
+		private int _Num;
+		private GroupBox groupBox1;
+		private Label label1;
+		private Label label2;
+		private Label label3;
+		private TextBox txtName;
+		private TextBox txtStock;
+		private NumericUpDown numNum;
+		internal Button btnOK;
+
+		/// <summary>
+		/// Указанное количество
+		/// </summary>
+		public int Num { get { return _Num; } }
 
 		public FormCount(ClassDB db, ClassComponentEx obj)
 		{
+			InitializeComponent();
+			_Obj = obj;
+			txtName.Text = obj.Name;
+			txtStock.Text = obj.Num.ToString();
+		}
+
+		/// <summary>
+		/// A quantity is allowed from 1 to what the stock row holds: StockSub removes the whole row
+		/// for more, while the target would still receive the full quantity.
+		/// </summary>
+		public static bool InStock(ClassComponentEx obj, int num)
+		{
+			return num >= 1 && num <= obj.Num;
+		}
+
+		/// <summary>
+		/// Message of the refusal, shown by this form and by FormCountEx.
+		/// </summary>
+		public static void ShowRefused(IWin32Window owner, ClassComponentEx obj)
+		{
+			MessageBox.Show(owner, "Количество должно быть от 1 до имеющегося на складе (" + obj.Num + ")",
+				"Количество", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+		}
+
+		private void btnOK_Click(object sender, EventArgs e)
+		{
+			if (!InStock(_Obj, (int)numNum.Value)) { ShowRefused(this, _Obj); return; }
+			_Num = (int)numNum.Value;
+			DialogResult = DialogResult.OK;
+			Close();
+		}
+
+		private void InitializeComponent()
+		{
+			groupBox1 = new GroupBox();
+			label1 = new Label();
+			label2 = new Label();
+			label3 = new Label();
+			txtName = new TextBox();
+			txtStock = new TextBox();
+			numNum = new NumericUpDown();
+			btnOK = new Button();
+			groupBox1.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)numNum).BeginInit();
+			this.SuspendLayout();
+			// groupBox1
+			groupBox1.Controls.AddRange(new Control[] { label1, txtName, label2, txtStock, label3, numNum });
+			groupBox1.Location = new Point(9, 5);
+			groupBox1.Size = new Size(391, 61);
+			// label1
+			label1.AutoSize = true;
+			label1.Location = new Point(12, 14);
+			label1.Text = "Наименование запчасти";
+			// txtName
+			txtName.Location = new Point(15, 28);
+			txtName.ReadOnly = true;
+			txtName.Size = new Size(220, 20);
+			txtName.TabStop = false;
+			// label2
+			label2.AutoSize = true;
+			label2.Location = new Point(244, 14);
+			label2.Text = "В наличии";
+			// txtStock
+			txtStock.Location = new Point(247, 28);
+			txtStock.ReadOnly = true;
+			txtStock.Size = new Size(61, 20);
+			txtStock.TabStop = false;
+			txtStock.TextAlign = HorizontalAlignment.Right;
+			// label3
+			label3.AutoSize = true;
+			label3.Location = new Point(317, 14);
+			label3.Text = "Кол-во";
+			// numNum
+			numNum.Location = new Point(320, 28);
+			numNum.Maximum = 10000;
+			numNum.Value = 1;
+			numNum.Size = new Size(61, 20);
+			numNum.TabIndex = 0;
+			numNum.TextAlign = HorizontalAlignment.Right;
+			// btnOK
+			btnOK.Location = new Point(305, 72);
+			btnOK.Size = new Size(95, 30);
+			btnOK.TabIndex = 1;
+			btnOK.Text = "Сохранить";
+			btnOK.Click += new EventHandler(btnOK_Click);
+			// FormCount
+			this.AcceptButton = btnOK;
+			this.AutoScaleDimensions = new SizeF(6F, 13F);
+			this.AutoScaleMode = AutoScaleMode.Font;
+			this.ClientSize = new Size(410, 109);
+			this.Controls.Add(btnOK);
+			this.Controls.Add(groupBox1);
+			this.FormBorderStyle = FormBorderStyle.FixedSingle;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "FormCount";
+			this.ShowIcon = false;
+			this.ShowInTaskbar = false;
+			this.StartPosition = FormStartPosition.CenterParent;
+			this.Text = "Количество для перемещения";
+			groupBox1.ResumeLayout(false);
+			groupBox1.PerformLayout();
+			((System.ComponentModel.ISupportInitialize)numNum).EndInit();
+			this.ResumeLayout(false);
 		}
 	}
 }

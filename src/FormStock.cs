@@ -249,9 +249,9 @@ namespace Comp
                 _Filter.StoreID = ((ClassStore)Node.Tag).ID;
             }
             txtStore.Text = Node.Text;          // указать выбранную секцию
-            // Clicking a tree node turns the section filter back on, even if it was unchecked on
-            // the parameters tab.
-            _Filter.IsStore = true;             // фильтровать по секциям склада
+            // Clicking a section turns the section filter back on, even if it was unchecked on
+            // the parameters tab. The root (StoreID 0) turns it off, so it lists every section.
+            _Filter.IsStore = _Filter.StoreID != 0;             // фильтровать по секциям склада
 
             // Stocks is cleared and refilled in place. The grid stays bound to the same list
             // object.
