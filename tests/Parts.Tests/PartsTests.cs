@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Comp.Tests
+{
+    /// <summary>The parts' life in the store through ClassDB as the forms call it, and the rules.</summary>
+    public class PartsTests
+    {
+        private static ClassComponent Part(ClassDB db, string name, int minQty = 0)
+        {
+            if (db.Manufacturers.Count == 0) db.ManufacturerAdd(new ClassManufacturer { Name = "Bosch" });
+            ClassComponent c = new ClassComponent { Group = 1, Name = name, PartNumber = "PN-" + name, ManufacturerID = db.Manufacturers[0].ID, MinQty = minQty };
+            c.ID = db.ComponentAdd(c);
+            return c;
+        }
+
+        private static BindingList<ClassRec> Recs(params (ClassComponent c, int num)[] lines)
+        {
+            return new BindingList<ClassRec>(lines.Select(l => new ClassRec { Comp = new ClassComponentEx(l.c), Num = l.num, Price = 10 }).ToList());
+        }
+
+        /// <summary>FormInputs' save: a new incoming document whose lines all go into its section.</summary>
+        private static void Receive(ClassDB db, int store, int provider, params (ClassComponent c, int num)[] lines)
+        {
+            ClassDoc doc = new ClassDoc { Kind = ClassDoc.enumKind.Input, DocN = "1", Provider = provider };
+            doc.Store.ID = store;
+            Assert.True(db.DocAddFull(doc, Recs(lines)));
+        }
+
+        private static BindingList<ClassComponentEx> Stock(ClassDB db, ClassComponent c)
+        {
+            BindingList<ClassComponentEx> list = new BindingList<ClassComponentEx>();
+            db.StocksLoadByFilter(new ClassFilter { IsComp = true, CompID = c.ID }, list);
+            return list;
+        }
+
+        [Fact]
+        public void PartAddEditWithPhoto()
+        {
+            ClassDB db = TestDb.Open();
+            ClassComponent c = Part(db, "Фильтр");
+            c.Name = "Фильтр масляный";
+            c.Photo = new Bitmap(8, 6);
+            Assert.True(db.ComponentEdit(c));
+            Assert.True(db.ComponentPhotoSave(c.ID, c.olePhoto));
+            ClassList<ClassComponent> list = new ClassList<ClassComponent>();
+            db.ComponentsLoad(new ClassFilter { IsGroup = true, GroupID = 1 }, list);
+            Assert.Equal("Фильтр масляный", list.Single().Name);
+            Assert.Equal(8, list.Single().Photo.Width);
+        }
+
+        [Fact]
+        public void ReceiptRaisesStockAndGivesTheLastPrice()
+        {
+            ClassDB db = TestDb.Open();
+            int s = db.StoreAdd(new ClassStore { Name = "A" });
+            int p = db.ProviderAdd(new ClassProvider { Name = "Поставщик" });
+            ClassComponent a = Part(db, "A"), b = Part(db, "B");
+            Receive(db, s, p, (a, 3), (b, 2));
+            Receive(db, s, p, (a, 1));
+            Assert.Equal(6, db.StockCount(s));
+            Assert.Equal(4, Stock(db, a).Single().Num);
+            ClassRec rec = new ClassRec { Comp = new ClassComponentEx(a) };
+            Assert.True(db.RecLastLoad(a.ID, p, rec));
+            Assert.Equal(10, rec.Price);
+        }
+
+        [Fact]
+        public void MoveSplitsStockBetweenSections()
+        {
+            ClassDB db = TestDb.Open();
+            int s1 = db.StoreAdd(new ClassStore { Name = "A" }), s2 = db.StoreAdd(new ClassStore { Name = "B" });
+            ClassComponent a = Part(db, "A");
+            Receive(db, s1, 0, (a, 5));
+            Assert.True(db.StockMove(s2, Stock(db, a).Single(), 2));
+            Assert.Equal(3, db.StockCount(s1));
+            Assert.Equal(2, db.StockCount(s2));
+        }
+
+        /// <summary>A write-off as FormOutput saves it, then its MinCalc check for the order.</summary>
+        [Fact]
+        public void WriteOffLowersStockAndBelowMinimumIsOrdered()
+        {
+            ClassDB db = TestDb.Open();
+            int s = db.StoreAdd(new ClassStore { Name = "A" });
+            ClassComponent a = Part(db, "A", 4), b = Part(db, "B", 1);
+            Receive(db, s, 0, (a, 5), (b, 2));
+            ClassDoc doc = new ClassDoc { Kind = ClassDoc.enumKind.Output, DocN = "1" };
+            ClassRec rec = new ClassRec { Comp = Stock(db, a).Single(), Num = 3, Price = 12 };
+            Assert.True(db.DocAddFull(doc, new BindingList<ClassRec> { rec }));
+            Assert.Equal(2, Stock(db, a).Single().Num);
+            List<ClassRecPrim> order = new List<ClassRecPrim>();
+            using (FormOutput f = new FormOutput(db, FormMain.Conf))
+                typeof(FormOutput).GetMethod("CalcMinQty", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { order });
+            Assert.Equal("A", order.Single().CompName);
+            Assert.Equal(2, order.Single().OrderCount);
+        }
+
+        [Fact]
+        public void QuantityPastStockRefused()
+        {
+            ClassComponentEx row = new ClassComponentEx { Num = 3 };
+            Assert.True(FormCount.InStock(row, 3));
+            Assert.False(FormCount.InStock(row, 4));
+            Assert.False(FormCount.InStock(row, 0));
+        }
+
+        [Fact]
+        public void DuplicatePartFound()
+        {
+            ClassDB db = TestDb.Open();
+            ClassComponent a = Part(db, "A");
+            ClassComponent copy = new ClassComponent(a) { ID = 0 };
+            Assert.True(db.ComponentFind(copy));
+            Assert.False(db.ComponentFind(a));
+            copy.PartNumber = "PN-other";
+            Assert.False(db.ComponentFind(copy));
+        }
+
+        /// <summary>FREE: at most 20 different parts and 40 pieces in stock.</summary>
+        [Fact]
+        public void LicenceLimitsReceipts()
+        {
+            ClassDB db = TestDb.Open();
+            int s = db.StoreAdd(new ClassStore { Name = "A" });
+            List<ClassComponent> parts = Enumerable.Range(1, 21).Select(i => Part(db, "P" + i)).ToList();
+            Receive(db, s, 0, parts.Take(20).Select(c => (c, 1)).ToArray());
+            Assert.True(FormInputs.LicAllows(db, Recs((parts[0], 20))));
+            Assert.False(FormInputs.LicAllows(db, Recs((parts[0], 21))));
+            Assert.False(FormInputs.LicAllows(db, Recs((parts[20], 1))));
+        }
+
+        [Fact]
+        public void StockRootListsEverySection()
+        {
+            ClassDB db = TestDb.Open();
+            int s1 = db.StoreAdd(new ClassStore { Name = "A" }), s2 = db.StoreAdd(new ClassStore { Name = "B" });
+            Receive(db, s1, 0, (Part(db, "A"), 1));
+            Receive(db, s2, 0, (Part(db, "B"), 2));
+            using (Form owner = new Form())
+            using (FormStock f = new FormStock(db, FormMain.Conf))
+            {
+                owner.Show();
+                f.Show(owner);
+                IList<ClassComponentEx> rows = (IList<ClassComponentEx>)typeof(FormStock).GetField("Stocks", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                Assert.Equal(new[] { "A", "B" }, rows.Select(r => r.StoreName).OrderBy(n => n));
+            }
+        }
+    }
+}
