@@ -81,8 +81,8 @@ namespace Comp
 			if (cbUnit.SelectedItem != null) c.Unit = (ClassUnit)cbUnit.SelectedItem;
 			c.Description = txtDescription.Text;
 			c.PriceMethod = (ClassComponent.ePriceMethod)cbPrice.SelectedIndex;
-			c.PriceValue = (float)numPrice.Value;
-			c.MinQty = (int)numMinQty.Value;
+			c.PriceValue = (float)FormCount.Typed(numPrice);
+			c.MinQty = (int)FormCount.Typed(numMinQty);
 			c.Photo = _Photo;
 		}
 
@@ -243,13 +243,11 @@ namespace Comp
 			numPrice.Maximum = 1000000;
 			numPrice.Size = new Size(90, 20);
 			numPrice.TabIndex = 8;
-			numPrice.TextAlign = HorizontalAlignment.Right;
 			// numMinQty
 			numMinQty.Location = new Point(140, 255);
 			numMinQty.Maximum = 10000;
 			numMinQty.Size = new Size(70, 20);
 			numMinQty.TabIndex = 9;
-			numMinQty.TextAlign = HorizontalAlignment.Right;
 			// pic
 			pic.BorderStyle = BorderStyle.FixedSingle;
 			pic.Location = new Point(140, 282);

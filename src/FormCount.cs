@@ -51,10 +51,20 @@ namespace Comp
 				"Количество", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 		}
 
+		/// <summary>
+		/// The number shown in the box. Mono's NumericUpDown may keep an older Value after typing, so
+		/// the text is read, within the box's limits.
+		/// </summary>
+		internal static decimal Typed(NumericUpDown n)
+		{
+			decimal d;
+			return decimal.TryParse(n.Text, out d) ? Math.Min(Math.Max(d, n.Minimum), n.Maximum) : n.Value;
+		}
+
 		private void btnOK_Click(object sender, EventArgs e)
 		{
-			if (!InStock(_Obj, (int)numNum.Value)) { ShowRefused(this, _Obj); return; }
-			_Num = (int)numNum.Value;
+			_Num = (int)Typed(numNum);
+			if (!InStock(_Obj, _Num)) { ShowRefused(this, _Obj); return; }
 			DialogResult = DialogResult.OK;
 			Close();
 		}
@@ -105,7 +115,6 @@ namespace Comp
 			numNum.Value = 1;
 			numNum.Size = new Size(61, 20);
 			numNum.TabIndex = 0;
-			numNum.TextAlign = HorizontalAlignment.Right;
 			// btnOK
 			btnOK.Location = new Point(305, 72);
 			btnOK.Size = new Size(95, 30);

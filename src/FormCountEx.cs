@@ -55,8 +55,8 @@ namespace Comp
 
 		private void btnOK_Click(object sender, EventArgs e)
 		{
-			if (!FormCount.InStock(_Obj, (int)numNum.Value)) { FormCount.ShowRefused(this, _Obj); return; }
-			_Num = (int)numNum.Value;
+			_Num = (int)FormCount.Typed(numNum);
+			if (!FormCount.InStock(_Obj, _Num)) { FormCount.ShowRefused(this, _Obj); return; }
 			_Defect = cbDefect.SelectedItem as ClassDefect;
 			_Action = cbAction.SelectedIndex;
 			DialogResult = DialogResult.OK;
@@ -113,7 +113,6 @@ namespace Comp
 			numNum.Value = 1;
 			numNum.Size = new Size(61, 20);
 			numNum.TabIndex = 0;
-			numNum.TextAlign = HorizontalAlignment.Right;
 			// label4
 			label4.AutoSize = true;
 			label4.Location = new Point(12, 56);
