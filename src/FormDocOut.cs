@@ -54,7 +54,7 @@ namespace Comp
 
 		private void btnOK_Click(object sender, EventArgs e)
 		{
-			_Doc.Data = dtData.Value;
+			_Doc.Data = dtData.Value.Date;
 			_Doc.DocN = txtDocN.Text.Trim();
 			// The root node (no Tag) leaves the document without a repair object.
 			if (tree.SelectedNode != null && tree.SelectedNode.Tag != null) _Doc.Vehicle = (ClassVehicle)tree.SelectedNode.Tag;

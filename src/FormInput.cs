@@ -146,7 +146,8 @@ namespace Comp
 			numPrice.Name = "numPrice";
 			numPrice.Size = new Size(85, 20);
 			numPrice.TabIndex = 1;
-			numPrice.TextAlign = HorizontalAlignment.Right;
+			// Left-aligned: Mono draws a right-aligned number under the spin buttons.
+			numPrice.TextAlign = HorizontalAlignment.Left;
 			numPrice.ValueChanged += new EventHandler(numPrice_ValueChanged);
 			// 
 			// txtSumma
@@ -176,7 +177,7 @@ namespace Comp
 			numNum.Name = "numNum";
 			numNum.Size = new Size(61, 20);
 			numNum.TabIndex = 0;
-			numNum.TextAlign = HorizontalAlignment.Right;
+			numNum.TextAlign = HorizontalAlignment.Left;
 			numNum.Value = new decimal(new int[] { 1, 0, 0, 0 });
 			numNum.ValueChanged += new EventHandler(numNum_ValueChanged);
 			// 

@@ -150,7 +150,7 @@ namespace Comp
 			if (!StoreChosen()) return;
 			ClassDoc objDoc = new ClassDoc();
 			objDoc.Kind = ClassDoc.enumKind.Input;
-			objDoc.Data = dtData.Value;
+			objDoc.Data = dtData.Value.Date;
 			objDoc.DocN = txtDocN.Text.Trim();
 			ClassProvider prov = cbProvider.SelectedItem as ClassProvider;
 			if (prov != null) { objDoc.Provider = prov.ID; objDoc.ProviderName = prov.Name; }
@@ -195,6 +195,8 @@ namespace Comp
 		private void ShowStatistic()
 		{
 			statusSumma.Text = Recs.Sum(r => r.Num * r.Price).ToString("0.00");
+			// Mono does not raise CurrentCellChanged for a row added to the bound list.
+			grid_CurrentCellChanged(null, null);
 		}
 
 		private void InitializeComponent()
