@@ -18,6 +18,7 @@ namespace Comp.Tests
     /// </summary>
     public class DocsTests
     {
+        protected int Dbms;
         ClassDB db;
         ClassConfig config = new ClassConfig();
 
@@ -28,7 +29,7 @@ namespace Comp.Tests
         /// </summary>
         void Fill(int n, int m)
         {
-            db = TestDb.Open();
+            db = TestDb.Open(Dbms);
             int store = db.StoreAdd(new ClassStore { Name = "Секция 1" });
             int line = db.VehicleAdd(new ClassVehicle { Name = "Линия 1" });
             ClassDoc input = new ClassDoc { Kind = ClassDoc.enumKind.Input, DocN = "1", Provider = db.ProviderAdd(new ClassProvider { Name = "Поставщик" }) };
@@ -248,5 +249,11 @@ namespace Comp.Tests
                 Assert.Equal(new[] { "шт", "Износ", "Расход", "1", "V0" }, new[] { "K16", "M16", "P16", "V16", "AC16" }.Select(a => Cell(s, a)));
             }
         }
+    }
+
+    /// <summary>The same journals, prints and exports on SQL Server (ClassDB_SQL).</summary>
+    public class DocsOnSqlServerTests : DocsTests
+    {
+        public DocsOnSqlServerTests() { Dbms = 1; }
     }
 }

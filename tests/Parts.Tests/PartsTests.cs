@@ -39,10 +39,10 @@ namespace Comp.Tests
             return list;
         }
 
-        [Fact]
-        public void PartAddEditWithPhoto()
+        [Theory, InlineData(0), InlineData(1)]
+        public void PartAddEditWithPhoto(int dbms)
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(dbms);
             ClassComponent c = Part(db, "Фильтр");
             c.Name = "Фильтр масляный";
             c.Photo = new Bitmap(8, 6);
@@ -54,10 +54,10 @@ namespace Comp.Tests
             Assert.Equal(8, list.Single().Photo.Width);
         }
 
-        [Fact]
-        public void ReceiptRaisesStockAndGivesTheLastPrice()
+        [Theory, InlineData(0), InlineData(1)]
+        public void ReceiptRaisesStockAndGivesTheLastPrice(int dbms)
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(dbms);
             int s = db.StoreAdd(new ClassStore { Name = "A" });
             int p = db.ProviderAdd(new ClassProvider { Name = "Поставщик" });
             ClassComponent a = Part(db, "A"), b = Part(db, "B");
@@ -70,10 +70,10 @@ namespace Comp.Tests
             Assert.Equal(10, rec.Price);
         }
 
-        [Fact]
-        public void MoveSplitsStockBetweenSections()
+        [Theory, InlineData(0), InlineData(1)]
+        public void MoveSplitsStockBetweenSections(int dbms)
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(dbms);
             int s1 = db.StoreAdd(new ClassStore { Name = "A" }), s2 = db.StoreAdd(new ClassStore { Name = "B" });
             ClassComponent a = Part(db, "A");
             Receive(db, s1, 0, (a, 5));
@@ -83,10 +83,10 @@ namespace Comp.Tests
         }
 
         /// <summary>A write-off as FormOutput saves it, then its MinCalc check for the order.</summary>
-        [Fact]
-        public void WriteOffLowersStockAndBelowMinimumIsOrdered()
+        [Theory, InlineData(0), InlineData(1)]
+        public void WriteOffLowersStockAndBelowMinimumIsOrdered(int dbms)
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(dbms);
             int s = db.StoreAdd(new ClassStore { Name = "A" });
             ClassComponent a = Part(db, "A", 4), b = Part(db, "B", 1);
             Receive(db, s, 0, (a, 5), (b, 2));
@@ -110,10 +110,10 @@ namespace Comp.Tests
             Assert.False(FormCount.InStock(row, 0));
         }
 
-        [Fact]
-        public void DuplicatePartFound()
+        [Theory, InlineData(0), InlineData(1)]
+        public void DuplicatePartFound(int dbms)
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(dbms);
             ClassComponent a = Part(db, "A");
             ClassComponent copy = new ClassComponent(a) { ID = 0 };
             Assert.True(db.ComponentFind(copy));
@@ -123,10 +123,10 @@ namespace Comp.Tests
         }
 
         /// <summary>FREE: at most 20 different parts and 40 pieces in stock.</summary>
-        [Fact]
-        public void LicenceLimitsReceipts()
+        [Theory, InlineData(0), InlineData(1)]
+        public void LicenceLimitsReceipts(int dbms)
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(dbms);
             int s = db.StoreAdd(new ClassStore { Name = "A" });
             List<ClassComponent> parts = Enumerable.Range(1, 21).Select(i => Part(db, "P" + i)).ToList();
             Receive(db, s, 0, parts.Take(20).Select(c => (c, 1)).ToArray());
@@ -135,10 +135,10 @@ namespace Comp.Tests
             Assert.False(FormInputs.LicAllows(db, Recs((parts[20], 1))));
         }
 
-        [Fact]
-        public void StockRootListsEverySection()
+        [Theory, InlineData(0), InlineData(1)]
+        public void StockRootListsEverySection(int dbms)
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(dbms);
             int s1 = db.StoreAdd(new ClassStore { Name = "A" }), s2 = db.StoreAdd(new ClassStore { Name = "B" });
             Receive(db, s1, 0, (Part(db, "A"), 1));
             Receive(db, s2, 0, (Part(db, "B"), 2));

@@ -12,6 +12,8 @@ namespace Comp.Tests
     /// </summary>
     public class RefsTests
     {
+        protected int Dbms;
+
         /// <summary>
         /// Adds a row, renames it, reloads the list and deletes the row, as FormList does.
         /// </summary>
@@ -32,49 +34,49 @@ namespace Comp.Tests
         [Fact]
         public void Manufacturers()
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(Dbms);
             RoundTrip(db.Manufacturers, db.ManufacturerAdd, db.ManufacturerEdit, db.ManufacturersLoad, db.ManufacturerDel, x => x.Name, (x, s) => x.Name = s);
         }
 
         [Fact]
         public void Providers()
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(Dbms);
             RoundTrip(db.Providers, db.ProviderAdd, db.ProviderEdit, db.ProvidersLoad, db.ProviderDel, x => x.Name, (x, s) => x.Name = s);
         }
 
         [Fact]
         public void Units()
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(Dbms);
             RoundTrip(db.Units, db.UnitAdd, db.UnitEdit, db.UnitsLoad, db.UnitDel, x => x.Name, (x, s) => x.Name = s);
         }
 
         [Fact]
         public void Persons()
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(Dbms);
             RoundTrip(db.Persons, db.PersonAdd, db.PersonEdit, db.PersonsLoad, db.PersonDel, x => x.FIO, (x, s) => x.FIO = s);
         }
 
         [Fact]
         public void Defects()
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(Dbms);
             RoundTrip(db.Defects, db.DefectAdd, db.DefectEdit, db.DefectsLoad, db.DefectDel, x => x.Name, (x, s) => x.Name = s);
         }
 
         [Fact]
         public void Currencies()
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(Dbms);
             RoundTrip(db.Currencies, db.CurrencyAdd, db.CurrencyEdit, db.CurrenciesLoad, db.CurrencyDel, x => x.Name, (x, s) => x.Name = s);
         }
 
         [Fact]
         public void BaseCurrencyIsNotDeleted()
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(Dbms);
             using (FormCurrencies form = new FormCurrencies(db, FormMain.Conf))
             {
                 ClassCurrency other = db.Currencies.First(x => x != db.BaseCurrency);
@@ -89,7 +91,7 @@ namespace Comp.Tests
         [Fact]
         public void GroupWithSubcategoryIsNotDeleted()
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(Dbms);
             using (FormGroup form = new FormGroup(db))
             {
                 TreeNode parent = form.Insert(db.Groups.Node);
@@ -109,7 +111,7 @@ namespace Comp.Tests
         [Fact]
         public void StoresStopAtLicenceLimit()
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(Dbms);
             using (FormStore form = new FormStore(db))
             {
                 TreeNode parent = form.Insert(db.Stores.Node);
@@ -129,7 +131,7 @@ namespace Comp.Tests
         [Fact]
         public void VehiclesStopAtLicenceLimitAndAreFoundByPhone()
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(Dbms);
             using (FormVehicles form = new FormVehicles(db, FormMain.Conf))
             {
                 TreeNode parent = form.Insert(db.Vehicles.Node);
@@ -145,5 +147,11 @@ namespace Comp.Tests
                 Assert.True(db.VehicleDel(obj.ID));
             }
         }
+    }
+
+    /// <summary>The same lists on SQL Server (ClassDB_SQL).</summary>
+    public class RefsOnSqlServerTests : RefsTests
+    {
+        public RefsOnSqlServerTests() { Dbms = 1; }
     }
 }

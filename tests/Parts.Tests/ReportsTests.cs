@@ -20,11 +20,14 @@ namespace Comp.Tests
     public class ReportsTests
     {
         static readonly DateTime B = new DateTime(2024, 3, 1), E = new DateTime(2024, 3, 31);
-        readonly ClassDB db = TestDb.Open();
+        readonly ClassDB db;
         readonly int alpha, beta, kamaz, engine, gazel, bolt, filter, group, store;
 
-        public ReportsTests()
+        public ReportsTests() : this(0) { }
+
+        protected ReportsTests(int dbms)
         {
+            db = TestDb.Open(dbms);
             alpha = db.ProviderAdd(new ClassProvider { Name = "Альфа" });
             beta = db.ProviderAdd(new ClassProvider { Name = "Бета" });
             kamaz = db.VehicleAdd(new ClassVehicle { Name = "Камаз" });
@@ -222,5 +225,11 @@ namespace Comp.Tests
             db.StocksLoadByFilter(new ClassFilter { IsGroup = true, GroupID = group, GroupSubset = true }, stocks);
             Assert.Equal("Болт", stocks.Single().Name);
         }
+    }
+
+    /// <summary>The same reports on SQL Server (ClassDB_SQL).</summary>
+    public class ReportsOnSqlServerTests : ReportsTests
+    {
+        public ReportsOnSqlServerTests() : base(1) { }
     }
 }

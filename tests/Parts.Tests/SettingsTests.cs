@@ -21,10 +21,10 @@ namespace Comp.Tests
 
         /// <summary>A fresh database with a group, two sections, a part in stock in both, a
         /// repair object and a document.</summary>
-        private static ClassDB Seeded()
+        private static ClassDB Seeded(int dbms = 0)
         {
-            ClassDB db = TestDb.Open();
-            using (SqliteConnection c = new SqliteConnection("Data Source=" + FormMain.Conf.PathDB))
+            ClassDB db = TestDb.Open(dbms);
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + System.IO.Path.ChangeExtension(FormMain.Conf.PathDB, dbms == 1 ? ".mdf" : ".mdb")))
             {
                 c.Open();
                 new SqliteCommand("INSERT INTO Groups VALUES (1, 0, 'Фильтры', '');" +
@@ -95,10 +95,10 @@ namespace Comp.Tests
             }
         }
 
-        [Fact]
-        public void NewUserWithoutDeleteRightLogsIn()
+        [Theory, InlineData(0), InlineData(1)]
+        public void NewUserWithoutDeleteRightLogsIn(int dbms)
         {
-            ClassDB db = TestDb.Open();
+            ClassDB db = TestDb.Open(dbms);
             ClassUser user = new ClassUser { Name = "Новый пользователь", Grants = 255 };
             FormUser fu = new FormUser(db, user);
             fu.Show();
@@ -143,13 +143,17 @@ namespace Comp.Tests
         }
 
         [Theory]
-        [InlineData(0)]
-        [InlineData(1)]
-        [InlineData(2)]
-        [InlineData(3)]
-        public void BulkDeleteEmptiesOnlyItsPart(int part)
+        [InlineData(0, 0)]
+        [InlineData(1, 0)]
+        [InlineData(2, 0)]
+        [InlineData(3, 0)]
+        [InlineData(0, 1)]
+        [InlineData(1, 1)]
+        [InlineData(2, 1)]
+        [InlineData(3, 1)]
+        public void BulkDeleteEmptiesOnlyItsPart(int part, int dbms)
         {
-            ClassDB db = Seeded();
+            ClassDB db = Seeded(dbms);
             string[] expected = { "Документы: 1", "Остатки: наименований 1, количество 5, сумма 40", "Секции склада: 2", "Объекты ремонта: 1" };
             string[] empty = { "Документы: 0", "Остатки: наименований 0, количество 0, сумма 0", "Секции склада: 0", "Объекты ремонта: 0" };
             string[] labels = { "lblDocs", "lblStock", "lblStores", "lblVehicles" };
