@@ -134,6 +134,8 @@ namespace Comp
 				return;
 			}
 			Recs.Add(objRec);
+			// The new line becomes current (Mono does not move to a row added to the bound list).
+			grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells[0];
 			ShowStatistic();
 		}
 
@@ -195,8 +197,6 @@ namespace Comp
 		private void ShowStatistic()
 		{
 			statusSumma.Text = Recs.Sum(r => r.Num * r.Price).ToString("0.00");
-			// Mono does not raise CurrentCellChanged for a row added to the bound list.
-			grid_CurrentCellChanged(null, null);
 		}
 
 		private void InitializeComponent()
