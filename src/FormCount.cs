@@ -5,7 +5,8 @@ using System.Windows.Forms;
 namespace Comp
 {
 	/// <summary>
-	/// Количество перемещаемых запчастей: от 1 до имеющегося в строке остатка.
+	/// Количество перемещаемых запчастей: от 1 до имеющегося в строке остатка. FormCountEx adds its
+	/// own controls below the quantity (InitializeMore).
 	/// </summary>
 	public class FormCount : Form
 	{
@@ -31,6 +32,7 @@ namespace Comp
 			_Obj = obj;
 			txtName.Text = obj.Name;
 			txtStock.Text = obj.Num.ToString();
+			Name = GetType().Name;
 		}
 
 		/// <summary>
@@ -43,15 +45,6 @@ namespace Comp
 		}
 
 		/// <summary>
-		/// Message of the refusal, shown by this form and by FormCountEx.
-		/// </summary>
-		public static void ShowRefused(IWin32Window owner, ClassComponentEx obj)
-		{
-			MessageBox.Show(owner, "Количество должно быть от 1 до имеющегося на складе (" + obj.Num + ")",
-				"Количество", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-		}
-
-		/// <summary>
 		/// The number shown in the box. Mono's NumericUpDown may keep an older Value after typing, so
 		/// the text is read, within the box's limits.
 		/// </summary>
@@ -61,10 +54,24 @@ namespace Comp
 			return decimal.TryParse(n.Text, out d) ? Math.Min(Math.Max(d, n.Minimum), n.Maximum) : n.Value;
 		}
 
+		/// <summary>
+		/// Builds the controls of a row below the quantity, or none. InitializeComponent calls it,
+		/// before the form's constructor has run, so that they are scaled with the rest.
+		/// </summary>
+		protected virtual Control[] InitializeMore()
+		{
+			return new Control[0];
+		}
+
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			_Num = (int)Typed(numNum);
-			if (!InStock(_Obj, _Num)) { ShowRefused(this, _Obj); return; }
+			if (!InStock(_Obj, _Num))
+			{
+				MessageBox.Show(this, "Количество должно быть от 1 до имеющегося на складе (" + _Obj.Num + ")",
+					"Количество", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				return;
+			}
 			DialogResult = DialogResult.OK;
 			Close();
 		}
@@ -79,13 +86,16 @@ namespace Comp
 			txtStock = new TextBox();
 			numNum = new NumericUpDown();
 			btnOK = new Button();
+			Control[] more = InitializeMore();
+			int h = more.Length > 0 ? 44 : 0;
 			groupBox1.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)numNum).BeginInit();
 			this.SuspendLayout();
 			// groupBox1
 			groupBox1.Controls.AddRange(new Control[] { label1, txtName, label2, txtStock, label3, numNum });
+			groupBox1.Controls.AddRange(more);
 			groupBox1.Location = new Point(9, 5);
-			groupBox1.Size = new Size(391, 61);
+			groupBox1.Size = new Size(391, 61 + h);
 			// label1
 			label1.AutoSize = true;
 			label1.Location = new Point(12, 14);
@@ -116,7 +126,7 @@ namespace Comp
 			numNum.Size = new Size(61, 20);
 			numNum.TabIndex = 0;
 			// btnOK
-			btnOK.Location = new Point(305, 72);
+			btnOK.Location = new Point(305, 72 + h);
 			btnOK.Size = new Size(95, 30);
 			btnOK.TabIndex = 1;
 			btnOK.Text = "Сохранить";
@@ -125,13 +135,12 @@ namespace Comp
 			this.AcceptButton = btnOK;
 			this.AutoScaleDimensions = new SizeF(6F, 13F);
 			this.AutoScaleMode = AutoScaleMode.Font;
-			this.ClientSize = new Size(410, 109);
+			this.ClientSize = new Size(410, 109 + h);
 			this.Controls.Add(btnOK);
 			this.Controls.Add(groupBox1);
 			this.FormBorderStyle = FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
-			this.Name = "FormCount";
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.StartPosition = FormStartPosition.CenterParent;
