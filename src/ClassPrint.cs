@@ -40,13 +40,22 @@ namespace Comp
         /// Makes page coordinates millimetres. Instead of PageUnit = Millimeter it scales the world, with
         /// the fonts in world units (mm), because libgdiplus places and sizes text in device units
         /// whatever PageUnit is; the device unit of its print surface is the point, of a preview page the pixel.
+        /// Mono's preview page keeps the paper's portrait width for a landscape page, so the page is scaled
+        /// down to fit it there.
         /// </summary>
         protected static void Millimeters(object sender, Graphics g)
         {
-            bool preview = ((System.Drawing.Printing.PrintDocument)sender).PrintController.IsPreview;
+            System.Drawing.Printing.PrintDocument doc = (System.Drawing.Printing.PrintDocument)sender;
+            bool preview = doc.PrintController.IsPreview;
             g.ResetTransform();
             g.PageUnit = preview ? GraphicsUnit.Pixel : GraphicsUnit.Point;
             float k = (preview ? g.DpiX : 72) / 25.4f;
+            System.Drawing.Printing.PageSettings ps = doc.DefaultPageSettings;
+            float width = (ps.Landscape ? ps.PaperSize.Height : ps.PaperSize.Width) * 0.254f * k;
+            if (preview && g.VisibleClipBounds.Width < width)
+            {
+                k *= g.VisibleClipBounds.Width / width;
+            }
             g.ScaleTransform(k, k);
         }
     }
