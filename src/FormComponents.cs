@@ -312,7 +312,7 @@ namespace Comp
                 MessageBox.Show("Сбой при удалении запчасти из справочника", "Удалить", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            grid.Rows.Remove(grid.CurrentRow);
+            _Components.Remove(obj);
             statusCount.Text = DB.ComponentsCount().ToString();
             statusCount2.Text = _Components.Count.ToString();
         }
@@ -620,6 +620,8 @@ namespace Comp
             this.toolName.AutoSize = false;
             this.toolName.Name = "toolName";
             this.toolName.Size = new Size(120, 23);
+            // Mono lays the box out at its text box's preferred width, which is 0 there.
+            this.toolName.TextBox.MinimumSize = new Size(120, 0);
             // 
             // toolFind
             // 

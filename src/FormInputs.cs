@@ -181,8 +181,10 @@ namespace Comp
 
 		private void Save(ClassDoc Doc)
 		{
-			// A loaded document carries no section, so the chosen one is set for both ways.
+			// A loaded document carries no section, so the chosen one is set for both ways; each line
+			// records it too (RecAdd writes the line's own section, not the part's priority one).
 			Doc.Store = _Store;
+			foreach (ClassRec r in Recs) r.Comp.Store = _Store;
 			if (!DB.DocAddFull(Doc, Recs))
 			{
 				MessageBox.Show("Сбой при сохранении накладной", "Сохранить", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

@@ -172,6 +172,8 @@ namespace Comp
             Recs.Add(objRec);
             grid.DataSource = Recs;
             grid.Refresh();
+            // The new line becomes current (Mono does not move to a row added to the bound list).
+            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells[0];
             ShowStatistic();
         }
 

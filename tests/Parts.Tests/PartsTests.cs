@@ -70,6 +70,31 @@ namespace Comp.Tests
             Assert.Equal(10, rec.Price);
         }
 
+        /// <summary>FormInputs' save: a line records the section it went into, and the card keeps its priority section.</summary>
+        [Theory, InlineData(0), InlineData(1)]
+        public void ReceiptLineKeepsTheChosenSection(int dbms)
+        {
+            ClassDB db = TestDb.Open(dbms);
+            int a = db.StoreAdd(new ClassStore { Name = "A" }), b = db.StoreAdd(new ClassStore { Name = "B" });
+            ClassComponent c = Part(db, "A");
+            c.Store = new ClassStore { ID = a, Name = "A" };
+            BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
+            using (FormInputs f = new FormInputs(db, FormMain.Conf))
+            using (Timer ok = new Timer { Interval = 200, Enabled = true })
+            {
+                // Closes the "Накладная успешно сохранена" message.
+                ok.Tick += (s, e) => { foreach (Form m in Application.OpenForms) if (m != f) { m.Close(); break; } };
+                typeof(FormInputs).GetField("_Store", bf).SetValue(f, new ClassStore { ID = b, Name = "B" });
+                ((BindingList<ClassRec>)typeof(FormInputs).GetField("Recs", bf).GetValue(f)).Add(new ClassRec { Comp = new ClassComponentEx(c), Num = 1, Price = 10 });
+                typeof(FormInputs).GetMethod("Save", bf).Invoke(f, new object[] { new ClassDoc { Kind = ClassDoc.enumKind.Input, DocN = "1" } });
+            }
+            List<ClassRec> recs = new List<ClassRec>();
+            Assert.True(db.RecsLoad(1, recs));
+            Assert.Equal("B", recs.Single().Comp.StoreName);
+            Assert.Equal(b, Stock(db, c).Single().Store.ID);
+            Assert.Equal(a, c.Store.ID);
+        }
+
         [Theory, InlineData(0), InlineData(1)]
         public void MoveSplitsStockBetweenSections(int dbms)
         {
