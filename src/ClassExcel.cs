@@ -20,16 +20,17 @@ namespace Comp
 		public bool ExportNaP(string fileName, ClassDoc Doc, List<ClassRec> Recs)
 		{
 			float summa = 0;
+			Application BlankAppl = null;
+			Workbook BlankBook = null;
 			try
 			{
-				// A new Excel process is started for each call. If anything below throws, control
-				// jumps to the catch and Quit is never reached.
-				Application BlankAppl = new Application();
+				// A new Excel process is started for each call. If anything below throws, the catch
+				// closes the workbook unsaved and quits that process.
+				BlankAppl = new Application();
 				BlankAppl.Visible = false;
 				// With one sheet per new workbook, Worksheets[1] is the only sheet and the one
 				// that gets saved.
 				BlankAppl.SheetsInNewWorkbook = 1;
-				Workbook BlankBook;
 				BlankBook = BlankAppl.Workbooks.Add(Type.Missing);
 				WS = (Worksheet)BlankBook.Worksheets[1];
 				int RecNum = 1;
@@ -146,6 +147,8 @@ namespace Comp
 			}
 			catch
 			{
+				if (BlankBook != null) BlankBook.Close(false, null, null);
+				if (BlankAppl != null) BlankAppl.Quit();
 				return false;
 			}
 			return true;
@@ -158,12 +161,13 @@ namespace Comp
 		public bool ExportNaR(string fileName, ClassDoc Doc, List<ClassRec> Recs)
 		{
 			float summa = 0;
+			Application BlankAppl = null;
+			Workbook BlankBook = null;
 			try
 			{
-				Application BlankAppl = new Application();
+				BlankAppl = new Application();
 				BlankAppl.Visible = false;
 				BlankAppl.SheetsInNewWorkbook = 1;
-				Workbook BlankBook;
 				BlankBook = BlankAppl.Workbooks.Add(Type.Missing);
 				WS = (Worksheet)BlankBook.Worksheets[1];
 				int RecNum = 1;
@@ -267,6 +271,8 @@ namespace Comp
 			}
 			catch
 			{
+				if (BlankBook != null) BlankBook.Close(false, null, null);
+				if (BlankAppl != null) BlankAppl.Quit();
 				return false;
 			}
 			return true;
@@ -278,13 +284,14 @@ namespace Comp
 		/// </summary>
 		public bool ExportAct(string fileName, ClassDoc Doc, List<ClassRec> Recs, bool WithPartNum)
 		{
+			Application BlankAppl = null;
+			Workbook BlankBook = null;
 			try
 			{
-				Application BlankAppl = new Application();
+				BlankAppl = new Application();
 				BlankAppl.Visible = false;
 				BlankAppl.SheetsInNewWorkbook = 1;
 				string BlankDoc = System.Windows.Forms.Application.StartupPath + "\\BlankAct.xls";
-				Workbook BlankBook;
 				// Opens the template read-only, so it is never changed. The result is saved only
 				// as a copy.
 				BlankBook = BlankAppl.Workbooks.Open(BlankDoc, 0, true, 5, "", "", false, XlPlatform.xlWindows, "", true, false, 0, true, false, false);
@@ -342,6 +349,8 @@ namespace Comp
 			}
 			catch
 			{
+				if (BlankBook != null) BlankBook.Close(false, null, null);
+				if (BlankAppl != null) BlankAppl.Quit();
 				return false;
 			}
 			return true;
@@ -355,12 +364,13 @@ namespace Comp
 		{
 			int Count = 0;
 			float Summa = 0;
+			Application BlankAppl = null;
+			Workbook BlankBook = null;
 			try
 			{
-				Application BlankAppl = new Application();
+				BlankAppl = new Application();
 				BlankAppl.Visible = false;
 				BlankAppl.SheetsInNewWorkbook = 1;
-				Workbook BlankBook;
 				BlankBook = BlankAppl.Workbooks.Add(Type.Missing);
 				WS = (Worksheet)BlankBook.Worksheets[1];
 				int RecNum = 1;
@@ -447,6 +457,8 @@ namespace Comp
 			}
 			catch
 			{
+				if (BlankBook != null) BlankBook.Close(false, null, null);
+				if (BlankAppl != null) BlankAppl.Quit();
 				return false;
 			}
 			return true;
@@ -460,12 +472,13 @@ namespace Comp
 		{
 			int Count = 0;
 			float Summa = 0;
+			Application BlankAppl = null;
+			Workbook BlankBook = null;
 			try
 			{
-				Application BlankAppl = new Application();
+				BlankAppl = new Application();
 				BlankAppl.Visible = false;
 				BlankAppl.SheetsInNewWorkbook = 1;
-				Workbook BlankBook;
 				BlankBook = BlankAppl.Workbooks.Add(Type.Missing);
 				WS = (Worksheet)BlankBook.Worksheets[1];
 				int RecNum = 1;
@@ -596,6 +609,8 @@ namespace Comp
 			}
 			catch
 			{
+				if (BlankBook != null) BlankBook.Close(false, null, null);
+				if (BlankAppl != null) BlankAppl.Quit();
 				return false;
 			}
 			return true;
@@ -608,9 +623,11 @@ namespace Comp
 		public bool ExportVedNal(string fileName, List<ClassComponentEx> Stocks)
 		{
 			float summa = 0;
+			Application BlankAppl = null;
+			Workbook BlankBook = null;
 			try
 			{
-				Application BlankAppl = new Application();
+				BlankAppl = new Application();
 				BlankAppl.Visible = false;
 				BlankAppl.SheetsInNewWorkbook = 1;
 				// Turns off Excel's green error markers for numbers stored as text and for
@@ -619,7 +636,6 @@ namespace Comp
 				BlankAppl.ErrorCheckingOptions.NumberAsText = false;
 				BlankAppl.ErrorCheckingOptions.OmittedCells = false;
 
-				Workbook BlankBook;
 				BlankBook = BlankAppl.Workbooks.Add(Type.Missing);
 				WS = (Worksheet)BlankBook.Worksheets[1];
 				int RecNum = 1;
@@ -731,6 +747,8 @@ namespace Comp
 			}
 			catch
 			{
+				if (BlankBook != null) BlankBook.Close(false, null, null);
+				if (BlankAppl != null) BlankAppl.Quit();
 				return false;
 			}
 			return true;
@@ -743,14 +761,15 @@ namespace Comp
 		public bool ExportComps(string fileName, List<ClassComponent> Comps)
 		{
 
+			Application BlankAppl = null;
+			Workbook BlankBook = null;
 			try
 			{
-				Application BlankAppl = new Application();
+				BlankAppl = new Application();
 				BlankAppl.Visible = false;
 				BlankAppl.SheetsInNewWorkbook = 1;
 				BlankAppl.ErrorCheckingOptions.OmittedCells = false;
 
-				Workbook BlankBook;
 				BlankBook = BlankAppl.Workbooks.Add(Type.Missing);
 				WS = (Worksheet)BlankBook.Worksheets[1];
 				int RecNum = 1;
@@ -845,6 +864,8 @@ namespace Comp
 			}
 			catch
 			{
+				if (BlankBook != null) BlankBook.Close(false, null, null);
+				if (BlankAppl != null) BlankAppl.Quit();
 				return false;
 			}
 			return true;
@@ -856,14 +877,15 @@ namespace Comp
 		/// </summary>
 		public bool ExportBlankOrder(string fileName, ClassDoc Doc, List<ClassRecPrim> Recs)
 		{
+			Application BlankAppl = null;
+			Workbook BlankBook = null;
 			try
 			{
-				Application BlankAppl = new Application();
+				BlankAppl = new Application();
 				BlankAppl.Visible = false;
 				BlankAppl.SheetsInNewWorkbook = 1;
 				BlankAppl.ErrorCheckingOptions.OmittedCells = false;
 
-				Workbook BlankBook;
 				BlankBook = BlankAppl.Workbooks.Add(Type.Missing);
 				WS = (Worksheet)BlankBook.Worksheets[1];
 				int RecNum = 1;
@@ -957,6 +979,8 @@ namespace Comp
 			}
 			catch
 			{
+				if (BlankBook != null) BlankBook.Close(false, null, null);
+				if (BlankAppl != null) BlankAppl.Quit();
 				return false;
 			}
 			return true;
