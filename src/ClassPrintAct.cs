@@ -180,9 +180,9 @@ namespace Comp
                 f.DrawString(Recs[i].Comp.sUnit, f9b, b, new RectangleF(110, m, 10, q), sfcw);
                 f.DrawString(Recs[i].Defect.Name, f9b, b, new RectangleF(120, m, 50, q), sfcw);
                 f.DrawString(Recs[i].ActionName, f9b, b, new RectangleF(170, m, 30, q), sfcw);
-                // Only the "requested" quantity column (220–240 mm) is filled; the other quantity
+                // Only the "requested" quantity column (200–220 mm) is filled; the other quantity
                 // columns stay blank.
-                f.DrawString(Recs[i].Num.ToString(), f9b, b, new RectangleF(220, m, 20, q), sfcw);
+                f.DrawString(Recs[i].Num.ToString(), f9b, b, new RectangleF(200, m, 20, q), sfcw);
 
                 m += 10;
                 // The page break fires once a row ends at or beyond 180 mm. The next page restarts

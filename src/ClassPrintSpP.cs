@@ -22,6 +22,7 @@ namespace Comp
 
         private int Count;
         private float Summa;
+        private float Subsumma;
 
         // Constructors...
         /// <summary>
@@ -61,6 +62,7 @@ namespace Comp
 
             Count = 0;
             Summa = 0;
+            Subsumma = 0;
         }
 
         /// <summary>
@@ -111,10 +113,9 @@ namespace Comp
             f.DrawLine(p, 25, y, 200, y);
 
             y += 6;
-            // ID and Subsumma are local, so each new page repeats the current object's name as a
-            // group header, and a subtotal running at a page break is dropped.
+            // ID is local, so each new page repeats the current object's name as a group header;
+            // Subsumma runs on across a page break.
             int ID = 0;     // ID последнего объекта ремонта
-            float Subsumma = 0;
             for (int i = Index; i < Recs.Count; i++)
             {
                 // A change of object first closes the previous group with its subtotal and then
@@ -122,12 +123,22 @@ namespace Comp
                 // stay whole.
                 if (Recs[i].Vehicle.ID != ID)
                 {
-                    // A group whose sum is zero gets no subtotal line.
-                    if (Subsumma > 0)
+                    // A group whose sum is zero gets no subtotal line, nor does a group that goes on
+                    // from the previous page.
+                    if (Subsumma > 0 && Recs[i - 1].Vehicle.ID != Recs[i].Vehicle.ID)
                     {
                         f.DrawString(Subsumma.ToString("0.00"), f8b, b, new RectangleF(175, y, 20, height), sfr);
                         y += 7;
                         Subsumma = 0;
+                    }
+
+                    // The group header and its first record go to the next page when the record
+                    // would start below the break line.
+                    if (y + 7 >= 260)
+                    {
+                        Index = i;
+                        e.HasMorePages = true;
+                        break;
                     }
 
                     f.DrawString(Recs[i].Vehicle.Name, f8b, b, new RectangleF(40, y, 50, height), sfl);

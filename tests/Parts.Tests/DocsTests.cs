@@ -203,6 +203,16 @@ namespace Comp.Tests
         }
 
         [Fact]
+        public void ActPrintsQuantityUnderRequested()
+        {
+            Fill(1, 1);
+            ClassDoc doc = Doc(ClassDoc.enumKind.Output, out List<ClassRec> recs);
+            doc.VehicleParentName = db.VehicleLoadName(doc.Vehicle.Parent);
+            // The quantity 1 stands under "запрошено на складе", 200 to 220 mm.
+            Assert.InRange(ReportsTests.Printed(new ClassPrintAct(config), "Act", doc, "Recs", recs).Single(t => t.Text == "1").X, 200, 220);
+        }
+
+        [Fact]
         public void ExportNaPWritesLinesAndTotal()
         {
             Fill(2, 0);

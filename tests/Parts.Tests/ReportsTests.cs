@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
@@ -78,13 +80,38 @@ namespace Comp.Tests
         /// </summary>
         static int Pages(ClassPrint report, params object[] fields)
         {
+            PreviewPrintController c = new PreviewPrintController();
+            Print(report, c, fields).Print();
+            return c.GetPreviewPageInfo().Length;
+        }
+
+        static PrintDocument Print(ClassPrint report, PrintController c, object[] fields)
+        {
             for (int i = 0; i < fields.Length; i += 2)
                 report.GetType().GetField((string)fields[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(report, fields[i + 1]);
             PrintDocument doc = (PrintDocument)Field(report, "doc");
-            PreviewPrintController c = new PreviewPrintController();
             doc.PrintController = c;
+            return doc;
+        }
+
+        /// <summary>
+        /// Prints the report as Pages lays it out, but to the printer's PostScript file, and reads its texts
+        /// back with Ghostscript: page, left edge and baseline in mm, text.
+        /// </summary>
+        internal static List<(int Page, float X, float Y, string Text)> Printed(ClassPrint report, params object[] fields)
+        {
+            PrintDocument doc = Print(report, new StandardPrintController(), fields);
+            doc.PrinterSettings.PrintToFile = true;
+            doc.PrinterSettings.PrintFileName = Path.Combine(TestDb.Dir, Guid.NewGuid().ToString("N") + ".ps");
             doc.Print();
-            return c.GetPreviewPageInfo().Length;
+            ProcessStartInfo gs = new ProcessStartInfo("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=txtwrite -dTextFormat=1 -sOutputFile=- " + doc.PrinterSettings.PrintFileName)
+                { RedirectStandardOutput = true, UseShellExecute = false };
+            XElement pages = XElement.Parse("<doc>" + Process.Start(gs).StandardOutput.ReadToEnd() + "</doc>");
+            return pages.Elements("page").SelectMany((page, n) => page.Descendants("span").Select(span =>
+            {
+                float[] box = span.Attribute("bbox").Value.Split(' ').Select(v => float.Parse(v) * 25.4f / 72).ToArray();
+                return (n + 1, box[0], box[1], string.Concat(span.Elements("char").Select(c => c.Attribute("c").Value)));
+            })).ToList();
         }
 
         /// <summary>The texts of all cells of an exported .xls.</summary>
@@ -172,6 +199,19 @@ namespace Comp.Tests
             string file = Xls();
             Assert.True(new ClassExcel().ExportSpis(file, f, recs));
             Assert.Equal(3, Cells(file).Count(c => c == "Болт" || c == "Фильтр"));
+        }
+
+        [Fact]
+        public void WriteOffsOfRepairObjectsRunOverPages()
+        {
+            List<ClassRec> recs = new List<ClassRec>();
+            db.RecsLoadByVehicle(B, E, kamaz, recs);
+            // 25 rows of Двигатель (3 × 6) end just above the break line; 35 of Камаз (2 × 5), 350.00, follow on two pages.
+            recs = Enumerable.Repeat(recs[0], 25).Concat(Enumerable.Repeat(recs[2], 35)).ToList();
+            var texts = Printed(new ClassPrintSpP(FormMain.Conf), "Filter", new ClassFilterRec { Criteria = "Камаз", DTBegin = B, DTEnd = E }, "Recs", recs);
+            Assert.Contains(350f.ToString("0.00"), texts.Select(t => t.Text));
+            // Below the footer line stands only the page number.
+            Assert.Equal(new[] { "Стр. 1", "Стр. 2", "Стр. 3" }, texts.Where(t => t.Y > 270).GroupBy(t => t.Page).Select(g => string.Join(" ", g.Select(t => t.Text))));
         }
 
         [Fact]
