@@ -120,8 +120,8 @@ namespace Comp
 
                 m += 7;
                 // Rows are 7 mm apart. The break at 260 mm keeps the list above the footer line at
-                // 270 mm.
-                if (m >= 260)
+                // 270 mm; the closing text, 19 mm below the last row, must start above 260 mm too.
+                if (m >= 260 || (i == Recs.Count - 1 && m + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;
@@ -139,8 +139,7 @@ namespace Comp
                 if (PriceMax > PriceMin) d = PriceMax - PriceMin;
                 f.DrawString("Изменение цены:", f8b, b, 25, m);
                 f.DrawString(d.ToString("0.00"), f8b, b, new RectangleF(145, m, 20, q), sfr);
-                // The DocBottom text is drawn 15 mm below the change line. On a page that filled
-                // to near 260 mm, it can reach the 270 mm footer.
+                // The DocBottom text is drawn 15 mm below the change line, still above 260 mm.
                 m += 15;
                 f.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, m, 100, q), sfl);
             }

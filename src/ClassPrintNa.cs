@@ -112,8 +112,8 @@ namespace Comp
 
                 m += 7;
                 // The break follows the same 7 mm rows and 260 mm limit as the price report,
-                // keeping rows above the 270 mm footer.
-                if (m >= 260)
+                // keeping rows and, after the last row, the closing text above the 270 mm footer.
+                if (m >= 260 || (i == Recs.Count - 1 && m + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;

@@ -123,7 +123,7 @@ namespace Comp
 
                 // If the last record is exactly the one that fills a page, HasMorePages is still
                 // set. The next page then shows only the header and the totals.
-                if (Y >= 260)
+                if (Y >= 260 || (i == Recs.Count - 1 && Y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;

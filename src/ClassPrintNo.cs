@@ -129,7 +129,7 @@ namespace Comp
 
                 // A page whose last row is also the last record still sets HasMorePages. The next
                 // page then carries just the header and the totals.
-                if (Y >= 260)
+                if (Y >= 260 || (i == Recs.Count - 1 && Y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;

@@ -150,7 +150,7 @@ namespace Comp
 
                 // When the final row fills a page exactly, one more page is produced with only the
                 // header and the totals.
-                if (Y >= 260)
+                if (Y >= 260 || (i == structRecs.Count - 1 && Y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;
@@ -195,7 +195,7 @@ namespace Comp
 
             for (int i = 0; i < objRecs.Count; i++)
             {
-                if (objRecs[i].Comp.Name != CompName)
+                if (structRecs.Count == 0 || objRecs[i].Comp.Name != CompName)
                 {
                     structRec newRec;
 

@@ -116,7 +116,7 @@ namespace Comp
 
                 // A page filled exactly by the final record still sets HasMorePages. The extra
                 // page then holds only the header and the totals.
-                if (Y >= 260)
+                if (Y >= 260 || (i == Recs.Count - 1 && Y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;

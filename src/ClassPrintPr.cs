@@ -129,7 +129,7 @@ namespace Comp
                 y += 7;
                 // Each row takes 7 mm; once y reaches 260 the page is full. Starting at y 73 on
                 // page 1, that gives 27 rows before the break.
-                if (y >= 260)
+                if (y >= 260 || (i == Recs.Count - 1 && y + 19 >= 260))
                 {
                     // Index points past the last drawn row, so the next PrintPage call continues
                     // from the following record.

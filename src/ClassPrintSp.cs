@@ -125,7 +125,7 @@ namespace Comp
                 y += 7;
                 // At 7 mm per row the page breaks once y reaches 260, leaving room above the
                 // footer at 270.
-                if (y >= 260)
+                if (y >= 260 || (i == Recs.Count - 1 && y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;

@@ -172,7 +172,7 @@ namespace Comp
 
                 // The break check follows the subtotal, so a page may run up to 14 mm past 260 and
                 // still end above the footer at 270.
-                if (y >= 260)
+                if (y >= 260 || (i == Recs.Count - 1 && y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;

@@ -127,7 +127,7 @@ namespace Comp
 
                 y += 7;
                 // Rows are 7 mm high; reaching y 260 ends the page and saves where to resume.
-                if (y >= 260)
+                if (y >= 260 || (i == Components.Count - 1 && y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;
