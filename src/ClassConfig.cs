@@ -301,9 +301,9 @@ namespace Comp
 		//Сохранение
 		public bool Save()
 		{
-			SaveAs(_FileName);
+			bool saved = SaveAs(_FileName);
 			SetStatic();
-			return true;
+			return saved;
 		}
 
 		//Сохранение под другим именем
@@ -384,7 +384,7 @@ namespace Comp
 		{
 			if (!File.Exists(FileName)) return null;
 			XmlSerializer x = new XmlSerializer(typeof(ClassConfig));
-			TextReader    r = new StreamReader(FileName);
+			using TextReader r = new StreamReader(FileName);
 			ClassConfig a = x.Deserialize(r) as ClassConfig;
 			r.Close();
 			return a;

@@ -20,11 +20,11 @@ namespace Comp
 		public static void Encrypt(string FileName,string Info)
 		{
 			//Подготовка
-			FileStream out_fs = new FileStream(FileName, FileMode.Create);
+			using FileStream out_fs = new FileStream(FileName, FileMode.Create);
 			RijndaelManaged rm = new RijndaelManaged();
 			CryptoStream cs = new CryptoStream(out_fs, rm.CreateEncryptor(Key,IV), CryptoStreamMode.Write);
 			StreamWriter sw = new StreamWriter(cs);
-			sw.WriteLine(Info);
+			sw.Write(Info);
 			sw.Close();
 			cs.Close();
 			out_fs.Close();
@@ -34,7 +34,7 @@ namespace Comp
 		public static string Decrypt(string FileName)
 		{
 			string       s = "";
-			FileStream       fs = new FileStream(FileName, FileMode.Open);
+			using FileStream fs = new FileStream(FileName, FileMode.Open);
 			RijndaelManaged  rm = new RijndaelManaged();
 			CryptoStream     cs = new CryptoStream(fs, rm.CreateDecryptor(Key,IV),  CryptoStreamMode.Read);
 			StreamReader     sr = new StreamReader(cs);

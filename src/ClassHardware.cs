@@ -203,7 +203,7 @@ namespace Comp
                 {
                     dt = mo["ReleaseDate"].ToString();
                     // The release date is read as text.
-                    if (dt.Length > 8) dt.Substring(0, 8);
+                    if (dt.Length > 8) dt = dt.Substring(0, 8);
                 }
             }
             return dt;

@@ -87,9 +87,9 @@ namespace Comp
             if (ClassFuncKeys.CheckKey(config.FKeys, key) == enumFunction.eFuncMenuSelect)
                 if (btnSelect != null)
                     if (btnSelect.Enabled) btnSelect.PerformClick();
-            // Closing needs no button, and the return stops any further checks on a form that has
-            // been closed.
-            if (ClassFuncKeys.CheckKey(config.FKeys, key) == enumFunction.eFuncMenuClose)
+            // Closing needs no button; it runs once, at the form's own level, after the nested
+            // containers have been searched.
+            if (ClassFuncKeys.CheckKey(config.FKeys, key) == enumFunction.eFuncMenuClose && Controls.Owner == _Form)
             {
                 _Form.Close();
                 return;

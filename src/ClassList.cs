@@ -57,6 +57,7 @@ namespace Comp
         {
             _sortDirection = ListSortDirection.Ascending;
             _sortProperty = null;
+            _isSorted = false;
         }
 
         protected override void ApplySortCore(PropertyDescriptor prop, ListSortDirection direction)

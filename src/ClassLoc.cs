@@ -37,7 +37,7 @@ namespace Comp
                 if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "de") return "de";
                 if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "es") return "es";
                 if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "fr") return "fr";
-                if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "ua") return "ua";
+                if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "uk") return "ua";
                 if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "pl") return "pl";
                 if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "be") return "be";
                 if (System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "cs") return "cs";
@@ -206,7 +206,7 @@ namespace Comp
 
         private static void _Form_Load(object sender, System.EventArgs e)
         {
-            TranslateColumns(_Form);
+            TranslateColumns((Form)sender);
         }
 
         static void TranslateControls(Control container)
@@ -216,7 +216,7 @@ namespace Comp
                 #region MenuStrip
                 if (c is MenuStrip)
                 {
-                    foreach (ToolStripMenuItem item in (c as MenuStrip).Items)
+                    foreach (ToolStripMenuItem item in (c as MenuStrip).Items.OfType<ToolStripMenuItem>())
                     {
                         item.Text = S(item.Text);
 
@@ -386,6 +386,8 @@ namespace Comp
             }
             catch
             {
+                t.Close();
+                return false;
             }
             t.Close();
 

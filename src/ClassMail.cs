@@ -40,12 +40,12 @@ namespace Comp
         #region Methods   
         public bool Send(ClassMailParam param)
         {
-            SmtpClient sender = new SmtpClient(param.Server, param.Port);
+            using SmtpClient sender = new SmtpClient(param.Server, param.Port);
             sender.Timeout = 10000;
             sender.EnableSsl = param.SSL;
             sender.Credentials = new NetworkCredential(param.Login, ClassCrypt.DecryptString(param.Password));
 
-            MailMessage message = new MailMessage();
+            using MailMessage message = new MailMessage();
             message.SubjectEncoding = Encoding.UTF8;
             message.BodyEncoding = Encoding.UTF8;
             message.From = new MailAddress(param.From);

@@ -66,8 +66,7 @@ namespace Comp
 			_Node = new TreeNode();
 			_Node.Name = "s";
 			Edit(_Node, root);
-			// Count excludes the root, and the copy constructor leaves it at zero even when nodes
-			// are copied.
+			// Count excludes the root; the copy constructor counts the copied nodes.
 			_Count = 0;
 		}
 
@@ -116,6 +115,7 @@ namespace Comp
 			eNode.SelectedImageKey = node.SelectedImageKey;
 			eNode.BackColor = node.BackColor;
 			dest.Add(eNode);
+			_Count++;
 			foreach (TreeNode nodex in node.Nodes)
 			{
 				CopyNode(nodex, eNode.Nodes);

@@ -352,6 +352,10 @@ namespace Comp
 		{
 			// Перезагружаем параметры для работы с несколькими пользователями одновременно
 			Load();
+			// Cleared before the search so a grid or list from a previously loaded form is not
+			// reused.
+			pGridLoaded = null;
+			pListLoaded = null;
 			ClassForm frm = FindForm(obj);
 			if (frm == null)
 			{
@@ -394,10 +398,6 @@ namespace Comp
 			// monitor was removed, goes back to the origin.
 			if (obj.Left >= xmax) obj.Left = 0;
 			if (obj.Top >= ymax) obj.Top = 0;
-			// Cleared before the search so a grid or list from a previously loaded form is not
-			// reused.
-			pGridLoaded = null;
-			pListLoaded = null;
 			FindTables(obj.Controls);
 			// Assigned last, so pFormLoaded stays null for forms without a saved record.
 			pFormLoaded = frm;
@@ -433,8 +433,9 @@ namespace Comp
 					frm.SplitDistV = spt.SplitterDistance;
 				}
 			}
-			// pGridLoaded refers to the form loaded most recently, which may not be the form being
-			// closed.
+			// The grid of the form being closed, not of the form loaded most recently.
+			pGridLoaded = null;
+			FindTables(obj.Controls);
 			if (pGridLoaded!=null)
 			{
 				frm.HeadersSize = pGridLoaded.ColumnHeadersHeight;

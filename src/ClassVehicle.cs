@@ -144,9 +144,8 @@ namespace Comp
 				// The global setting decides whether the parent name is prefixed. Example: parent
 				// "Camry" and name "Engine" give "Camry / Engine".
 				if (!ClassConfig.glFullNameVehicle) return _Name;
-				// A null ParentName is not equal to the empty string, so a null parent name still
-				// reaches the concatenation.
-				if (_ParentName == "") return _Name;
+				// A parent name that was never set (null) counts as empty.
+				if (string.IsNullOrEmpty(_ParentName)) return _Name;
 				return _ParentName + " / " + _Name;
 			}
 		}

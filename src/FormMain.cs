@@ -373,8 +373,10 @@ public class FormMain : Form
                     FormPathDB formPathDB = new FormPathDB(config);
                     if (formPathDB.ShowDialog() == DialogResult.OK)
                     {
-                        config.Save();
-                        MessageBox.Show("Путь к файлу базы данных изменен.\r\nПриложение будет автоматически закрыто.\r\nДля принятия изменений перезапустите приложение.", "Подключение к базе данных", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        if (!config.Save())
+                            MessageBox.Show("Не удалось записать параметры в файл настроек", "Подключение к базе данных", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                        else
+                            MessageBox.Show("Путь к файлу базы данных изменен.\r\nПриложение будет автоматически закрыто.\r\nДля принятия изменений перезапустите приложение.", "Подключение к базе данных", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                     FlagClose = true;
                     Close();
@@ -649,8 +651,10 @@ public class FormMain : Form
         {
             return;
         }
-        config.Save();
-        MessageBox.Show(ClassLoc.S("Параметры подключения к базе данных изменены") + Environment.NewLine + ClassLoc.S("Приложение будет автоматически закрыто") + Environment.NewLine + ClassLoc.S("Для принятия изменений перезапустите приложение"), ClassLoc.S("Подключение к базе данных"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        if (!config.Save())
+            MessageBox.Show("Не удалось записать параметры в файл настроек", "Подключение к базе данных", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        else
+            MessageBox.Show(ClassLoc.S("Параметры подключения к базе данных изменены") + Environment.NewLine + ClassLoc.S("Приложение будет автоматически закрыто") + Environment.NewLine + ClassLoc.S("Для принятия изменений перезапустите приложение"), ClassLoc.S("Подключение к базе данных"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         FlagClose = true;
         Close();
     }

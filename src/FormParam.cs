@@ -130,7 +130,7 @@ namespace Comp
 			m.Subject = txtSubject.Text;
 			m.Body = txtBody.Text;
 			foreach (KeyValuePair<enumFunction, Keys> k in NewKeys) ClassFuncKeys.SetKey(Config.FKeys, k.Key, k.Value);
-			Config.Save();
+			if (!Config.Save()) MessageBox.Show("Не удалось записать параметры в файл настроек", "Параметры", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			DialogResult = DialogResult.OK;
 			Close();
 		}

@@ -65,6 +65,51 @@ namespace Comp.Tests
             Assert.Equal("secret", ClassCrypt.DecryptString(loaded.pMail.Password));
             Assert.Equal((int)(Keys.Alt | Keys.N), loaded.FKeys.MenuAdd);
             Assert.Equal((int)Keys.Escape, loaded.FKeys.MenuClose);
+            // A file that cannot be written is reported.
+            typeof(ClassConfig).GetField("_FileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(loaded, "/nonexistent/Parts.xml");
+            Assert.False(loaded.Save());
+        }
+
+        /// <summary>A Ukrainian system gets the Ukrainian texts; each translated form gets its own
+        /// columns translated, and a menu may hold separators.</summary>
+        [Fact]
+        public void LanguageFollowsCultureAndTranslatesEachForm()
+        {
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("uk-UA");
+            Assert.Equal("ua", ClassLoc.Lang);
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+
+            ClassLoc.CDictionary dict = (ClassLoc.CDictionary)typeof(ClassLoc).GetField("Dictionary", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            dict.Rows.Add(new ClassLoc.Row { RU = "Имя", EN = "Name" });
+            ClassUI.UI.Lang = 1;
+            Func<Form> make = () =>
+            {
+                Form f = new Form();
+                DataGridView grid = new DataGridView();
+                grid.Columns.Add("colName", "Имя");
+                MenuStrip menu = new MenuStrip();
+                menu.Items.Add(new ToolStripSeparator());
+                f.Controls.Add(grid);
+                f.Controls.Add(menu);
+                ClassLoc.Translate(f);
+                return f;
+            };
+            try
+            {
+                Form first = make(), second = make();
+                first.Show();
+                second.Show();
+                Assert.Equal("Name", first.Controls.OfType<DataGridView>().Single().Columns[0].HeaderText);
+                Assert.Equal("Name", second.Controls.OfType<DataGridView>().Single().Columns[0].HeaderText);
+                first.Close();
+                second.Close();
+            }
+            finally
+            {
+                ClassUI.UI.Lang = 0;
+                dict.Rows.RemoveAt(dict.Rows.Count - 1);
+            }
         }
 
         [Fact]
@@ -80,9 +125,12 @@ namespace Comp.Tests
                 opened = true;
                 card.Close();
             };
+            int closing = 0;
             using (Form owner = new Form { Name = "FormMain" })
             {
                 FormComponents f = new FormComponents(db, FormMain.Conf);
+                // The first close is cancelled, as a form asking to keep unsaved lines would.
+                f.FormClosing += (s, e) => e.Cancel = ++closing == 1;
                 f.Show(owner);
                 TreeView tree = F<TreeView>(f, "tree");
                 tree.SelectedNode = tree.Nodes[0].Nodes[0];
@@ -90,6 +138,8 @@ namespace Comp.Tests
                 Press(f, Keys.Alt | Keys.A);
                 t.Stop();
                 Assert.True(opened);
+                Press(f, Keys.Escape);
+                Assert.Equal(1, closing);
                 Press(f, Keys.Escape);
                 Assert.True(f.IsDisposed);
             }
