@@ -1101,11 +1101,11 @@ namespace Comp
 		{
 			if (Connection.State != ConnectionState.Open) return false;
 
-			string sql = "SELECT Component.*, Manufact.Name, [Unit.Symbol], Store.Name FROM Component, Manufact, Unit, Store, Component LEFT JOIN Manufact ON (Component.Manufact = Manufact.ID), Component LEFT JOIN Unit ON (Component.Unit = Unit.ID), Component LEFT JOIN Store ON (Component.Store = Store.ID)";
-			if (Filter.IsName) sql += " WHERE [Component.Name] LIKE @CompName";
-			if (Filter.IsGroup) sql += " WHERE [Group] = " + Filter.GroupID;
-			if (Filter.IsNameOrVendorCode) sql += " WHERE [Component.Name] LIKE @NameOr OR [VendorCode] LIKE @VendorCode";
-			if (Filter.Manufact != null) sql += " WHERE [Component.Manufact] = " + Filter.Manufact.ID;
+			string sql = "SELECT Component.*, Manufact.Name, [Unit.Symbol], Store.Name FROM Component, Manufact, Unit, Store, Component LEFT JOIN Manufact ON (Component.Manufact = Manufact.ID), Component LEFT JOIN Unit ON (Component.Unit = Unit.ID), Component LEFT JOIN Store ON (Component.Store = Store.ID) WHERE 1 = 1";
+			if (Filter.IsName) sql += " AND [Component.Name] LIKE @CompName";
+			if (Filter.IsGroup) sql += " AND [Group] = " + Filter.GroupID;
+			if (Filter.IsNameOrVendorCode) sql += " AND ([Component.Name] LIKE @NameOr OR [VendorCode] LIKE @VendorCode)";
+			if (Filter.Manufact != null) sql += " AND [Component.Manufact] = " + Filter.Manufact.ID;
 			switch (Filter.OrderBy)
 			{
 				case ClassFilter.enumOrder.Name: sql += " ORDER BY [Component.Name]"; break;
@@ -1647,7 +1647,7 @@ namespace Comp
 			Transaction = Connection.BeginTransaction();
 			ClassFilterRec Filter = new ClassFilterRec();
 			Filter.DocID = DocID;
-			if (!RecsDel(Filter)) return false;
+			if (!RecsDel(Filter)) { Transaction.Rollback(); return false; }
 
 			// Удаляем запись
 			OleDbCommand Command = new OleDbCommand("DELETE FROM Doc WHERE [ID] = @ID", Connection);
@@ -1945,7 +1945,7 @@ namespace Comp
 			if (Filter.DocID != 0) Command.Parameters.AddWithValue("@Doc", Filter.DocID);
 			if (Filter.CompID != 0) Command.Parameters.AddWithValue("@Comp", Filter.CompID);
 
-			try { Command.ExecuteNonQuery(); } catch { Transaction.Rollback(); return false; }
+			try { Command.ExecuteNonQuery(); } catch { return false; }
 
 			return true;
 		}
@@ -1971,7 +1971,7 @@ namespace Comp
 			if (ds.Tables[0].Rows.Count == 0) return false;
 			DataRow row = ds.Tables[0].Rows[0];
 			obj.Price = (float)row["Price"];
-			obj.Comp.ProviderName = (string)row["Name"];
+			if (!row.IsNull("Name")) obj.Comp.ProviderName = (string)row["Name"];
 			return true;
 		}
 
@@ -2196,7 +2196,6 @@ namespace Comp
 			}
 			catch
 			{
-				Transaction.Rollback();
 				return false;
 			}
 
@@ -2283,7 +2282,7 @@ namespace Comp
 			Command.Transaction = Transaction;
 			Command.Parameters.AddWithValue("@ID", StockID);
 			object res = Command.ExecuteScalar();
-			if (res == DBNull.Value) return false;
+			if (res == null || res == DBNull.Value || Convert.ToInt32(res) < SubNum) return false;
 
 			bool Result;
 			if (Convert.ToInt32(res) > SubNum)

@@ -1075,13 +1075,11 @@ namespace Comp.Classes {
 		public override bool ComponentsLoad(ClassFilter Filter, BindingList<ClassComponent> Components) {
 			if (this.Connection.State != ConnectionState.Open) return false;
 
-			string sql = "SELECT x.*, Manufact.Name AS m_name, Unit.Symbol AS u_sym, Store.Name AS s_name FROM Component AS x LEFT JOIN Manufact ON (x.Manufact = Manufact.ID) LEFT JOIN Unit ON (x.Unit = Unit.ID) LEFT JOIN Store ON (x.Store = Store.ID)";
-			// The filter flags are expected to be used one at a time, since each adds its own
-			// WHERE.
-			if (Filter.IsName) sql += " WHERE x.Name LIKE '%' + @CompName + '%'";
-			if (Filter.IsGroup) sql += " WHERE [Group] = " + Filter.GroupID.ToString();
-			if (Filter.IsNameOrVendorCode) sql += " WHERE x.Name LIKE '%' + @CompName + '%' OR [VendorCode] LIKE '%' + @CompName + '%'";
-			if (Filter.Manufact != null) sql += " WHERE x.Manufact = " + Filter.Manufact.ID.ToString();
+			string sql = "SELECT x.*, Manufact.Name AS m_name, Unit.Symbol AS u_sym, Store.Name AS s_name FROM Component AS x LEFT JOIN Manufact ON (x.Manufact = Manufact.ID) LEFT JOIN Unit ON (x.Unit = Unit.ID) LEFT JOIN Store ON (x.Store = Store.ID) WHERE 1 = 1";
+			if (Filter.IsName) sql += " AND x.Name LIKE '%' + @CompName + '%'";
+			if (Filter.IsGroup) sql += " AND [Group] = " + Filter.GroupID.ToString();
+			if (Filter.IsNameOrVendorCode) sql += " AND (x.Name LIKE '%' + @CompName + '%' OR [VendorCode] LIKE '%' + @CompName + '%')";
+			if (Filter.Manufact != null) sql += " AND x.Manufact = " + Filter.Manufact.ID.ToString();
 			switch (Filter.OrderBy) {
 				case ClassFilter.enumOrder.Name:
 					sql += " ORDER BY x.Name";
@@ -1815,7 +1813,10 @@ namespace Comp.Classes {
 
 			ClassFilterRec Filter = new ClassFilterRec();
 			Filter.DocID = DocID;
-			if (!this.RecsDel(Filter)) return false;
+			if (!this.RecsDel(Filter)) {
+				this.Transaction.Rollback();
+				return false;
+			}
 
 			SqlCommand cmd = new SqlCommand("DELETE FROM Doc WHERE [ID] = @ID", this.Connection);
 			cmd.Transaction = this.Transaction;
@@ -2143,7 +2144,6 @@ namespace Comp.Classes {
 				cmd.ExecuteNonQuery();
 			}
 			catch (Exception e) {
-				this.Transaction.Rollback();
 				return false;
 			}
 
@@ -2172,7 +2172,7 @@ namespace Comp.Classes {
 
 			DataRow dr = ds.Tables[0].Rows[0];
 			obj.Price = System.Convert.ToSingle(dr["Price"]);
-			obj.Comp.ProviderName = (string)dr["Name"];
+			if (!dr.IsNull("Name")) obj.Comp.ProviderName = (string)dr["Name"];
 			return true;
 		}
 
@@ -2391,7 +2391,7 @@ namespace Comp.Classes {
 		}
 
 		/// <summary>
-		/// Runs in the current transaction. On failure it rolls that transaction back itself.
+		/// Runs in the current transaction. On failure the caller rolls that transaction back.
 		/// </summary>
 		private bool StockInsert(int StoreID, int CompID, int Num, float Price) {
 			SqlCommand cmd = new SqlCommand("INSERT INTO Stock ([Store], [Comp], [Num], [Price]) VALUES (@Store, @Comp, @Num, @Price)", this.Connection);
@@ -2405,7 +2405,6 @@ namespace Comp.Classes {
 				cmd.ExecuteNonQuery();
 			}
 			catch (Exception e) {
-				this.Transaction.Rollback();
 				return false;
 			}
 
@@ -2480,9 +2479,9 @@ namespace Comp.Classes {
 		}
 
 		/// <summary>
-		/// Stock on hand greater than SubNum is reduced. Equal or smaller stock deletes the row, so
-		/// quantities never go below zero. Example: 5 on hand, issue 3, leaves 2. Issue 5 or more
-		/// and the row is removed.
+		/// Stock on hand greater than SubNum is reduced and equal stock deletes the row. Smaller
+		/// stock, or no row, fails. Example: 5 on hand, issue 3, leaves 2. Issue 5 and the row is
+		/// removed; issue 6 and nothing changes.
 		/// </summary>
 		private bool StockSub(int StockID, int SubNum) {
 			SqlCommand cmd = new SqlCommand("SELECT [Num] FROM Stock WHERE [ID] = @ID", this.Connection);
@@ -2490,7 +2489,7 @@ namespace Comp.Classes {
 			cmd.Parameters.AddWithValue("@ID", StockID);
 			object o = cmd.ExecuteScalar();
 
-			if (o == DBNull.Value) return false;
+			if (o == null || o == DBNull.Value || System.Convert.ToInt32(o) < SubNum) return false;
 			bool res = false;
 			if (System.Convert.ToInt32(o) > SubNum) res = this.StockUpdate(StockID, false, SubNum, 0);
 			else res = this.StockDelete(StockID);

@@ -68,6 +68,9 @@ namespace Comp.Tests
             ClassRec rec = new ClassRec { Comp = new ClassComponentEx(a) };
             Assert.True(db.RecLastLoad(a.ID, p, rec));
             Assert.Equal(10, rec.Price);
+            // The last receipt has no provider: "any provider" (0) still gives its price.
+            Receive(db, s, 0, (a, 1));
+            Assert.True(db.RecLastLoad(a.ID, 0, rec));
         }
 
         /// <summary>FormInputs' save: a line records the section it went into, and the card keeps its priority section.</summary>
@@ -105,6 +108,66 @@ namespace Comp.Tests
             Assert.True(db.StockMove(s2, Stock(db, a).Single(), 2));
             Assert.Equal(3, db.StockCount(s1));
             Assert.Equal(2, db.StockCount(s2));
+        }
+
+        /// <summary>Moving more than the row holds, or writing off a part without a stock row (StockID 0), fails and changes nothing.</summary>
+        [Theory, InlineData(0), InlineData(1)]
+        public void TakingMoreThanStockFails(int dbms)
+        {
+            ClassDB db = TestDb.Open(dbms);
+            int s1 = db.StoreAdd(new ClassStore { Name = "A" }), s2 = db.StoreAdd(new ClassStore { Name = "B" });
+            ClassComponent a = Part(db, "A"), b = Part(db, "B");
+            Receive(db, s1, 0, (a, 5));
+            Assert.False(db.StockMove(s2, Stock(db, a).Single(), 6));
+            Assert.Equal(5, db.StockCount());
+            BindingList<ClassComponentEx> all = new BindingList<ClassComponentEx>();
+            db.StocksLoadAllComps(all);
+            ClassDoc doc = new ClassDoc { Kind = ClassDoc.enumKind.Output, DocN = "1" };
+            Assert.False(db.DocAddFull(doc, new BindingList<ClassRec> { new ClassRec { Comp = all.Single(x => x.ID == b.ID), Num = 1 } }));
+            Assert.Equal(1, db.DocsCount());
+        }
+
+        /// <summary>When the new section's stock row cannot be written, the move fails and the source keeps its stock.</summary>
+        [Theory, InlineData(0), InlineData(1)]
+        public void MoveFailsWholeWhenStockInsertFails(int dbms)
+        {
+            ClassDB db = TestDb.Open(dbms);
+            int s1 = db.StoreAdd(new ClassStore { Name = "A" }), s2 = db.StoreAdd(new ClassStore { Name = "B" });
+            ClassComponent a = Part(db, "A");
+            Receive(db, s1, 0, (a, 5));
+            TestDb.Refuse("INSERT ON Stock");
+            Assert.False(db.StockMove(s2, Stock(db, a).Single(), 2));
+            Assert.Equal(5, db.StockCount(s1));
+        }
+
+        /// <summary>FormComponents' search by name or vendor code among one manufacturer's parts.</summary>
+        [Theory, InlineData(0), InlineData(1)]
+        public void CatalogueFilteredByNameAndManufacturer(int dbms)
+        {
+            ClassDB db = TestDb.Open(dbms);
+            Part(db, "Фильтр масляный");
+            ClassManufacturer m = new ClassManufacturer { Name = "Mann" };
+            m.ID = db.ManufacturerAdd(m);
+            db.ComponentAdd(new ClassComponent { Group = 1, Name = "Фильтр воздушный", ManufacturerID = m.ID });
+            foreach (ClassFilter f in new[] { new ClassFilter { IsName = true }, new ClassFilter { IsNameOrVendorCode = true } })
+            {
+                f.CompName = "фильтр";
+                f.Manufact = m;
+                ClassList<ClassComponent> list = new ClassList<ClassComponent>();
+                Assert.True(db.ComponentsLoad(f, list));
+                Assert.Equal("Фильтр воздушный", list.Single().Name);
+            }
+        }
+
+        /// <summary>FormComponents' delete outside a transaction: records that cannot be deleted are reported as a failure.</summary>
+        [Theory, InlineData(0), InlineData(1)]
+        public void PartRecordsThatCannotGoFailTheDelete(int dbms)
+        {
+            ClassDB db = TestDb.Open(dbms);
+            ClassComponent a = Part(db, "A");
+            Receive(db, db.StoreAdd(new ClassStore { Name = "A" }), 0, (a, 1));
+            TestDb.Refuse("DELETE ON Rec");
+            Assert.False(db.RecsDel(new ClassFilterRec { CompID = a.ID }));
         }
 
         /// <summary>A write-off as FormOutput saves it, then its MinCalc check for the order.</summary>

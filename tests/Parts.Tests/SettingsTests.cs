@@ -166,6 +166,16 @@ namespace Comp.Tests
             Assert.Equal(expected, labels.Select(l => F<Label>(f, l).Text));
         }
 
+        /// <summary>When the records cannot be deleted, deleting all documents fails and keeps them.</summary>
+        [Theory, InlineData(0), InlineData(1)]
+        public void DocsDeleteFailsWholeWhenRecordsStay(int dbms)
+        {
+            ClassDB db = Seeded(dbms);
+            TestDb.Refuse("DELETE ON Rec");
+            Assert.False(db.DocsDel());
+            Assert.Equal(1, db.DocsCount());
+        }
+
         [Fact]
         public void EachFunctionHasItsOwnDefaultKeyAndCanBeSet()
         {

@@ -67,5 +67,15 @@ namespace Comp.Tests
             db.LoadData();
             return db;
         }
+
+        /// <summary>Makes the open test database refuse a change, as a failing engine would: what is e.g. "INSERT ON Stock".</summary>
+        public static void Refuse(string what)
+        {
+            using (SqliteConnection c = new SqliteConnection("Data Source=" + Path.ChangeExtension(FormMain.Conf.PathDB, FormMain.Conf.DBMS == 1 ? ".mdf" : ".mdb")))
+            {
+                c.Open();
+                new SqliteCommand("CREATE TRIGGER refused BEFORE " + what + " BEGIN SELECT RAISE(ABORT, 'refused'); END", c).ExecuteNonQuery();
+            }
+        }
     }
 }
