@@ -184,6 +184,13 @@ namespace Comp
 
         private void grid_CurrentCellChanged(object sender, EventArgs e)
         {
+            // Row actions go off when no row is current, e.g. once the last part of the list is
+            // deleted or moved away.
+            toolAddOld.Enabled = false;
+            toolSave.Enabled = false;
+            toolMove.Enabled = false;
+            toolDel.Enabled = false;
+            toolSelect.Enabled = false;
             if (grid.DataSource == null) return;
             if (grid.CurrentRow == null) return;
             toolAddOld.Enabled = true;
@@ -213,8 +220,10 @@ namespace Comp
 
         private void Add(ClassComponent obj)
         {
-            FormComponent frm = new FormComponent(DB, Config, obj, tree.SelectedNode.Text);
-            if (frm.ShowDialog(this) != DialogResult.OK) return;
+            using (FormComponent frm = new FormComponent(DB, Config, obj, tree.SelectedNode.Text))
+            {
+                if (frm.ShowDialog(this) != DialogResult.OK) return;
+            }
             // Reloads only the current group, without subgroups or the manufacturer filter. Both
             // counters change because the catalogue total grew.
             ClassFilter objFilter = new ClassFilter();
@@ -233,8 +242,10 @@ namespace Comp
         private void toolSave_Click(object sender, EventArgs e)
         {
             ClassComponent obj = (ClassComponent)grid.CurrentRow.DataBoundItem;
-            FormComponent frm = new FormComponent(DB, Config, obj, tree.SelectedNode.Text);
-            if (frm.ShowDialog(this) != DialogResult.OK) return;
+            using (FormComponent frm = new FormComponent(DB, Config, obj, tree.SelectedNode.Text))
+            {
+                if (frm.ShowDialog(this) != DialogResult.OK) return;
+            }
             // The dialog edits the bound object in place, so a repaint is enough and no reload is
             // needed.
             grid.Invalidate();
@@ -243,10 +254,13 @@ namespace Comp
         private void toolMove_Click(object sender, EventArgs e)
         {
             // Выбираем новую категорию
-            FormTree frm = new FormTree(tree, "Выбор новой категории");
-            frm.ShowDialog(this);
-            if (frm.DialogResult != DialogResult.OK) return;
-            int newID = frm.SelectedID;
+            int newID;
+            using (FormTree frm = new FormTree(tree, "Выбор новой категории"))
+            {
+                frm.ShowDialog(this);
+                if (frm.DialogResult != DialogResult.OK) return;
+                newID = frm.SelectedID;
+            }
             // Group 0 is the root and cannot hold a moved part.
             if (newID == 0) return;
             ClassComponent obj = (ClassComponent)grid.CurrentRow.DataBoundItem;
@@ -361,16 +375,18 @@ namespace Comp
 
         private void toolFilter_Click(object sender, EventArgs e)
         {
-            FormManufact frm = new FormManufact(DB);
-            // Cancelling clears the manufacturer but does not reload the table.
-            if (frm.ShowDialog(this) != DialogResult.OK) {
-                toolManufact.Text = "<Все производители>";
-                _Filter.Manufact = null;
-                return;
+            using (FormManufact frm = new FormManufact(DB))
+            {
+                // Cancelling clears the manufacturer but does not reload the table.
+                if (frm.ShowDialog(this) != DialogResult.OK) {
+                    toolManufact.Text = "<Все производители>";
+                    _Filter.Manufact = null;
+                    return;
+                }
+                toolManufact.Text = "<" + frm.SelectedManufact.Name + ">";
+                // _Filter carries only the manufacturer. The current group is not set on it.
+                _Filter.Manufact = frm.SelectedManufact;
             }
-            toolManufact.Text = "<" + frm.SelectedManufact.Name + ">";
-            // _Filter carries only the manufacturer. The current group is not set on it.
-            _Filter.Manufact = frm.SelectedManufact;
             _Components.Clear();
             DB.ComponentsLoad(_Filter, _Components);
             grid.DataSource = _Components;

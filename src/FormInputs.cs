@@ -119,7 +119,7 @@ namespace Comp
 			f.ShowDialog(this);
 			if (f.SelectedComponent == null) return;
 			ClassRec objRec = new ClassRec();
-			objRec.SN = Recs.Count + 1;
+			objRec.SN = Recs.Count == 0 ? 1 : Recs.Max(r => r.SN) + 1;
 			objRec.Comp = new ClassComponentEx(f.SelectedComponent);
 			objRec.Num = 1;
 			// The last price of this part from the chosen provider, when there was one.

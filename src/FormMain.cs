@@ -365,6 +365,11 @@ public class FormMain : Form
                         db = new Classes.ClassDB_SQL();
                         break;
                 }
+                // The new instance takes the repair-object caption that Load gave the earlier one.
+                if (ClassU.Product)
+                {
+                    db.Vehicles.Node.Text = ClassU.ProductText;
+                }
                 // When the database cannot be opened, a new path is saved but only takes effect on
                 // the next start. The program closes whether or not a path was chosen.
                 if (!db.Open())

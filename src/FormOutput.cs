@@ -128,20 +128,24 @@ namespace Comp
         private void toolAdd_Click(object sender, EventArgs e)
         {
             ClassRec objRec = new ClassRec();
-            // The number is one past the rows shown now. For example, 3 rows give 4.
-            objRec.SN = (grid.Rows.Count + 1);
+            // The number is one past the highest in the list. For example, rows 2 and 3 give 4.
+            objRec.SN = Recs.Count == 0 ? 1 : Recs.Max(r => r.SN) + 1;
             // Выбор запчасти
-            FormStock f = new FormStock(DB, Config);
-            f.ShowDialog(this);
-            if (f.SelectedObj == null) return;
-            objRec.Comp = f.SelectedObj;
+            using (FormStock f = new FormStock(DB, Config))
+            {
+                f.ShowDialog(this);
+                if (f.SelectedObj == null) return;
+                objRec.Comp = f.SelectedObj;
+            }
             // Ввод количества (уточнение количества, расчет цены)
-            FormCountEx ff = new FormCountEx(DB, objRec.Comp);
-            // Cancelling here discards the record, so no row is added.
-            if (ff.ShowDialog(this) != DialogResult.OK) return;
-            objRec.Num = ff.Num;
-            objRec.Defect = ff.Defect;
-            objRec.Action = ff.Action;
+            using (FormCountEx ff = new FormCountEx(DB, objRec.Comp))
+            {
+                // Cancelling here discards the record, so no row is added.
+                if (ff.ShowDialog(this) != DialogResult.OK) return;
+                objRec.Num = ff.Num;
+                objRec.Defect = ff.Defect;
+                objRec.Action = ff.Action;
+            }
             // Проверка
             int t = 0;
             // The total already in the list for this stock row plus the new quantity must not

@@ -461,7 +461,7 @@ namespace Comp
             int id = Form.SelectedStore.ID;
 
             // поверка выбранной секции склада
-            if (id == _Filter.StoreID)
+            if (id == moveObj.Store.ID)
             {
                 MessageBox.Show(
                    "Выбранная секция склада совпадает с текущей",
@@ -598,13 +598,14 @@ namespace Comp
         /// <param name="CompName"></param>
         private void SelectRow(string CompName)
         {
-            // Rows are matched by displayed name, and the first row with that name is selected.
+            // Rows are matched by displayed name, and the first row with that name becomes the
+            // current row, so select, move and photo act on it.
             for (int i = 0; i < grid.RowCount; i++)
             {
                 if (grid.Rows[i].Cells["Name"].Value.ToString() ==
                     CompName)
                 {
-                    grid.Rows[i].Selected = true;
+                    grid.CurrentCell = grid.Rows[i].Cells["Name"];
                     break;
                 }
             }

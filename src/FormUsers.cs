@@ -105,19 +105,21 @@ namespace Comp
             ClassUser fEl = new ClassUser();
             fEl.Name = "Новый пользователь";
             fEl.Grants = 255;
-            FormUser fForm = new FormUser(DB, fEl);
-            // The new user goes into the tree only when the dialog returns OK. The count is reread
-            // from DB.Users, not from the tree.
-            if (fForm.ShowDialog(this) == DialogResult.OK)
+            using (FormUser fForm = new FormUser(DB, fEl))
             {
-                TreeNode fNode = new TreeNode();
-                fNode.Name = "u" + fEl.ID.ToString();
-                fNode.Text = fEl.Name;
-                fNode.Tag = fEl;
-                fNode.ImageKey = "user";
-                fNode.SelectedImageKey = "user";
-                tree.Nodes[0].Nodes.Add(fNode);
-                statusCount.Text = DB.Users.Count.ToString();
+                // The new user goes into the tree only when the dialog returns OK. The count is
+                // reread from DB.Users, not from the tree.
+                if (fForm.ShowDialog(this) == DialogResult.OK)
+                {
+                    TreeNode fNode = new TreeNode();
+                    fNode.Name = "u" + fEl.ID.ToString();
+                    fNode.Text = fEl.Name;
+                    fNode.Tag = fEl;
+                    fNode.ImageKey = "user";
+                    fNode.SelectedImageKey = "user";
+                    tree.Nodes[0].Nodes.Add(fNode);
+                    statusCount.Text = DB.Users.Count.ToString();
+                }
             }
         }
 
@@ -127,10 +129,12 @@ namespace Comp
             ClassUser fEl = (ClassUser)curNode.Tag;
             // FormUser works on the same ClassUser instance held in Tag, so only the node text
             // needs refreshing.
-            FormUser fForm = new FormUser(DB, fEl);
-            if (fForm.ShowDialog(this) == DialogResult.OK)
+            using (FormUser fForm = new FormUser(DB, fEl))
             {
-                curNode.Text = fEl.Name;
+                if (fForm.ShowDialog(this) == DialogResult.OK)
+                {
+                    curNode.Text = fEl.Name;
+                }
             }
         }
 
@@ -157,9 +161,11 @@ namespace Comp
         /// <param name="e"></param>
         private void toolSet_Click(object sender, EventArgs e)
         {
-            FormAuth fForm = new FormAuth(DB);
-            if (fForm.ShowDialog(this) != DialogResult.OK)
-                return;
+            using (FormAuth fForm = new FormAuth(DB))
+            {
+                if (fForm.ShowDialog(this) != DialogResult.OK)
+                    return;
+            }
             // The chosen mode is applied only at the next program start, not to the running
             // session.
             MessageBox.Show("Режим авторизации вступит в силу при следующем запуске программы", "Режим авторизации", MessageBoxButtons.OK, MessageBoxIcon.Information);

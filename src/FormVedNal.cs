@@ -106,31 +106,37 @@ namespace Comp
         {
             if (rbComp.Checked)
             {
-                FormComponents f = new FormComponents(DB, Config);
-                // A cancelled dialog or an empty pick returns before the toolbar is enabled. The
-                // earlier text and object stay as they were.
-                if (f.ShowDialog(this) != DialogResult.OK) return;
-                if (f.SelectedComponent == null) return;
-                txtObject.Text = f.SelectedComponent.Name;
-                objComp = f.SelectedComponent;
+                using (FormComponents f = new FormComponents(DB, Config))
+                {
+                    // A cancelled dialog or an empty pick returns before the toolbar is enabled.
+                    // The earlier text and object stay as they were.
+                    if (f.ShowDialog(this) != DialogResult.OK) return;
+                    if (f.SelectedComponent == null) return;
+                    txtObject.Text = f.SelectedComponent.Name;
+                    objComp = f.SelectedComponent;
+                }
             }
 
             if (rbGroup.Checked)
             {
-                FormGroup f = new FormGroup(DB);
-                if (f.ShowDialog(this) != DialogResult.OK) return;
-                if (f.SelectedGroup == null) return;
-                txtObject.Text = f.SelectedGroup.Name;
-                objGroup = f.SelectedGroup;
+                using (FormGroup f = new FormGroup(DB))
+                {
+                    if (f.ShowDialog(this) != DialogResult.OK) return;
+                    if (f.SelectedGroup == null) return;
+                    txtObject.Text = f.SelectedGroup.Name;
+                    objGroup = f.SelectedGroup;
+                }
             }
 
             if (rbStore.Checked)
             {
-                FormStore f = new FormStore(DB);
-                if (f.ShowDialog(this) != DialogResult.OK) return;
-                if (f.SelectedStore == null) return;
-                txtObject.Text = f.SelectedStore.Name;
-                objStore = f.SelectedStore;
+                using (FormStore f = new FormStore(DB))
+                {
+                    if (f.ShowDialog(this) != DialogResult.OK) return;
+                    if (f.SelectedStore == null) return;
+                    txtObject.Text = f.SelectedStore.Name;
+                    objStore = f.SelectedStore;
+                }
             }
 
             // This is reached after a successful pick. It can also be reached when no picker mode

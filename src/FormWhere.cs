@@ -58,10 +58,12 @@ namespace Comp
 
         /// <summary>
         /// Returns the row's storage section, not the part. StoreID stays 0 if the dialog closes
-        /// without a selection.
+        /// without a selection; with no current row the button does nothing.
         /// </summary>
         private void toolSelect_Click(object sender, EventArgs e)
         {
+            if (grid.CurrentRow == null)
+                return;
             DialogResult = DialogResult.OK;
             ClassComponentEx curComp = (ClassComponentEx)grid.CurrentRow.DataBoundItem;
             _StoreID = curComp.Store.ID;

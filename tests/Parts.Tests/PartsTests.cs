@@ -176,5 +176,67 @@ namespace Comp.Tests
                 Assert.Equal(new[] { "A", "B" }, rows.Select(r => r.StoreName).OrderBy(n => n));
             }
         }
+
+        /// <summary>The stock window's find makes the found row current: move and select take that part.</summary>
+        [Fact]
+        public void StockFindMakesThePartCurrent()
+        {
+            ClassDB db = TestDb.Open();
+            Receive(db, db.StoreAdd(new ClassStore { Name = "A" }), 0, (Part(db, "A"), 1), (Part(db, "B"), 2));
+            BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
+            using (Form owner = new Form())
+            using (FormStock f = new FormStock(db, FormMain.Conf))
+            {
+                owner.Show();
+                f.Show(owner);
+                string last = ((IList<ClassComponentEx>)typeof(FormStock).GetField("Stocks", bf).GetValue(f)).Last().Name;
+                typeof(FormStock).GetMethod("SelectRow", bf).Invoke(f, new object[] { last });
+                Assert.Equal(last, ((ClassComponentEx)typeof(FormStock).GetField("moveObj", bf).GetValue(f)).Name);
+                typeof(FormStock).GetMethod("toolSelect_Click", bf).Invoke(f, new object[] { null, null });
+                Assert.Equal(last, f.SelectedObj.Name);
+            }
+        }
+
+        [Fact]
+        public void WhereSelectWithNoRowsChoosesNothing()
+        {
+            TestDb.Open();
+            using (FormWhere f = new FormWhere(new BindingList<ClassComponentEx>()))
+            {
+                f.Show();
+                typeof(FormWhere).GetMethod("toolSelect_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, null });
+                Assert.NotEqual(DialogResult.OK, f.DialogResult);
+                Assert.Equal(0, f.StoreID);
+            }
+        }
+
+        /// <summary>Once the catalogue's last listed part is deleted no row is current, so the row actions go off.</summary>
+        [Fact]
+        public void CatalogueRowActionsOffAfterTheLastPartIsDeleted()
+        {
+            ClassDB db = TestDb.Open();
+            db.GroupAdd(new ClassGroup { Name = "G", Description = "" });
+            db.GroupsLoad();
+            Part(db, "A");
+            BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
+            // Answers Yes to the delete's confirmation.
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += (s, e) => { foreach (Form m in Application.OpenForms.Cast<Form>().Where(m => m.Modal).ToList()) m.DialogResult = DialogResult.Yes; };
+            using (Form owner = new Form())
+            using (FormComponents f = new FormComponents(db, FormMain.Conf))
+            {
+                owner.Show();
+                f.Show(owner);
+                ((TreeView)typeof(FormComponents).GetField("tree", bf).GetValue(f)).SelectedNode = db.Groups.Node.Nodes[0];
+                DataGridView grid = (DataGridView)typeof(FormComponents).GetField("grid", bf).GetValue(f);
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                ToolStripItem del = (ToolStripItem)typeof(FormComponents).GetField("toolDel", bf).GetValue(f);
+                t.Start();
+                del.PerformClick();
+                t.Stop();
+                Assert.Equal(0, grid.RowCount);
+                Assert.False(del.Enabled);
+            }
+        }
     }
 }
