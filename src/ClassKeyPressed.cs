@@ -32,13 +32,15 @@ namespace Comp
             // decides which form they point to.
             _Form = (Form)sender;
             key = e.KeyData;
-            FindControls(((Form)sender).Controls);
+            // The key goes down as an argument: a dialog opened by a button below takes keys of
+            // its own, and they must not reach this form's buttons when it closes.
+            FindControls(((Form)sender).Controls, key);
         }
 
         /// <summary>
         /// Поиск выполняемых функций
         /// </summary>
-        private static void FindControls(Control.ControlCollection Controls)
+        private static void FindControls(Control.ControlCollection Controls, Keys key)
         {
             ToolStripItem btnView = null;
             ToolStripItem btnAdd = null;
@@ -70,7 +72,7 @@ namespace Comp
                 }//if
 
                 //Рекурсия
-                if (ctrl.HasChildren) FindControls(ctrl.Controls);
+                if (ctrl.HasChildren) FindControls(ctrl.Controls, key);
             }//foreach
 
             // A button is clicked only when it was found and is Enabled.

@@ -145,6 +145,39 @@ namespace Comp.Tests
             }
         }
 
+        /// <summary>Ctrl+S that picks the part in the catalogue opened by the stock window's Ctrl+F, and
+        /// then its section, selects there only: the stock window shows the part and stays open.</summary>
+        [Fact]
+        public void CtrlSInTheFindDialogsSelectsThereOnly()
+        {
+            ClassDB db = Seeded();
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                Form dlg = Application.OpenForms.OfType<Form>().LastOrDefault(d => d is FormComponents || d is FormWhere);
+                if (dlg == null) return;
+                if (dlg is FormComponents)
+                {
+                    TreeView tree = F<TreeView>(dlg, "tree");
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                }
+                DataGridView grid = F<DataGridView>(dlg, "grid");
+                grid.CurrentCell = grid.Rows[0].Cells["Name"];
+                Press(dlg, Keys.Control | Keys.S);
+            };
+            using (Form owner = new Form())
+            using (FormStock f = new FormStock(db, FormMain.Conf))
+            {
+                owner.Show();
+                f.Show(owner);
+                t.Start();
+                Press(f, Keys.Control | Keys.F);
+                t.Stop();
+                Assert.Null(f.SelectedObj);
+                Assert.Equal("Фильтр", F<DataGridView>(f, "grid").CurrentRow.Cells["Name"].Value);
+            }
+        }
+
         [Theory, InlineData(0), InlineData(1)]
         public void NewUserWithoutDeleteRightLogsIn(int dbms)
         {
