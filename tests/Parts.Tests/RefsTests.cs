@@ -7,7 +7,7 @@ using Xunit;
 namespace Comp.Tests
 {
     /// <summary>
-    /// Reference lists (issue 4): each list through the ClassDB methods its form calls, and the rules
+    /// Reference lists: each list through the ClassDB methods its form calls, and the rules
     /// the forms keep.
     /// </summary>
     public class RefsTests
