@@ -64,109 +64,109 @@ namespace Comp
 
         private void doc_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Graphics f = e.Graphics;
+            Graphics g = e.Graphics;
             // All coordinates below are in millimetres from the page origin.
-            Millimeters(sender, f);
+            Millimeters(sender, g);
 
             // Page is incremented before drawing, so the first page is 1 and the header block
             // draws only there.
             Page += 1;
 
-            // m is the running vertical position in mm, and q is the height of the current text
+            // Y is the running vertical position in mm, and hRec is the height of the current text
             // box.
-            int m = 5;
-            int q = 5;
+            int Y = 5;
+            int hRec = 5;
             if (Page == 1)
             {
-                f.DrawLine(p, 170, m, 250, m);
-                f.DrawLine(p, 170, m + 5, 250, m + 5);
-                f.DrawLine(p, 170, m + 10, 195, m + 10);
-                f.DrawLine(p, 170, m, 170, m + 10);
-                f.DrawLine(p, 195, m, 195, m + 10);
-                f.DrawLine(p, 225, m, 225, m + 5);
-                f.DrawLine(p, 250, m, 250, m + 5);
-                f.DrawString("№ документа", f9, b, new RectangleF(170, m, 25, q), sfcc);
-                f.DrawString("Дата запроса", f9b, b, new RectangleF(195, m, 30, q), sfcc);
-                f.DrawString(Act.Data.ToShortDateString(), f9b, b, new RectangleF(225, m, 25, q), sfcc);
+                g.DrawLine(p, 170, Y, 250, Y);
+                g.DrawLine(p, 170, Y + 5, 250, Y + 5);
+                g.DrawLine(p, 170, Y + 10, 195, Y + 10);
+                g.DrawLine(p, 170, Y, 170, Y + 10);
+                g.DrawLine(p, 195, Y, 195, Y + 10);
+                g.DrawLine(p, 225, Y, 225, Y + 5);
+                g.DrawLine(p, 250, Y, 250, Y + 5);
+                g.DrawString("№ документа", f9, b, new RectangleF(170, Y, 25, hRec), sfcc);
+                g.DrawString("Дата запроса", f9b, b, new RectangleF(195, Y, 30, hRec), sfcc);
+                g.DrawString(Act.Data.ToShortDateString(), f9b, b, new RectangleF(225, Y, 25, hRec), sfcc);
 
-                m += 6;
-                f.DrawString("АКТ", f10b, b, 140, m);
+                Y += 6;
+                g.DrawString("АКТ", f10b, b, 140, Y);
 
-                m += 8;
-                f.DrawString("о выявленных дефектах (поломки) оборудования", f10b, b, 70, m);
+                Y += 8;
+                g.DrawString("о выявленных дефектах (поломки) оборудования", f10b, b, 70, Y);
 
-                m += 10;
-                f.DrawString("Подразделение-заказчик МЦ:", f9, b, 25, m);
-                f.DrawString("СТМ", f9b, b, 90, m);
-                f.DrawLine(p, 90, m + 4, 120, m + 4);
-                f.DrawString("Склад отправитель:", f9, b, 130, m);
-                f.DrawString("ОГМ", f9b, b, 190, m);
-                f.DrawLine(p, 190, m + 4, 250, m + 4);
+                Y += 10;
+                g.DrawString("Подразделение-заказчик МЦ:", f9, b, 25, Y);
+                g.DrawString("СТМ", f9b, b, 90, Y);
+                g.DrawLine(p, 90, Y + 4, 120, Y + 4);
+                g.DrawString("Склад отправитель:", f9, b, 130, Y);
+                g.DrawString("ОГМ", f9b, b, 190, Y);
+                g.DrawLine(p, 190, Y + 4, 250, Y + 4);
 
-                m += 10;
-                f.DrawString("При осмотре основного средства:  линия", f9, b, 25, m);
-                f.DrawString(Act.VehicleParentName, f9b, b, new RectangleF(90, m, 70, q), sfc);
-                f.DrawString("вид оборудования", f9, b, 170, m);
-                f.DrawString(Act.Vehicle.Name, f9b, b, new RectangleF(205, m, 45, q), sfc);
+                Y += 10;
+                g.DrawString("При осмотре основного средства:  линия", f9, b, 25, Y);
+                g.DrawString(Act.VehicleParentName, f9b, b, new RectangleF(90, Y, 70, hRec), sfc);
+                g.DrawString("вид оборудования", f9, b, 170, Y);
+                g.DrawString(Act.Vehicle.Name, f9b, b, new RectangleF(205, Y, 45, hRec), sfc);
 
-                m += 10;
-                f.DrawString(Act.Person.Position, f9b, b, new RectangleF(25, m, 85, q), sfc);
-                f.DrawString(Act.Person.FIO, f9b, b, new RectangleF(110, m, 180, q), sfl);
-                m += 4;
-                f.DrawString("должность инициатора ремонта", f8, b, 25, m);
-                f.DrawString("ФИО инициатора ремонта", f8, b, 110, m);
+                Y += 10;
+                g.DrawString(Act.Person.Position, f9b, b, new RectangleF(25, Y, 85, hRec), sfc);
+                g.DrawString(Act.Person.FIO, f9b, b, new RectangleF(110, Y, 180, hRec), sfl);
+                Y += 4;
+                g.DrawString("должность инициатора ремонта", f8, b, 25, Y);
+                g.DrawString("ФИО инициатора ремонта", f8, b, 110, Y);
 
-                m += 7;
-                f.DrawString("выявил следующие недостатки / дефекты", f8, b, 25, m);
-                f.DrawLine(p, 25, m + 5, 250, m + 5);
+                Y += 7;
+                g.DrawString("выявил следующие недостатки / дефекты", f8, b, 25, Y);
+                g.DrawLine(p, 25, Y + 5, 250, Y + 5);
 
-                m += 10;
-                f.DrawString("Для их устранения были запрошены, получены на складе и фактически израсходованы следующие запчасти и расходные материалы:", f9, b, 25, m);
+                Y += 10;
+                g.DrawString("Для их устранения были запрошены, получены на складе и фактически израсходованы следующие запчасти и расходные материалы:", f9, b, 25, Y);
             }
 
             // The two-tier column header is repeated on every page. Its top starts 8 mm below the
             // header block on page 1, or at 13 mm on later pages.
-            m += 8;
-            q = 15;
-            f.DrawLine(p, 25, m, 280, m);
-            f.DrawLine(p, 200, m + 5, 280, m + 5);
+            Y += 8;
+            hRec = 15;
+            g.DrawLine(p, 25, Y, 280, Y);
+            g.DrawLine(p, 200, Y + 5, 280, Y + 5);
 
-            f.DrawLine(p, 25, m + q, 280, m + q);
-            f.DrawLine(p, 25, m, 25, m + q);
-            f.DrawLine(p, 110, m, 110, m + q);
-            f.DrawLine(p, 120, m, 120, m + q);
-            f.DrawLine(p, 170, m, 170, m + q);
-            f.DrawLine(p, 200, m, 200, m + q);
-            f.DrawLine(p, 220, m + 5, 220, m + q);
-            f.DrawLine(p, 240, m + 5, 240, m + q);
-            f.DrawLine(p, 260, m + 5, 260, m + q);
-            f.DrawLine(p, 280, m, 280, m + q);
+            g.DrawLine(p, 25, Y + hRec, 280, Y + hRec);
+            g.DrawLine(p, 25, Y, 25, Y + hRec);
+            g.DrawLine(p, 110, Y, 110, Y + hRec);
+            g.DrawLine(p, 120, Y, 120, Y + hRec);
+            g.DrawLine(p, 170, Y, 170, Y + hRec);
+            g.DrawLine(p, 200, Y, 200, Y + hRec);
+            g.DrawLine(p, 220, Y + 5, 220, Y + hRec);
+            g.DrawLine(p, 240, Y + 5, 240, Y + hRec);
+            g.DrawLine(p, 260, Y + 5, 260, Y + hRec);
+            g.DrawLine(p, 280, Y, 280, Y + hRec);
 
-            f.DrawString("Наименование запчастей", f8b, b, new RectangleF(25, m, 85, q), sfcw);
-            f.DrawString("Ед. измерения", f8b, b, new RectangleF(110, m, 10, q), sfcw);
-            f.DrawString("Обнаруженные дефекты", f8b, b, new RectangleF(120, m, 50, q), sfcw);
-            f.DrawString("Меры для их устранения", f8b, b, new RectangleF(170, m, 30, q), sfcw);
-            f.DrawString("количество ТМЦ", f8b, b, new RectangleF(200, m, 80, 5), sfcw);
-            f.DrawString("запрошено на складе", f8b, b, new RectangleF(200, m + 5, 20, 10), sfcw);
-            f.DrawString("фактически получено", f8b, b, new RectangleF(220, m + 5, 20, 10), sfcw);
-            f.DrawString("израсходовано на ремонт", f8b, b, new RectangleF(240, m + 5, 20, 10), sfcw);
-            f.DrawString("возвращено на склад", f8b, b, new RectangleF(260, m + 5, 20, 10), sfcw);
+            g.DrawString("Наименование запчастей", f8b, b, new RectangleF(25, Y, 85, hRec), sfcw);
+            g.DrawString("Ед. измерения", f8b, b, new RectangleF(110, Y, 10, hRec), sfcw);
+            g.DrawString("Обнаруженные дефекты", f8b, b, new RectangleF(120, Y, 50, hRec), sfcw);
+            g.DrawString("Меры для их устранения", f8b, b, new RectangleF(170, Y, 30, hRec), sfcw);
+            g.DrawString("количество ТМЦ", f8b, b, new RectangleF(200, Y, 80, 5), sfcw);
+            g.DrawString("запрошено на складе", f8b, b, new RectangleF(200, Y + 5, 20, 10), sfcw);
+            g.DrawString("фактически получено", f8b, b, new RectangleF(220, Y + 5, 20, 10), sfcw);
+            g.DrawString("израсходовано на ремонт", f8b, b, new RectangleF(240, Y + 5, 20, 10), sfcw);
+            g.DrawString("возвращено на склад", f8b, b, new RectangleF(260, Y + 5, 20, 10), sfcw);
 
-            m += 15;
-            q = 10;
+            Y += 15;
+            hRec = 10;
             // Rows resume at Index, which is the first record not yet printed on an earlier page.
             for (int i = Index; i < Recs.Count; i++)
             {
-                f.DrawLine(p, 25, m + q, 280, m + q);
-                f.DrawLine(p, 25, m, 25, m + q);
-                f.DrawLine(p, 110, m, 110, m + q);
-                f.DrawLine(p, 120, m, 120, m + q);
-                f.DrawLine(p, 170, m, 170, m + q);
-                f.DrawLine(p, 200, m, 200, m + q);
-                f.DrawLine(p, 220, m, 220, m + q);
-                f.DrawLine(p, 240, m, 240, m + q);
-                f.DrawLine(p, 260, m, 260, m + q);
-                f.DrawLine(p, 280, m, 280, m + q);
+                g.DrawLine(p, 25, Y + hRec, 280, Y + hRec);
+                g.DrawLine(p, 25, Y, 25, Y + hRec);
+                g.DrawLine(p, 110, Y, 110, Y + hRec);
+                g.DrawLine(p, 120, Y, 120, Y + hRec);
+                g.DrawLine(p, 170, Y, 170, Y + hRec);
+                g.DrawLine(p, 200, Y, 200, Y + hRec);
+                g.DrawLine(p, 220, Y, 220, Y + hRec);
+                g.DrawLine(p, 240, Y, 240, Y + hRec);
+                g.DrawLine(p, 260, Y, 260, Y + hRec);
+                g.DrawLine(p, 280, Y, 280, Y + hRec);
 
                 string s = Recs[i].Comp.Name;
                 // When ActPartNum is set, the part number follows the name in the same 83 mm cell,
@@ -176,20 +176,20 @@ namespace Comp
                     s += " " + Recs[i].Comp.PartNumber;
                 }
 
-                f.DrawString(s, f9b, b, new RectangleF(27, m, 83, q), sflw);
-                f.DrawString(Recs[i].Comp.sUnit, f9b, b, new RectangleF(110, m, 10, q), sfcw);
-                f.DrawString(Recs[i].Defect.Name, f9b, b, new RectangleF(120, m, 50, q), sfcw);
-                f.DrawString(Recs[i].ActionName, f9b, b, new RectangleF(170, m, 30, q), sfcw);
+                g.DrawString(s, f9b, b, new RectangleF(27, Y, 83, hRec), sflw);
+                g.DrawString(Recs[i].Comp.sUnit, f9b, b, new RectangleF(110, Y, 10, hRec), sfcw);
+                g.DrawString(Recs[i].Defect.Name, f9b, b, new RectangleF(120, Y, 50, hRec), sfcw);
+                g.DrawString(Recs[i].ActionName, f9b, b, new RectangleF(170, Y, 30, hRec), sfcw);
                 // Only the "requested" quantity column (200–220 mm) is filled; the other quantity
                 // columns stay blank.
-                f.DrawString(Recs[i].Num.ToString(), f9b, b, new RectangleF(200, m, 20, q), sfcw);
+                g.DrawString(Recs[i].Num.ToString(), f9b, b, new RectangleF(200, Y, 20, hRec), sfcw);
 
-                m += 10;
+                Y += 10;
                 // The page break fires once a row ends at or beyond 180 mm. The next page restarts
                 // after record i, so no row is printed twice. If the last record triggers the
                 // break, a following page still prints with only the header and the signature
                 // block.
-                if (m >= 180)
+                if (Y >= 180)
                 {
                     Index = i + 1;
                     e.HasMorePages = true;
@@ -202,31 +202,31 @@ namespace Comp
             // landscape height.
             if (!e.HasMorePages)
             {
-                m += 6;
-                f.DrawString("Вышеназванные материальные ценности", f8, b, 25, m);
+                Y += 6;
+                g.DrawString("Вышеназванные материальные ценности", f8, b, 25, Y);
 
-                m += 8;
-                f.DrawString("Получил", f8, b, 25, m);
-                f.DrawString("Передал со склада", f8, b, 200, m);
-                m += 3;
-                f.DrawLine(p, 50, m, 120, m);
-                f.DrawLine(p, 140, m, 190, m);
-                f.DrawLine(p, 230, m, 280, m);
-                f.DrawString("(подпись)", f7, b, 80, m);
-                f.DrawString("(расшифровка подписи)", f7, b, 150, m);
-                f.DrawString("(подпись)", f7, b, 230, m);
-                f.DrawString("(расшифровка подписи)", f7, b, 250, m);
-                m += 8;
-                f.DrawString("Факт расхода на ремонт утвердил", f8, b, 25, m);
-                m += 4;
-                f.DrawString("руководитель подразделения", f8, b, 25, m);
-                m += 1;
-                f.DrawLine(p, 140, m, 190, m);
-                f.DrawLine(p, 200, m, 250, m);
-                f.DrawString("(подпись)", f7, b, 160, m);
-                f.DrawString("(расшифровка подписи)", f7, b, 210, m);
-                m += 6;
-                f.DrawLine(p, 25, m, 280, m);
+                Y += 8;
+                g.DrawString("Получил", f8, b, 25, Y);
+                g.DrawString("Передал со склада", f8, b, 200, Y);
+                Y += 3;
+                g.DrawLine(p, 50, Y, 120, Y);
+                g.DrawLine(p, 140, Y, 190, Y);
+                g.DrawLine(p, 230, Y, 280, Y);
+                g.DrawString("(подпись)", f7, b, 80, Y);
+                g.DrawString("(расшифровка подписи)", f7, b, 150, Y);
+                g.DrawString("(подпись)", f7, b, 230, Y);
+                g.DrawString("(расшифровка подписи)", f7, b, 250, Y);
+                Y += 8;
+                g.DrawString("Факт расхода на ремонт утвердил", f8, b, 25, Y);
+                Y += 4;
+                g.DrawString("руководитель подразделения", f8, b, 25, Y);
+                Y += 1;
+                g.DrawLine(p, 140, Y, 190, Y);
+                g.DrawLine(p, 200, Y, 250, Y);
+                g.DrawString("(подпись)", f7, b, 160, Y);
+                g.DrawString("(расшифровка подписи)", f7, b, 210, Y);
+                Y += 6;
+                g.DrawLine(p, 25, Y, 280, Y);
             }
         }
 

@@ -64,64 +64,64 @@ namespace Comp
 
         private void doc_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Graphics f = e.Graphics;
-            Millimeters(sender, f);
+            Graphics g = e.Graphics;
+            Millimeters(sender, g);
 
             Page += 1;
 
             // The DocColon line and the rule at 20 mm are repeated on every page, unlike the
             // page-1 title block.
-            int m = 20;
-            f.DrawString(Config.DocColon, f8, b, new RectangleF(100, m - 3, 100, 3), sfr);
-            f.DrawLine(p, 25, m, 200, m);
+            int Y = 20;
+            g.DrawString(Config.DocColon, f8, b, new RectangleF(100, Y - 3, 100, 3), sfr);
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            int q = 5;
+            int hRec = 5;
             if (Page == 1)
             {
-                m += 10;
-                f.DrawString(Config.DocTop, f8b, b, new RectangleF(100, m, 100, q), sfr);
+                Y += 10;
+                g.DrawString(Config.DocTop, f8b, b, new RectangleF(100, Y, 100, hRec), sfr);
 
-                m += 10;
-                f.DrawString("ДИНАМИКА ЦЕН", f10b, b, 90, m);
+                Y += 10;
+                g.DrawString("ДИНАМИКА ЦЕН", f10b, b, 90, Y);
 
-                m += 10;
-                f.DrawString("Запчасть: " + CaptionComponent, f8b, b, new RectangleF(25, m, 75, q), sfl);
-                f.DrawString(CaptionPeriod, f8b, b, new RectangleF(100, m, 100, q), sfr);
+                Y += 10;
+                g.DrawString("Запчасть: " + CaptionComponent, f8b, b, new RectangleF(25, Y, 75, hRec), sfl);
+                g.DrawString(CaptionPeriod, f8b, b, new RectangleF(100, Y, 100, hRec), sfr);
             }
 
-            m += 9;
-            f.DrawLine(p, 25, m, 200, m);
+            Y += 9;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            m += 3;
-            f.DrawString("№ п/п", f8b, b, new RectangleF(25, m, 15, q), sfc);
-            f.DrawString("Дата", f8b, b, new RectangleF(45, m, 20, q), sfl);
-            f.DrawString("Поставщик", f8b, b, new RectangleF(70, m, 50, q), sfl);
-            f.DrawString("Кол-во", f8b, b, new RectangleF(125, m, 15, q), sfc);
-            f.DrawString("Цена", f8b, b, new RectangleF(145, m, 20, q), sfr);
-            f.DrawString("Сумма", f8b, b, new RectangleF(170, m, 20, q), sfr);
+            Y += 3;
+            g.DrawString("№ п/п", f8b, b, new RectangleF(25, Y, 15, hRec), sfc);
+            g.DrawString("Дата", f8b, b, new RectangleF(45, Y, 20, hRec), sfl);
+            g.DrawString("Поставщик", f8b, b, new RectangleF(70, Y, 50, hRec), sfl);
+            g.DrawString("Кол-во", f8b, b, new RectangleF(125, Y, 15, hRec), sfc);
+            g.DrawString("Цена", f8b, b, new RectangleF(145, Y, 20, hRec), sfr);
+            g.DrawString("Сумма", f8b, b, new RectangleF(170, Y, 20, hRec), sfr);
 
-            m += 5;
-            f.DrawLine(p, 25, m, 200, m);
+            Y += 5;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            m += 6;
+            Y += 6;
             for (int i = Index; i < Recs.Count; i++)
             {
-                f.DrawString(Recs[i].SN.ToString(), f8, b, new RectangleF(25, m, 15, q), sfc);
-                f.DrawString(Recs[i].Doc.Data.ToShortDateString(), f8, b, new RectangleF(45, m, 20, q), sfl);
-                f.DrawString(Recs[i].Doc.ProviderName, f8, b, new RectangleF(70, m, 50, q), sfl);
-                f.DrawString(Recs[i].Num.ToString(), f8, b, new RectangleF(125, m, 15, q), sfc);
-                f.DrawString(Recs[i].sPrice, f8, b, new RectangleF(145, m, 20, q), sfr);
-                f.DrawString(Recs[i].sSumma, f8, b, new RectangleF(170, m, 20, q), sfr);
+                g.DrawString(Recs[i].SN.ToString(), f8, b, new RectangleF(25, Y, 15, hRec), sfc);
+                g.DrawString(Recs[i].Doc.Data.ToShortDateString(), f8, b, new RectangleF(45, Y, 20, hRec), sfl);
+                g.DrawString(Recs[i].Doc.ProviderName, f8, b, new RectangleF(70, Y, 50, hRec), sfl);
+                g.DrawString(Recs[i].Num.ToString(), f8, b, new RectangleF(125, Y, 15, hRec), sfc);
+                g.DrawString(Recs[i].sPrice, f8, b, new RectangleF(145, Y, 20, hRec), sfr);
+                g.DrawString(Recs[i].sSumma, f8, b, new RectangleF(170, Y, 20, hRec), sfr);
 
                 // Min and max are updated only as rows are drawn, so the final difference covers
                 // every page printed in this run.
                 if (Recs[i].Price < PriceMin) PriceMin = Recs[i].Price;
                 if (Recs[i].Price > PriceMax) PriceMax = Recs[i].Price;
 
-                m += 7;
+                Y += 7;
                 // Rows are 7 mm apart. The break at 260 mm keeps the list above the footer line at
                 // 270 mm; the closing text, 19 mm below the last row, must start above 260 mm too.
-                if (m >= 260 || (i == Recs.Count - 1 && m + 19 >= 260))
+                if (Y >= 260 || (i == Recs.Count - 1 && Y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;
@@ -133,23 +133,23 @@ namespace Comp
             // change at 0.00. Example: prices 120.50 and 95.00 print 25.50.
             if (!e.HasMorePages)
             {
-                f.DrawLine(p, 25, m, 200, m);
-                m += 4;
+                g.DrawLine(p, 25, Y, 200, Y);
+                Y += 4;
                 float d = 0f;
                 if (PriceMax > PriceMin) d = PriceMax - PriceMin;
-                f.DrawString("Изменение цены:", f8b, b, 25, m);
-                f.DrawString(d.ToString("0.00"), f8b, b, new RectangleF(145, m, 20, q), sfr);
+                g.DrawString("Изменение цены:", f8b, b, 25, Y);
+                g.DrawString(d.ToString("0.00"), f8b, b, new RectangleF(145, Y, 20, hRec), sfr);
                 // The DocBottom text is drawn 15 mm below the change line, still above 260 mm.
-                m += 15;
-                f.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, m, 100, q), sfl);
+                Y += 15;
+                g.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, Y, 100, hRec), sfl);
             }
 
             // The footer is drawn at a fixed height on every page regardless of where the list
             // ended.
-            m = 270;
-            f.DrawLine(p, 25, m, 200, m);
-            m += 2;
-            f.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, m, 20, q), sfr);
+            Y = 270;
+            g.DrawLine(p, 25, Y, 200, Y);
+            Y += 2;
+            g.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, Y, 20, hRec), sfr);
         }
 
         /// <summary>

@@ -59,61 +59,61 @@ namespace Comp
 
         private void doc_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Graphics f = e.Graphics;
-            Millimeters(sender, f);
+            Graphics g = e.Graphics;
+            Millimeters(sender, g);
 
             Page += 1;
 
-            int m = 20;
-            f.DrawString(Config.DocColon, f8, b, new RectangleF(100, m - 3, 100, 3), sfr);
-            f.DrawLine(p, 25, m, 200, m);
+            int Y = 20;
+            g.DrawString(Config.DocColon, f8, b, new RectangleF(100, Y - 3, 100, 3), sfr);
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            int q = 5;
+            int hRec = 5;
             if (Page == 1)
             {
-                m += 10;
-                f.DrawString(Config.DocTop, f8b, b, new RectangleF(100, m, 100, q), sfr);
+                Y += 10;
+                g.DrawString(Config.DocTop, f8b, b, new RectangleF(100, Y, 100, hRec), sfr);
 
-                m += 10;
-                f.DrawString("ПРИХОДНАЯ НАКЛАДНАЯ №  " + Nacl.DocN, f10b, b, 80, m);
-                m += 15;
-                f.DrawString("Поставщик: " + Nacl.ProviderName, f8b, b, 25, m);
-                f.DrawString("Дата:", f8b, b, 145, m);
-                f.DrawString(Nacl.Data.ToShortDateString(), f8b, b, new RectangleF(165, m, 30, q), sfl);
+                Y += 10;
+                g.DrawString("ПРИХОДНАЯ НАКЛАДНАЯ №  " + Nacl.DocN, f10b, b, 80, Y);
+                Y += 15;
+                g.DrawString("Поставщик: " + Nacl.ProviderName, f8b, b, 25, Y);
+                g.DrawString("Дата:", f8b, b, 145, Y);
+                g.DrawString(Nacl.Data.ToShortDateString(), f8b, b, new RectangleF(165, Y, 30, hRec), sfl);
             }
 
-            m += 10;
-            f.DrawLine(p, 25, m, 200, m);
+            Y += 10;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            m += 3;
-            f.DrawString("№ п/п", f8b, b, new RectangleF(25, m, 10, q), sfc);
-            f.DrawString("Наименование", f8b, b, new RectangleF(40, m, 60, q), sfl);
-            f.DrawString("Производитель", f8b, b, new RectangleF(100, m, 30, q), sfc);
-            f.DrawString("Кол-во", f8b, b, new RectangleF(135, m, 15, q), sfc);
-            f.DrawString("Цена", f8b, b, new RectangleF(155, m, 20, q), sfr);
-            f.DrawString("Сумма", f8b, b, new RectangleF(175, m, 20, q), sfr);
+            Y += 3;
+            g.DrawString("№ п/п", f8b, b, new RectangleF(25, Y, 10, hRec), sfc);
+            g.DrawString("Наименование", f8b, b, new RectangleF(40, Y, 60, hRec), sfl);
+            g.DrawString("Производитель", f8b, b, new RectangleF(100, Y, 30, hRec), sfc);
+            g.DrawString("Кол-во", f8b, b, new RectangleF(135, Y, 15, hRec), sfc);
+            g.DrawString("Цена", f8b, b, new RectangleF(155, Y, 20, hRec), sfr);
+            g.DrawString("Сумма", f8b, b, new RectangleF(175, Y, 20, hRec), sfr);
 
-            m += 5;
-            f.DrawLine(p, 25, m, 200, m);
+            Y += 5;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            m += 6;
+            Y += 6;
             for (int i = Index; i < Recs.Count; i++)
             {
-                f.DrawString(Recs[i].SN.ToString(), f8, b, new RectangleF(25, m, 10, q), sfc);
-                f.DrawString(Recs[i].Comp.Name, f8, b, new RectangleF(40, m, 60, q), sfl);
-                f.DrawString(Recs[i].Comp.ManufactName, f8, b, new RectangleF(100, m, 30, q), sfc);
-                f.DrawString(Recs[i].Num.ToString(), f8, b, new RectangleF(135, m, 15, q), sfc);
-                f.DrawString(Recs[i].Price.ToString("0.00"), f8, b, new RectangleF(155, m, 20, q), sfr);
+                g.DrawString(Recs[i].SN.ToString(), f8, b, new RectangleF(25, Y, 10, hRec), sfc);
+                g.DrawString(Recs[i].Comp.Name, f8, b, new RectangleF(40, Y, 60, hRec), sfl);
+                g.DrawString(Recs[i].Comp.ManufactName, f8, b, new RectangleF(100, Y, 30, hRec), sfc);
+                g.DrawString(Recs[i].Num.ToString(), f8, b, new RectangleF(135, Y, 15, hRec), sfc);
+                g.DrawString(Recs[i].Price.ToString("0.00"), f8, b, new RectangleF(155, Y, 20, hRec), sfr);
                 // The line sum is computed here rather than taken from the record. For example, 3
                 // × 12.50 prints 37.50 and adds 37.50 to Summa.
                 float s = Recs[i].Num * Recs[i].Price;
-                f.DrawString(s.ToString("0.00"), f8, b, new RectangleF(175, m, 20, q), sfr);
+                g.DrawString(s.ToString("0.00"), f8, b, new RectangleF(175, Y, 20, hRec), sfr);
                 Summa += s;
 
-                m += 7;
+                Y += 7;
                 // The break follows the same 7 mm rows and 260 mm limit as the price report,
                 // keeping rows and, after the last row, the closing text above the 270 mm footer.
-                if (m >= 260 || (i == Recs.Count - 1 && m + 19 >= 260))
+                if (Y >= 260 || (i == Recs.Count - 1 && Y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;
@@ -125,18 +125,18 @@ namespace Comp
             // earlier page.
             if (!e.HasMorePages)
             {
-                f.DrawLine(p, 25, m, 200, m);
-                m += 4;
-                f.DrawString("Итого на сумму:", f8b, b, 25, m);
-                f.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(175, m, 20, q), sfr);
-                m += 15;
-                f.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, m, 100, q), sfl);
+                g.DrawLine(p, 25, Y, 200, Y);
+                Y += 4;
+                g.DrawString("Итого на сумму:", f8b, b, 25, Y);
+                g.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(175, Y, 20, hRec), sfr);
+                Y += 15;
+                g.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, Y, 100, hRec), sfl);
             }
 
-            m = 270;
-            f.DrawLine(p, 25, m, 200, m);
-            m += 2;
-            f.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, m, 20, q), sfr);
+            Y = 270;
+            g.DrawLine(p, 25, Y, 200, Y);
+            Y += 2;
+            g.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, Y, 20, hRec), sfr);
         }
 
         /// <summary>

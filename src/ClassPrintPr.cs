@@ -73,63 +73,63 @@ namespace Comp
         /// <param name="e"></param>
         private void doc_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Graphics f = e.Graphics;
+            Graphics g = e.Graphics;
             // All coordinates below are millimetres from the page corner; the layout spans x 25 to
             // 200 and rows stop before the footer line at y 270.
-            Millimeters(sender, f);
+            Millimeters(sender, g);
 
             Page++;
 
-            int y = 20;
-            f.DrawString(Config.DocColon, f8, b, new RectangleF(100, y - 3, 100, 3), sfr);
-            f.DrawLine(p, 25, y, 200, y);
+            int Y = 20;
+            g.DrawString(Config.DocColon, f8, b, new RectangleF(100, Y - 3, 100, 3), sfr);
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            int height = 5;
+            int hRec = 5;
 
             // The document top line and the title appear only on the first page; later pages start
             // the column header right under the top rule.
             if (Page == 1)
             {
-                y += 10;
-                f.DrawString(Config.DocTop, f8b, b, new RectangleF(100, y, 100, height), sfr);
+                Y += 10;
+                g.DrawString(Config.DocTop, f8b, b, new RectangleF(100, Y, 100, hRec), sfr);
 
-                y += 10;
-                f.DrawString("ПРИМЕНЕНИЕ ЗАПАСНЫХ ЧАСТЕЙ", f10b, b, 70, y);
+                Y += 10;
+                g.DrawString("ПРИМЕНЕНИЕ ЗАПАСНЫХ ЧАСТЕЙ", f10b, b, 70, Y);
             }
 
-            y += 9;
-            f.DrawLine(p, 25, y, 200, y);
+            Y += 9;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 3;
-            f.DrawString("№ п/п", f8b, b, new RectangleF(25, y, 10, height), sfc);
-            f.DrawString("Наименование запчасти", f8b, b, new RectangleF(40, y, 55, height), sfl);
-            f.DrawString("Объект ремонта", f8b, b, new RectangleF(100, y, 45, height), sfl);
-            f.DrawString("Ед. изм.", f8b, b, new RectangleF(145, y, 15, height), sfc);
-            f.DrawString("Кол-во", f8b, b, new RectangleF(160, y, 15, height), sfr);
-            f.DrawString("Сумма", f8b, b, new RectangleF(175, y, 20, height), sfr);
-            y += 5;
-            f.DrawLine(p, 25, y, 200, y);
+            Y += 3;
+            g.DrawString("№ п/п", f8b, b, new RectangleF(25, Y, 10, hRec), sfc);
+            g.DrawString("Наименование запчасти", f8b, b, new RectangleF(40, Y, 55, hRec), sfl);
+            g.DrawString("Объект ремонта", f8b, b, new RectangleF(100, Y, 45, hRec), sfl);
+            g.DrawString("Ед. изм.", f8b, b, new RectangleF(145, Y, 15, hRec), sfc);
+            g.DrawString("Кол-во", f8b, b, new RectangleF(160, Y, 15, hRec), sfr);
+            g.DrawString("Сумма", f8b, b, new RectangleF(175, Y, 20, hRec), sfr);
+            Y += 5;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 6;
+            Y += 6;
             // Rows resume at Index, the first record not drawn on the previous page.
             for (int i = Index; i < Recs.Count; i++)
             {
-                f.DrawString((i + 1).ToString(), f8, b, new RectangleF(25, y, 10, height), sfc);
-                f.DrawString(Recs[i].CompName, f8, b, new RectangleF(40, y, 55, height), sfl);
-                f.DrawString(Recs[i].Vehicle.ReportName, f8, b, new RectangleF(100, y, 50, height), sfl);
-                f.DrawString(Recs[i].UnitName, f8, b, new RectangleF(145, y, 15, height), sfc);
-                f.DrawString(Recs[i].Count.ToString(), f8, b, new RectangleF(160, y, 15, height), sfr);
-                f.DrawString(Recs[i].Summa.ToString("0.00"), f8, b, new RectangleF(175, y, 20, height), sfr);
+                g.DrawString((i + 1).ToString(), f8, b, new RectangleF(25, Y, 10, hRec), sfc);
+                g.DrawString(Recs[i].CompName, f8, b, new RectangleF(40, Y, 55, hRec), sfl);
+                g.DrawString(Recs[i].Vehicle.ReportName, f8, b, new RectangleF(100, Y, 50, hRec), sfl);
+                g.DrawString(Recs[i].UnitName, f8, b, new RectangleF(145, Y, 15, hRec), sfc);
+                g.DrawString(Recs[i].Count.ToString(), f8, b, new RectangleF(160, Y, 15, hRec), sfr);
+                g.DrawString(Recs[i].Summa.ToString("0.00"), f8, b, new RectangleF(175, Y, 20, hRec), sfr);
 
                 // Totals grow while rows are drawn, so they are right only when pages are rendered
                 // in order from BeginPrint.
                 Count += Recs[i].Count;
                 Summa += Recs[i].Summa;
 
-                y += 7;
-                // Each row takes 7 mm; once y reaches 260 the page is full. Starting at y 73 on
+                Y += 7;
+                // Each row takes 7 mm; once Y reaches 260 the page is full. Starting at Y 73 on
                 // page 1, that gives 27 rows before the break.
-                if (y >= 260 || (i == Recs.Count - 1 && y + 19 >= 260))
+                if (Y >= 260 || (i == Recs.Count - 1 && Y + 19 >= 260))
                 {
                     // Index points past the last drawn row, so the next PrintPage call continues
                     // from the following record.
@@ -143,23 +143,23 @@ namespace Comp
             // has been added.
             if (!e.HasMorePages)
             {
-                f.DrawLine(p, 25, y, 200, y);
+                g.DrawLine(p, 25, Y, 200, Y);
 
-                y += 4;
-                f.DrawString("Итого:", f8b, b, 25, y);
-                f.DrawString(Count.ToString(), f8b, b, new RectangleF(160, y, 15, height), sfr);
-                f.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(175, y, 20, height), sfr);
+                Y += 4;
+                g.DrawString("Итого:", f8b, b, 25, Y);
+                g.DrawString(Count.ToString(), f8b, b, new RectangleF(160, Y, 15, hRec), sfr);
+                g.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(175, Y, 20, hRec), sfr);
 
-                y += 15;
-                f.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, y, 100, height), sfl);
+                Y += 15;
+                g.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, Y, 100, hRec), sfl);
             }
 
-            // The footer sits at a fixed y regardless of how far the rows reached.
-            y = 270;
-            f.DrawLine(p, 25, y, 200, y);
+            // The footer sits at a fixed Y regardless of how far the rows reached.
+            Y = 270;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 2;
-            f.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, y, 20, height), sfr);
+            Y += 2;
+            g.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, Y, 20, hRec), sfr);
         }
 
         /// <summary>

@@ -71,61 +71,61 @@ namespace Comp
         /// <param name="e"></param>
         private void doc_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Graphics f = e.Graphics;
-            Millimeters(sender, f);
+            Graphics g = e.Graphics;
+            Millimeters(sender, g);
 
             Page++;
 
-            int y = 20;
-            f.DrawString(Config.DocColon, f8, b, new RectangleF(100, y - 3, 100, 3), sfr);
-            f.DrawLine(p, 25, y, 200, y);
+            int Y = 20;
+            g.DrawString(Config.DocColon, f8, b, new RectangleF(100, Y - 3, 100, 3), sfr);
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            int height = 5;
+            int hRec = 5;
 
             // Only page 1 carries the document top line, the title and the period caption, 30 mm
             // more than later pages.
             if (Page == 1)
             {
-                y += 10;
-                f.DrawString(Config.DocTop, f8b, b, new RectangleF(100, y, 100, height), sfr);
+                Y += 10;
+                g.DrawString(Config.DocTop, f8b, b, new RectangleF(100, Y, 100, hRec), sfr);
 
-                y += 10;
-                f.DrawString("СТАТИСТИКА СПИСАНИЙ", f10b, b, 80, y);
+                Y += 10;
+                g.DrawString("СТАТИСТИКА СПИСАНИЙ", f10b, b, 80, Y);
 
-                y += 10;
-                f.DrawString(CaptionPeriod, f8b, b, 25, y);
+                Y += 10;
+                g.DrawString(CaptionPeriod, f8b, b, 25, Y);
             }
 
-            y += 9;
-            f.DrawLine(p, 25, y, 200, y);
+            Y += 9;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 3;
-            f.DrawString("№ п/п", f8b, b, new RectangleF(25, y, 15, height), sfc);
-            f.DrawString("Объект ремонта", f8b, b, new RectangleF(45, y, 50, height), sfl);
-            f.DrawString("Кол-во", f8b, b, new RectangleF(115, y, 15, height), sfc);
-            f.DrawString("Сумма", f8b, b, new RectangleF(135, y, 20, height), sfr);
-            y += 5;
-            f.DrawLine(p, 25, y, 200, y);
+            Y += 3;
+            g.DrawString("№ п/п", f8b, b, new RectangleF(25, Y, 15, hRec), sfc);
+            g.DrawString("Объект ремонта", f8b, b, new RectangleF(45, Y, 50, hRec), sfl);
+            g.DrawString("Кол-во", f8b, b, new RectangleF(115, Y, 15, hRec), sfc);
+            g.DrawString("Сумма", f8b, b, new RectangleF(135, Y, 20, hRec), sfr);
+            Y += 5;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 6;
+            Y += 6;
             // Rows start at Index, which the previous page left at its first undrawn record.
             for (int i = Index; i < Recs.Count; i++)
             {
                 // The row number comes from the record's SN, not from its place in the list.
-                f.DrawString(Recs[i].SN.ToString(), f8, b, new RectangleF(25, y, 15, height), sfc);
-                f.DrawString(Recs[i].Doc.Vehicle.ReportName, f8, b, new RectangleF(45, y, 50, height), sfl);
-                f.DrawString(Recs[i].Num.ToString(), f8, b, new RectangleF(115, y, 15, height), sfc);
-                f.DrawString(Recs[i].Price.ToString("0.00"), f8, b, new RectangleF(135, y, 20, height), sfr);
+                g.DrawString(Recs[i].SN.ToString(), f8, b, new RectangleF(25, Y, 15, hRec), sfc);
+                g.DrawString(Recs[i].Doc.Vehicle.ReportName, f8, b, new RectangleF(45, Y, 50, hRec), sfl);
+                g.DrawString(Recs[i].Num.ToString(), f8, b, new RectangleF(115, Y, 15, hRec), sfc);
+                g.DrawString(Recs[i].Price.ToString("0.00"), f8, b, new RectangleF(135, Y, 20, hRec), sfr);
 
                 // Price is added as is, not multiplied by Num, so the Сумма column and its total
                 // treat Price as the row amount.
                 Count += Recs[i].Num;
                 Summa += Recs[i].Price;
 
-                y += 7;
-                // At 7 mm per row the page breaks once y reaches 260, leaving room above the
+                Y += 7;
+                // At 7 mm per row the page breaks once Y reaches 260, leaving room above the
                 // footer at 270.
-                if (y >= 260 || (i == Recs.Count - 1 && y + 19 >= 260))
+                if (Y >= 260 || (i == Recs.Count - 1 && Y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;
@@ -136,22 +136,22 @@ namespace Comp
             // Totals and the bottom text go only on the final page, when no break was requested.
             if (!e.HasMorePages)
             {
-                f.DrawLine(p, 25, y, 200, y);
+                g.DrawLine(p, 25, Y, 200, Y);
 
-                y += 4;
-                f.DrawString("Итого:", f8b, b, 25, y);
-                f.DrawString(Count.ToString(), f8b, b, new RectangleF(115, y, 15, height), sfc);
-                f.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(135, y, 20, height), sfr);
+                Y += 4;
+                g.DrawString("Итого:", f8b, b, 25, Y);
+                g.DrawString(Count.ToString(), f8b, b, new RectangleF(115, Y, 15, hRec), sfc);
+                g.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(135, Y, 20, hRec), sfr);
 
-                y += 15;
-                f.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, y, 100, height), sfl);
+                Y += 15;
+                g.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, Y, 100, hRec), sfl);
             }
 
-            y = 270;
-            f.DrawLine(p, 25, y, 200, y);
+            Y = 270;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 2;
-            f.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, y, 20, height), sfr);
+            Y += 2;
+            g.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, Y, 20, hRec), sfr);
         }
 
         /// <summary>

@@ -72,47 +72,47 @@ namespace Comp
         /// <param name="e"></param>
         private void doc_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Graphics f = e.Graphics;
-            Millimeters(sender, f);
+            Graphics g = e.Graphics;
+            Millimeters(sender, g);
 
             Page++;
 
-            int y = 20;
-            f.DrawString(Config.DocColon, f8, b, new RectangleF(100, y - 3, 100, 3), sfr);
-            f.DrawLine(p, 25, y, 200, y);
+            int Y = 20;
+            g.DrawString(Config.DocColon, f8, b, new RectangleF(100, Y - 3, 100, 3), sfr);
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            int height = 5;
+            int hRec = 5;
 
             // The first page adds the title, the repair object criterion and the period dates from
             // Filter.
             if (Page == 1)
             {
-                y += 10;
-                f.DrawString(Config.DocTop, f8b, b, new RectangleF(100, y, 100, height), sfr);
+                Y += 10;
+                g.DrawString(Config.DocTop, f8b, b, new RectangleF(100, Y, 100, hRec), sfr);
 
-                y += 10;
-                f.DrawString("СПИСАНИЕ ЗАПЧАСТЕЙ", f10b, b, 90, y);
+                Y += 10;
+                g.DrawString("СПИСАНИЕ ЗАПЧАСТЕЙ", f10b, b, 90, Y);
 
-                y += 10;
-                f.DrawString("Объект ремонта: " + Filter.Criteria, f8b, b, new RectangleF(25, y, 75, height), sfl);
-                f.DrawString("Период с " + Filter.DTBegin.ToShortDateString() + " по " + Filter.DTEnd.ToShortDateString(), f8b, b, new RectangleF(100, y, 100, height), sfr);
+                Y += 10;
+                g.DrawString("Объект ремонта: " + Filter.Criteria, f8b, b, new RectangleF(25, Y, 75, hRec), sfl);
+                g.DrawString("Период с " + Filter.DTBegin.ToShortDateString() + " по " + Filter.DTEnd.ToShortDateString(), f8b, b, new RectangleF(100, Y, 100, hRec), sfr);
             }
 
-            y += 9;
-            f.DrawLine(p, 25, y, 200, y);
+            Y += 9;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 3;
-            f.DrawString("№ п/п", f8b, b, new RectangleF(25, y, 15, height), sfc);
-            f.DrawString("Дата", f8b, b, new RectangleF(40, y, 20, height), sfc);
-            f.DrawString("Наименование запчасти", f8b, b, new RectangleF(60, y, 50, height), sfl);
-            f.DrawString("Производитель", f8b, b, new RectangleF(110, y, 30, height), sfl);
-            f.DrawString("Кол-во", f8b, b, new RectangleF(140, y, 15, height), sfc);
-            f.DrawString("Цена", f8b, b, new RectangleF(155, y, 20, height), sfr);
-            f.DrawString("Сумма", f8b, b, new RectangleF(175, y, 20, height), sfr);
-            y += 5;
-            f.DrawLine(p, 25, y, 200, y);
+            Y += 3;
+            g.DrawString("№ п/п", f8b, b, new RectangleF(25, Y, 15, hRec), sfc);
+            g.DrawString("Дата", f8b, b, new RectangleF(40, Y, 20, hRec), sfc);
+            g.DrawString("Наименование запчасти", f8b, b, new RectangleF(60, Y, 50, hRec), sfl);
+            g.DrawString("Производитель", f8b, b, new RectangleF(110, Y, 30, hRec), sfl);
+            g.DrawString("Кол-во", f8b, b, new RectangleF(140, Y, 15, hRec), sfc);
+            g.DrawString("Цена", f8b, b, new RectangleF(155, Y, 20, hRec), sfr);
+            g.DrawString("Сумма", f8b, b, new RectangleF(175, Y, 20, hRec), sfr);
+            Y += 5;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 6;
+            Y += 6;
             // ID is local, so each new page repeats the current object's name as a group header;
             // Subsumma runs on across a page break.
             int ID = 0;     // ID последнего объекта ремонта
@@ -127,52 +127,52 @@ namespace Comp
                     // from the previous page.
                     if (Subsumma > 0 && Recs[i - 1].Vehicle.ID != Recs[i].Vehicle.ID)
                     {
-                        f.DrawString(Subsumma.ToString("0.00"), f8b, b, new RectangleF(175, y, 20, height), sfr);
-                        y += 7;
+                        g.DrawString(Subsumma.ToString("0.00"), f8b, b, new RectangleF(175, Y, 20, hRec), sfr);
+                        Y += 7;
                         Subsumma = 0;
                     }
 
                     // The group header and its first record go to the next page when the record
                     // would start below the break line.
-                    if (y + 7 >= 260)
+                    if (Y + 7 >= 260)
                     {
                         Index = i;
                         e.HasMorePages = true;
                         break;
                     }
 
-                    f.DrawString(Recs[i].Vehicle.Name, f8b, b, new RectangleF(40, y, 50, height), sfl);
-                    y += 7;
+                    g.DrawString(Recs[i].Vehicle.Name, f8b, b, new RectangleF(40, Y, 50, hRec), sfl);
+                    Y += 7;
                     ID = Recs[i].Vehicle.ID;
                 }
 
-                f.DrawString(Recs[i].SN.ToString(), f8, b, new RectangleF(25, y, 15, height), sfc);
-                f.DrawString(Recs[i].Doc.Data.ToShortDateString(), f8, b, new RectangleF(40, y, 20, height), sfc);
-                f.DrawString(Recs[i].Comp.Name, f8, b, new RectangleF(60, y, 50, height), sfl);
-                f.DrawString(Recs[i].Comp.ManufactName, f8, b, new RectangleF(110, y, 30, height), sfl);
-                f.DrawString(Recs[i].Num.ToString(), f8, b, new RectangleF(140, y, 15, height), sfc);
+                g.DrawString(Recs[i].SN.ToString(), f8, b, new RectangleF(25, Y, 15, hRec), sfc);
+                g.DrawString(Recs[i].Doc.Data.ToShortDateString(), f8, b, new RectangleF(40, Y, 20, hRec), sfc);
+                g.DrawString(Recs[i].Comp.Name, f8, b, new RectangleF(60, Y, 50, hRec), sfl);
+                g.DrawString(Recs[i].Comp.ManufactName, f8, b, new RectangleF(110, Y, 30, hRec), sfl);
+                g.DrawString(Recs[i].Num.ToString(), f8, b, new RectangleF(140, Y, 15, hRec), sfc);
                 // Price and amount are shown from the record's formatted strings, while totals are
                 // worked out from Num * Price below, e.g. 3 x 12.50 adds 37.50.
-                f.DrawString(Recs[i].sPrice, f8, b, new RectangleF(155, y, 20, height), sfr);
-                f.DrawString(Recs[i].sSumma, f8, b, new RectangleF(175, y, 20, height), sfr);
+                g.DrawString(Recs[i].sPrice, f8, b, new RectangleF(155, Y, 20, hRec), sfr);
+                g.DrawString(Recs[i].sSumma, f8, b, new RectangleF(175, Y, 20, hRec), sfr);
 
                 float Summa2 = Recs[i].Num * Recs[i].Price;
                 Count += Recs[i].Num;
                 Subsumma += Summa2;
                 Summa += Summa2;
 
-                y += 7;
+                Y += 7;
                 // The last record also closes its group, since no further object change will
                 // trigger the subtotal.
                 if (i == Recs.Count - 1)
                 {
-                    f.DrawString(Subsumma.ToString("0.00"), f8b, b, new RectangleF(175, y, 20, height), sfr);
-                    y += 7;
+                    g.DrawString(Subsumma.ToString("0.00"), f8b, b, new RectangleF(175, Y, 20, hRec), sfr);
+                    Y += 7;
                 }
 
                 // The break check follows the subtotal, so a page may run up to 14 mm past 260 and
                 // still end above the footer at 270.
-                if (y >= 260 || (i == Recs.Count - 1 && y + 19 >= 260))
+                if (Y >= 260 || (i == Recs.Count - 1 && Y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;
@@ -182,22 +182,22 @@ namespace Comp
 
             if (!e.HasMorePages)
             {
-                f.DrawLine(p, 25, y, 200, y);
+                g.DrawLine(p, 25, Y, 200, Y);
 
-                y += 4;
-                f.DrawString("Итого:", f8b, b, 25, y);
-                f.DrawString(Count.ToString(), f8b, b, new RectangleF(140, y, 15, height), sfc);
-                f.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(175, y, 20, height), sfr);
+                Y += 4;
+                g.DrawString("Итого:", f8b, b, 25, Y);
+                g.DrawString(Count.ToString(), f8b, b, new RectangleF(140, Y, 15, hRec), sfc);
+                g.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(175, Y, 20, hRec), sfr);
 
-                y += 15;
-                f.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, y, 100, height), sfl);
+                Y += 15;
+                g.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, Y, 100, hRec), sfl);
             }
 
-            y = 270;
-            f.DrawLine(p, 25, y, 200, y);
+            Y = 270;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 2;
-            f.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, y, 20, height), sfr);
+            Y += 2;
+            g.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, Y, 20, hRec), sfr);
         }
 
         /// <summary>

@@ -70,64 +70,64 @@ namespace Comp
         /// <param name="e"></param>
         private void doc_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Graphics f = e.Graphics;
-            Millimeters(sender, f);
+            Graphics g = e.Graphics;
+            Millimeters(sender, g);
 
             Page++;
 
-            int y = 20;
-            f.DrawString(Config.DocColon, f8, b, new RectangleF(100, y - 3, 100, 3), sfr);
-            f.DrawLine(p, 25, y, 200, y);
+            int Y = 20;
+            g.DrawString(Config.DocColon, f8, b, new RectangleF(100, Y - 3, 100, 3), sfr);
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            int height = 5;
+            int hRec = 5;
 
             // Only page 1 shows the top line, the title and the criteria text.
             if (Page == 1)
             {
-                y += 10;
-                f.DrawString(Config.DocTop, f8b, b, new RectangleF(100, y, 100, height), sfr);
+                Y += 10;
+                g.DrawString(Config.DocTop, f8b, b, new RectangleF(100, Y, 100, hRec), sfr);
 
-                y += 10;
-                f.DrawString("ВЕДОМОСТЬ НАЛИЧИЯ", f10b, b, 80, y);
+                Y += 10;
+                g.DrawString("ВЕДОМОСТЬ НАЛИЧИЯ", f10b, b, 80, Y);
 
-                y += 10;
-                f.DrawString(sCriteria, f8b, b, new RectangleF(25, y, 80, height), sfl);
+                Y += 10;
+                g.DrawString(sCriteria, f8b, b, new RectangleF(25, Y, 80, hRec), sfl);
             }
 
             // A 10 mm gap here against 9 mm in the other reports keeps the criteria line clear of
             // the header rule.
-            y += 10;
-            f.DrawLine(p, 25, y, 200, y);
+            Y += 10;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 3;
-            f.DrawString("№ п/п", f8b, b, new RectangleF(25, y, 10, height), sfc);
-            f.DrawString("Наименование", f8b, b, new RectangleF(40, y, 60, height), sfl);
-            f.DrawString("Производитель", f8b, b, new RectangleF(105, y, 30, height), sfl);
-            f.DrawString("Кол-во", f8b, b, new RectangleF(140, y, 15, height), sfc);
-            f.DrawString("Цена", f8b, b, new RectangleF(155, y, 15, height), sfr);
-            f.DrawString("Склад", f8b, b, new RectangleF(175, y, 20, height), sfl);
-            y += 5;
-            f.DrawLine(p, 25, y, 200, y);
+            Y += 3;
+            g.DrawString("№ п/п", f8b, b, new RectangleF(25, Y, 10, hRec), sfc);
+            g.DrawString("Наименование", f8b, b, new RectangleF(40, Y, 60, hRec), sfl);
+            g.DrawString("Производитель", f8b, b, new RectangleF(105, Y, 30, hRec), sfl);
+            g.DrawString("Кол-во", f8b, b, new RectangleF(140, Y, 15, hRec), sfc);
+            g.DrawString("Цена", f8b, b, new RectangleF(155, Y, 15, hRec), sfr);
+            g.DrawString("Склад", f8b, b, new RectangleF(175, Y, 20, hRec), sfl);
+            Y += 5;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 6;
+            Y += 6;
             // The row number is the list position plus one, so it stays in sequence across pages.
             for (int i = Index; i < Components.Count; i++)
             {
-                f.DrawString((i + 1).ToString(), f8, b, new RectangleF(25, y, 10, height), sfc);
-                f.DrawString(Components[i].Name, f8, b, new RectangleF(40, y, 60, height), sfl);
-                f.DrawString(Components[i].ManufactName, f8, b, new RectangleF(105, y, 30, height), sfl);
-                f.DrawString(Components[i].Num.ToString(), f8, b, new RectangleF(140, y, 15, height), sfc);
-                f.DrawString(Components[i].Price.ToString("0.00"), f8, b, new RectangleF(155, y, 15, height), sfr);
-                f.DrawString(Components[i].StoreName, f8, b, new RectangleF(175, y, 20, height), sfl);
+                g.DrawString((i + 1).ToString(), f8, b, new RectangleF(25, Y, 10, hRec), sfc);
+                g.DrawString(Components[i].Name, f8, b, new RectangleF(40, Y, 60, hRec), sfl);
+                g.DrawString(Components[i].ManufactName, f8, b, new RectangleF(105, Y, 30, hRec), sfl);
+                g.DrawString(Components[i].Num.ToString(), f8, b, new RectangleF(140, Y, 15, hRec), sfc);
+                g.DrawString(Components[i].Price.ToString("0.00"), f8, b, new RectangleF(155, Y, 15, hRec), sfr);
+                g.DrawString(Components[i].StoreName, f8, b, new RectangleF(175, Y, 20, hRec), sfl);
 
                 Num += Components[i].Num;
                 // The total value is quantity times price, while each row shows only the unit
                 // price; e.g. 4 at 2.50 adds 10.00.
                 Summa += Components[i].Num * Components[i].Price;
 
-                y += 7;
-                // Rows are 7 mm high; reaching y 260 ends the page and saves where to resume.
-                if (y >= 260 || (i == Components.Count - 1 && y + 19 >= 260))
+                Y += 7;
+                // Rows are 7 mm high; reaching Y 260 ends the page and saves where to resume.
+                if (Y >= 260 || (i == Components.Count - 1 && Y + 19 >= 260))
                 {
                     Index = i + 1;
                     e.HasMorePages = true;
@@ -137,24 +137,24 @@ namespace Comp
 
             if (!e.HasMorePages)
             {
-                f.DrawLine(p, 25, y, 200, y);
+                g.DrawLine(p, 25, Y, 200, Y);
 
-                y += 4;
-                f.DrawString("Итого:", f8b, b, 25, y);
-                f.DrawString(Num.ToString(), f8b, b, new RectangleF(140, y, 15, height), sfc);
+                Y += 4;
+                g.DrawString("Итого:", f8b, b, 25, Y);
+                g.DrawString(Num.ToString(), f8b, b, new RectangleF(140, Y, 15, hRec), sfc);
                 // The grand total value is printed in the price column, as there is no amount
                 // column.
-                f.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(155, y, 15, height), sfr);
+                g.DrawString(Summa.ToString("0.00"), f8b, b, new RectangleF(155, Y, 15, hRec), sfr);
 
-                y += 15;
-                f.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, y, 100, height), sfl);
+                Y += 15;
+                g.DrawString(Config.DocBottom, f8b, b, new RectangleF(100, Y, 100, hRec), sfl);
             }
 
-            y = 270;
-            f.DrawLine(p, 25, y, 200, y);
+            Y = 270;
+            g.DrawLine(p, 25, Y, 200, Y);
 
-            y += 2;
-            f.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, y, 20, height), sfr);
+            Y += 2;
+            g.DrawString("Стр. " + Page.ToString(), f8, b, new RectangleF(180, Y, 20, hRec), sfr);
         }
 
         /// <summary>
