@@ -106,9 +106,9 @@ namespace Comp
                 g.DrawString(Recs[i].Price.ToString("0.00"), f8, b, new RectangleF(155, Y, 20, hRec), sfr);
                 // The line sum is computed here rather than taken from the record. For example, 3
                 // × 12.50 prints 37.50 and adds 37.50 to Summa.
-                float s = Recs[i].Num * Recs[i].Price;
-                g.DrawString(s.ToString("0.00"), f8, b, new RectangleF(175, Y, 20, hRec), sfr);
-                Summa += s;
+                float Accrued = Recs[i].Num * Recs[i].Price;
+                g.DrawString(Accrued.ToString("0.00"), f8, b, new RectangleF(175, Y, 20, hRec), sfr);
+                Summa += Accrued;
 
                 Y += 7;
                 // The break follows the same 7 mm rows and 260 mm limit as the price report,

@@ -155,10 +155,10 @@ namespace Comp
                 g.DrawString(Recs[i].sPrice, f8, b, new RectangleF(155, Y, 20, hRec), sfr);
                 g.DrawString(Recs[i].sSumma, f8, b, new RectangleF(175, Y, 20, hRec), sfr);
 
-                float Summa2 = Recs[i].Num * Recs[i].Price;
+                float Accrued = Recs[i].Num * Recs[i].Price;
                 Count += Recs[i].Num;
-                Subsumma += Summa2;
-                Summa += Summa2;
+                Subsumma += Accrued;
+                Summa += Accrued;
 
                 Y += 7;
                 // The last record also closes its group, since no further object change will
