@@ -116,7 +116,7 @@ namespace Comp
 					summa += am;
 				}
 				RecNum++;
-				// The label is merged across A to E so that the total sits alone under the Sumа
+				// The label is merged across A to E so that the total sits alone under the Сумма
 				// column F.
 				R = WS.Range["A" + RecNum.ToString(), "E" + RecNum.ToString()];
 				R.MergeCells = true;
