@@ -554,8 +554,8 @@ namespace Comp
             this.ShowIcon = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Наличие запчастей";
-            this.Load += new System.EventHandler(this.FormMove_Load);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormMove_FormClosed);
+            this.Load += new System.EventHandler(this.FormStock_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormStock_FormClosed);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
             this.statusStrip1.ResumeLayout(false);

@@ -106,7 +106,7 @@ namespace Comp
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FormMove_Load(object sender, EventArgs e)
+        private void FormStock_Load(object sender, EventArgs e)
         {
             Application.DoEvents();
 
@@ -195,7 +195,7 @@ namespace Comp
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FormMove_FormClosed(object sender, FormClosedEventArgs e)
+        private void FormStock_FormClosed(object sender, FormClosedEventArgs e)
         {
             treeS.Nodes.Clear();
             treeG.Nodes.Clear();
