@@ -340,12 +340,12 @@ namespace Comp
         private void toolFind_Click(object sender, EventArgs e)
         {
             // выбрать запчасть
-            FormComponents Form = new FormComponents(DB, Config);
-            Form.ShowDialog(this);
-            if (Form.SelectedComponent == null)
+            FormComponents frm = new FormComponents(DB, Config);
+            frm.ShowDialog(this);
+            if (frm.SelectedComponent == null)
                 return;
 
-            ClassComponent sel = Form.SelectedComponent;
+            ClassComponent sel = frm.SelectedComponent;
 
             // найти запчасти на складе
             BindingList<ClassComponentEx> list =
@@ -395,12 +395,12 @@ namespace Comp
             }
 
             // запчастей несколько
-            FormWhere Form2 = new FormWhere(list);
-            if (Form2.ShowDialog(this) != DialogResult.OK)
+            FormWhere frmWhere = new FormWhere(list);
+            if (frmWhere.ShowDialog(this) != DialogResult.OK)
                 return;
 
             // поиск в дереве нужной ветки
-            id = Form2.StoreID;
+            id = frmWhere.StoreID;
             TreeNode node2 = Find(treeS.Nodes, id);
             if (node2 == null)
                 return;
@@ -432,10 +432,10 @@ namespace Comp
         /// <param name="e"></param>
         private void toolMoveAny_Click(object sender, EventArgs e)
         {
-            FormCount Form = new FormCount(DB, moveObj);
-            if (Form.ShowDialog(this) != DialogResult.OK)
+            FormCount frm = new FormCount(DB, moveObj);
+            if (frm.ShowDialog(this) != DialogResult.OK)
                 return;
-            moveNum = Form.Num;             // указанное количество
+            moveNum = frm.Num;              // указанное количество
 
             MoveComp();
         }
@@ -446,19 +446,19 @@ namespace Comp
         /// </summary>
         private void MoveComp()
         {
-            FormStore Form = new FormStore(DB);
+            FormStore frm = new FormStore(DB);
             // PrioritySection 0 means no preferred section. Otherwise the dialog opens with that
             // section preselected, using a stub that carries only the ID.
             if (moveObj.PrioritySection != 0)
             {
                 ClassStore objStore = new ClassStore();
                 objStore.ID = moveObj.PrioritySection;
-                Form.SelectedStore = objStore;
+                frm.SelectedStore = objStore;
             }
-            if (Form.ShowDialog(this) != DialogResult.OK)
+            if (frm.ShowDialog(this) != DialogResult.OK)
                 return;
 
-            int id = Form.SelectedStore.ID;
+            int id = frm.SelectedStore.ID;
 
             // поверка выбранной секции склада
             if (id == moveObj.Store.ID)
@@ -471,8 +471,8 @@ namespace Comp
                 return;
             }
             // проверка на объем выбранной секции
-            if (Form.SelectedStore.Volume != 0 &&
-                 DB.StockCount(id) + moveNum > Form.SelectedStore.Volume)
+            if (frm.SelectedStore.Volume != 0 &&
+                 DB.StockCount(id) + moveNum > frm.SelectedStore.Volume)
             {
                 MessageBox.Show(
                    "Вместимости выбранной секции " +
@@ -513,9 +513,9 @@ namespace Comp
             // current row.
             ClassComponentEx obj =
                 (ClassComponentEx)grid.CurrentRow.DataBoundItem;
-            FormPhoto Form = new FormPhoto(obj.Name, obj.Photo,
+            FormPhoto frm = new FormPhoto(obj.Name, obj.Photo,
                 false);
-            Form.ShowDialog(this);
+            frm.ShowDialog(this);
         }
 
         // ============================================================
@@ -688,11 +688,11 @@ namespace Comp
         /// <param name="e"></param>
         private void btnManufact_Click(object sender, EventArgs e)
         {
-            FormManufact Form = new FormManufact(DB);
+            FormManufact frm = new FormManufact(DB);
 
             // Cancelling resets the filter to all manufacturers, even if one was chosen earlier,
             // while the check box stays checked.
-            if (Form.ShowDialog(this) != DialogResult.OK)
+            if (frm.ShowDialog(this) != DialogResult.OK)
             {
                 txtManufact.Text = "<Все производители>";
                 _Filter.Manufact = null;
@@ -700,8 +700,8 @@ namespace Comp
             }
 
             //запомнили то что выбрали, меняем _Filter
-            txtManufact.Text = Form.SelectedManufact.Name;
-            _Filter.Manufact = Form.SelectedManufact;
+            txtManufact.Text = frm.SelectedManufact.Name;
+            _Filter.Manufact = frm.SelectedManufact;
 
         }
     }
