@@ -425,24 +425,24 @@ namespace Comp
 
         private void toolExport_Click(object sender, EventArgs e)
         {
-            SaveFileDialog Dlg = new SaveFileDialog();
-            Dlg.AddExtension = true;
-            Dlg.DefaultExt = "xls";
-            Dlg.FileName = "Справочник.xls";
-            Dlg.Filter = "XLS файлы (*.xls)|*.xls|Все файлы (*.*)|*.*";
-            Dlg.FilterIndex = 1;
-            Dlg.InitialDirectory = Application.StartupPath;
-            Dlg.Title = "Сохранить в файл";
-            if (Dlg.ShowDialog(this) == DialogResult.Cancel)
+            SaveFileDialog dlg = new SaveFileDialog();
+            dlg.AddExtension = true;
+            dlg.DefaultExt = "xls";
+            dlg.FileName = "Справочник.xls";
+            dlg.Filter = "XLS файлы (*.xls)|*.xls|Все файлы (*.*)|*.*";
+            dlg.FilterIndex = 1;
+            dlg.InitialDirectory = Application.StartupPath;
+            dlg.Title = "Сохранить в файл";
+            if (dlg.ShowDialog(this) == DialogResult.Cancel)
                 return;
-            if (Dlg.FileName == null)
+            if (dlg.FileName == null)
                 return;
             // Lets the closed dialog repaint before the export blocks the UI thread.
             Application.DoEvents();
             ClassExcel excel = new ClassExcel();
             // Exports whatever _Components holds now: a category, search hits or a manufacturer
             // selection.
-            if (excel.ExportComps(Dlg.FileName, _Components.ToList()))
+            if (excel.ExportComps(dlg.FileName, _Components.ToList()))
                 MessageBox.Show("Документ сохранен в файле", "Экспорт", MessageBoxButtons.OK);
             else
                 MessageBox.Show("Экспорт невозможен", "Экспорт", MessageBoxButtons.OK, MessageBoxIcon.Warning);

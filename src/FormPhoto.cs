@@ -33,12 +33,12 @@ namespace Comp
 
 		private void btnLoad_Click(object sender, EventArgs e)
 		{
-			OpenFileDialog Dlg = new OpenFileDialog();
-			Dlg.Filter = "Изображения (*.jpg;*.jpeg;*.png;*.bmp;*.gif)|*.jpg;*.jpeg;*.png;*.bmp;*.gif|Все файлы (*.*)|*.*";
-			Dlg.Title = "Загрузить фото";
-			if (Dlg.ShowDialog(this) != DialogResult.OK) return;
+			OpenFileDialog dlg = new OpenFileDialog();
+			dlg.Filter = "Изображения (*.jpg;*.jpeg;*.png;*.bmp;*.gif)|*.jpg;*.jpeg;*.png;*.bmp;*.gif|Все файлы (*.*)|*.*";
+			dlg.Title = "Загрузить фото";
+			if (dlg.ShowDialog(this) != DialogResult.OK) return;
 			// The stream stays open with the image, as GDI+ needs; the file itself is not locked.
-			try { _Photo = Image.FromStream(new MemoryStream(File.ReadAllBytes(Dlg.FileName))); }
+			try { _Photo = Image.FromStream(new MemoryStream(File.ReadAllBytes(dlg.FileName))); }
 			catch
 			{
 				MessageBox.Show("Файл не является изображением", "Загрузить", MessageBoxButtons.OK, MessageBoxIcon.Warning);
