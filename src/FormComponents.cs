@@ -406,19 +406,19 @@ namespace Comp
         /// Depth-first, parent before children, and the first match wins. A Tag-less node matches
         /// ID 0.
         /// </summary>
-        TreeNode Find(TreeNodeCollection Nodes, int ID)
+        TreeNode Find(TreeNodeCollection nodes, int id)
         {
-            foreach(TreeNode node in Nodes)
+            foreach(TreeNode node in nodes)
             {
                 if (node.Tag != null)
                 {
-                    if (((ClassGroup)node.Tag).ID == ID)
+                    if (((ClassGroup)node.Tag).ID == id)
                         return node;
                 }
                 else
-                    if (ID == 0) return node;
-                TreeNode nodeR = Find(node.Nodes, ID);
-                if (nodeR != null) return nodeR;
+                    if (id == 0) return node;
+                TreeNode found = Find(node.Nodes, id);
+                if (found != null) return found;
             }
             return null;
         }

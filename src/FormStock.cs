@@ -238,18 +238,18 @@ namespace Comp
         private void treeS_AfterSelect(object sender,
             TreeViewEventArgs e)
         {
-            TreeNode Node = treeS.SelectedNode;
+            TreeNode node = treeS.SelectedNode;
             // An untagged node stands for all sections, and StoreID 0 means no section
             // restriction. Find treats ID 0 the same way.
-            if (Node.Tag == null)
+            if (node.Tag == null)
             {
                 _Filter.StoreID = 0;                // все секции
             }
             else
             {
-                _Filter.StoreID = ((ClassStore)Node.Tag).ID;
+                _Filter.StoreID = ((ClassStore)node.Tag).ID;
             }
-            txtStore.Text = Node.Text;          // указать выбранную секцию
+            txtStore.Text = node.Text;          // указать выбранную секцию
             // Clicking a section turns the section filter back on, even if it was unchecked on
             // the parameters tab. The root (StoreID 0) turns it off, so it lists every section.
             _Filter.IsStore = _Filter.StoreID != 0;             // фильтровать по секциям склада
@@ -274,16 +274,16 @@ namespace Comp
         private void treeG_AfterSelect(object sender,
             TreeViewEventArgs e)
         {
-            TreeNode Node = treeG.SelectedNode;
-            if (Node.Tag == null)
+            TreeNode node = treeG.SelectedNode;
+            if (node.Tag == null)
             {
                 _Filter.GroupID = 0;                // все группы
             }
             else
             {
-                _Filter.GroupID = ((ClassGroup)Node.Tag).ID;
+                _Filter.GroupID = ((ClassGroup)node.Tag).ID;
             }
-            txtGroup.Text = Node.Text;          // указать выбранную категорию
+            txtGroup.Text = node.Text;          // указать выбранную категорию
             // Clicking a category node turns the category filter on, even if it was unchecked on
             // the parameters tab.
             _Filter.IsGroup = true;             // фильтровать по категориям
@@ -562,30 +562,30 @@ namespace Comp
         /// <summary>
         ///     Поиск узла 
         /// </summary>
-        /// <param name="ID"></param>
-        private TreeNode Find(TreeNodeCollection Nodes, int ID)
+        /// <param name="id"></param>
+        private TreeNode Find(TreeNodeCollection nodes, int id)
         {
             // проход по дочерним узлам на поиск ID
-            foreach (TreeNode Node in Nodes)
+            foreach (TreeNode node in nodes)
             {
                 // This is a depth-first search that returns the first match. Tags are cast to
                 // ClassStore, so it works only on section trees.
-                if (Node.Tag != null)
+                if (node.Tag != null)
                 {
-                    if (((ClassStore)Node.Tag).ID == ID)
+                    if (((ClassStore)node.Tag).ID == id)
                     {
-                        return Node;
+                        return node;
                     }
                 }
                 else
                 {
-                    if (ID == 0)
-                        return Node;
+                    if (id == 0)
+                        return node;
                 }
 
-                TreeNode nodeC = Find(Node.Nodes, ID);
-                if (nodeC != null)
-                    return nodeC;
+                TreeNode found = Find(node.Nodes, id);
+                if (found != null)
+                    return found;
             }
 
             return null;
