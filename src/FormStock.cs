@@ -134,13 +134,13 @@ namespace Comp
             // The photo column shows miniPhoto. Rows without a photo would otherwise draw the
             // image column's default error image. Setting NullValue to null below leaves such
             // cells empty instead.
-            DataGridViewImageColumn Img = new DataGridViewImageColumn();
-            Img.Name = "Image";
-            Img.HeaderText = "Фото";
+            DataGridViewImageColumn imgColumn = new DataGridViewImageColumn();
+            imgColumn.Name = "Image";
+            imgColumn.HeaderText = "Фото";
 
             //чтоб не было артефактов, вовлекать картинку нужно так:
-            Img.CellTemplate.Style.NullValue = null;
-            grid.Columns.Add(Img);
+            imgColumn.CellTemplate.Style.NullValue = null;
+            grid.Columns.Add(imgColumn);
 
             grid.Columns.Add("Manufact", "Производитель");
             grid.Columns.Add("Num", "Кол-во");
@@ -175,10 +175,10 @@ namespace Comp
             grid.Columns["Unit"].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             grid.Columns["Price"].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
 
-            ClassStores Tree = new ClassStores(DB.Stores);
+            ClassStores storesCopy = new ClassStores(DB.Stores);
             // Setting SelectedNode raises treeS_AfterSelect, which loads Stocks and binds the
             // grid. The columns must therefore be defined before this point.
-            treeS.Nodes.Add(Tree.Node);
+            treeS.Nodes.Add(storesCopy.Node);
             treeS.SelectedNode = treeS.Nodes[0];
             treeS.Nodes[0].Expand();
 
@@ -595,15 +595,15 @@ namespace Comp
         /// <summary>
         ///     Выделить в таблице запчасть с заданным именем
         /// </summary>
-        /// <param name="CompName"></param>
-        private void SelectRow(string CompName)
+        /// <param name="compName"></param>
+        private void SelectRow(string compName)
         {
             // Rows are matched by displayed name, and the first row with that name becomes the
             // current row, so select, move and photo act on it.
             for (int i = 0; i < grid.RowCount; i++)
             {
                 if (grid.Rows[i].Cells["Name"].Value.ToString() ==
-                    CompName)
+                    compName)
                 {
                     grid.CurrentCell = grid.Rows[i].Cells["Name"];
                     break;
