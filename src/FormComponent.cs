@@ -133,20 +133,20 @@ namespace Comp
 				MessageBox.Show("Выберите производителя запчасти", "Сохранить", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
-			ClassComponent t = new ClassComponent(_Obj);
-			Apply(t);
-			if (DB.ComponentFind(t) && MessageBox.Show("В справочнике уже есть запчасть с таким наименованием,\r\nпроизводителем и номером по каталогу.\r\nСохранить в любом случае?",
+			ClassComponent edited = new ClassComponent(_Obj);
+			Apply(edited);
+			if (DB.ComponentFind(edited) && MessageBox.Show("В справочнике уже есть запчасть с таким наименованием,\r\nпроизводителем и номером по каталогу.\r\nСохранить в любом случае?",
 					"Сохранить", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No) return;
-			int id = t.ID;
-			if (isNew) id = DB.ComponentAdd(t);
-			if (id == 0 || (!isNew && !DB.ComponentEdit(t)))
+			int id = edited.ID;
+			if (isNew) id = DB.ComponentAdd(edited);
+			if (id == 0 || (!isNew && !DB.ComponentEdit(edited)))
 			{
 				MessageBox.Show("Сбой при сохранении", "Сохранить", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
 			// Add and Edit do not write the photo. It is written when changed, and for a new part
 			// (also a copy) that has one.
-			if ((_Photo != _Obj.Photo || (isNew && _Photo != null)) && !DB.ComponentPhotoSave(id, _Photo == null ? null : t.olePhoto))
+			if ((_Photo != _Obj.Photo || (isNew && _Photo != null)) && !DB.ComponentPhotoSave(id, _Photo == null ? null : edited.olePhoto))
 				MessageBox.Show("Сбой при сохранении фото", "Сохранить", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			Apply(_Obj);
 			_Obj.ID = id;
