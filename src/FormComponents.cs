@@ -406,43 +406,43 @@ namespace Comp
         /// Depth-first, parent before children, and the first match wins. A Tag-less node matches
         /// ID 0.
         /// </summary>
-        TreeNode Find(TreeNodeCollection Nodes, int ID)
+        TreeNode Find(TreeNodeCollection nodes, int id)
         {
-            foreach(TreeNode node in Nodes)
+            foreach(TreeNode node in nodes)
             {
                 if (node.Tag != null)
                 {
-                    if (((ClassGroup)node.Tag).ID == ID)
+                    if (((ClassGroup)node.Tag).ID == id)
                         return node;
                 }
                 else
-                    if (ID == 0) return node;
-                TreeNode nodeR = Find(node.Nodes, ID);
-                if (nodeR != null) return nodeR;
+                    if (id == 0) return node;
+                TreeNode found = Find(node.Nodes, id);
+                if (found != null) return found;
             }
             return null;
         }
 
         private void toolExport_Click(object sender, EventArgs e)
         {
-            SaveFileDialog Dlg = new SaveFileDialog();
-            Dlg.AddExtension = true;
-            Dlg.DefaultExt = "xls";
-            Dlg.FileName = "Справочник.xls";
-            Dlg.Filter = "XLS файлы (*.xls)|*.xls|Все файлы (*.*)|*.*";
-            Dlg.FilterIndex = 1;
-            Dlg.InitialDirectory = Application.StartupPath;
-            Dlg.Title = "Сохранить в файл";
-            if (Dlg.ShowDialog(this) == DialogResult.Cancel)
+            SaveFileDialog dlg = new SaveFileDialog();
+            dlg.AddExtension = true;
+            dlg.DefaultExt = "xls";
+            dlg.FileName = "Справочник.xls";
+            dlg.Filter = "XLS файлы (*.xls)|*.xls|Все файлы (*.*)|*.*";
+            dlg.FilterIndex = 1;
+            dlg.InitialDirectory = Application.StartupPath;
+            dlg.Title = "Сохранить в файл";
+            if (dlg.ShowDialog(this) == DialogResult.Cancel)
                 return;
-            if (Dlg.FileName == null)
+            if (dlg.FileName == null)
                 return;
             // Lets the closed dialog repaint before the export blocks the UI thread.
             Application.DoEvents();
             ClassExcel excel = new ClassExcel();
             // Exports whatever _Components holds now: a category, search hits or a manufacturer
             // selection.
-            if (excel.ExportComps(Dlg.FileName, _Components.ToList()))
+            if (excel.ExportComps(dlg.FileName, _Components.ToList()))
                 MessageBox.Show("Документ сохранен в файле", "Экспорт", MessageBoxButtons.OK);
             else
                 MessageBox.Show("Экспорт невозможен", "Экспорт", MessageBoxButtons.OK, MessageBoxIcon.Warning);

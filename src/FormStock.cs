@@ -106,7 +106,7 @@ namespace Comp
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FormMove_Load(object sender, EventArgs e)
+        private void FormStock_Load(object sender, EventArgs e)
         {
             Application.DoEvents();
 
@@ -134,13 +134,13 @@ namespace Comp
             // The photo column shows miniPhoto. Rows without a photo would otherwise draw the
             // image column's default error image. Setting NullValue to null below leaves such
             // cells empty instead.
-            DataGridViewImageColumn Img = new DataGridViewImageColumn();
-            Img.Name = "Image";
-            Img.HeaderText = "Фото";
+            DataGridViewImageColumn imgColumn = new DataGridViewImageColumn();
+            imgColumn.Name = "Image";
+            imgColumn.HeaderText = "Фото";
 
             //чтоб не было артефактов, вовлекать картинку нужно так:
-            Img.CellTemplate.Style.NullValue = null;
-            grid.Columns.Add(Img);
+            imgColumn.CellTemplate.Style.NullValue = null;
+            grid.Columns.Add(imgColumn);
 
             grid.Columns.Add("Manufact", "Производитель");
             grid.Columns.Add("Num", "Кол-во");
@@ -175,10 +175,10 @@ namespace Comp
             grid.Columns["Unit"].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             grid.Columns["Price"].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
 
-            ClassStores Tree = new ClassStores(DB.Stores);
+            ClassStores storesCopy = new ClassStores(DB.Stores);
             // Setting SelectedNode raises treeS_AfterSelect, which loads Stocks and binds the
             // grid. The columns must therefore be defined before this point.
-            treeS.Nodes.Add(Tree.Node);
+            treeS.Nodes.Add(storesCopy.Node);
             treeS.SelectedNode = treeS.Nodes[0];
             treeS.Nodes[0].Expand();
 
@@ -195,7 +195,7 @@ namespace Comp
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void FormMove_FormClosed(object sender, FormClosedEventArgs e)
+        private void FormStock_FormClosed(object sender, FormClosedEventArgs e)
         {
             treeS.Nodes.Clear();
             treeG.Nodes.Clear();
@@ -238,18 +238,18 @@ namespace Comp
         private void treeS_AfterSelect(object sender,
             TreeViewEventArgs e)
         {
-            TreeNode Node = treeS.SelectedNode;
+            TreeNode node = treeS.SelectedNode;
             // An untagged node stands for all sections, and StoreID 0 means no section
             // restriction. Find treats ID 0 the same way.
-            if (Node.Tag == null)
+            if (node.Tag == null)
             {
                 _Filter.StoreID = 0;                // все секции
             }
             else
             {
-                _Filter.StoreID = ((ClassStore)Node.Tag).ID;
+                _Filter.StoreID = ((ClassStore)node.Tag).ID;
             }
-            txtStore.Text = Node.Text;          // указать выбранную секцию
+            txtStore.Text = node.Text;          // указать выбранную секцию
             // Clicking a section turns the section filter back on, even if it was unchecked on
             // the parameters tab. The root (StoreID 0) turns it off, so it lists every section.
             _Filter.IsStore = _Filter.StoreID != 0;             // фильтровать по секциям склада
@@ -274,16 +274,16 @@ namespace Comp
         private void treeG_AfterSelect(object sender,
             TreeViewEventArgs e)
         {
-            TreeNode Node = treeG.SelectedNode;
-            if (Node.Tag == null)
+            TreeNode node = treeG.SelectedNode;
+            if (node.Tag == null)
             {
                 _Filter.GroupID = 0;                // все группы
             }
             else
             {
-                _Filter.GroupID = ((ClassGroup)Node.Tag).ID;
+                _Filter.GroupID = ((ClassGroup)node.Tag).ID;
             }
-            txtGroup.Text = Node.Text;          // указать выбранную категорию
+            txtGroup.Text = node.Text;          // указать выбранную категорию
             // Clicking a category node turns the category filter on, even if it was unchecked on
             // the parameters tab.
             _Filter.IsGroup = true;             // фильтровать по категориям
@@ -340,12 +340,12 @@ namespace Comp
         private void toolFind_Click(object sender, EventArgs e)
         {
             // выбрать запчасть
-            FormComponents Form = new FormComponents(DB, Config);
-            Form.ShowDialog(this);
-            if (Form.SelectedComponent == null)
+            FormComponents frm = new FormComponents(DB, Config);
+            frm.ShowDialog(this);
+            if (frm.SelectedComponent == null)
                 return;
 
-            ClassComponent sel = Form.SelectedComponent;
+            ClassComponent sel = frm.SelectedComponent;
 
             // найти запчасти на складе
             BindingList<ClassComponentEx> list =
@@ -395,12 +395,12 @@ namespace Comp
             }
 
             // запчастей несколько
-            FormWhere Form2 = new FormWhere(list);
-            if (Form2.ShowDialog(this) != DialogResult.OK)
+            FormWhere frmWhere = new FormWhere(list);
+            if (frmWhere.ShowDialog(this) != DialogResult.OK)
                 return;
 
             // поиск в дереве нужной ветки
-            id = Form2.StoreID;
+            id = frmWhere.StoreID;
             TreeNode node2 = Find(treeS.Nodes, id);
             if (node2 == null)
                 return;
@@ -432,10 +432,10 @@ namespace Comp
         /// <param name="e"></param>
         private void toolMoveAny_Click(object sender, EventArgs e)
         {
-            FormCount Form = new FormCount(DB, moveObj);
-            if (Form.ShowDialog(this) != DialogResult.OK)
+            FormCount frm = new FormCount(DB, moveObj);
+            if (frm.ShowDialog(this) != DialogResult.OK)
                 return;
-            moveNum = Form.Num;             // указанное количество
+            moveNum = frm.Num;              // указанное количество
 
             MoveComp();
         }
@@ -446,19 +446,19 @@ namespace Comp
         /// </summary>
         private void MoveComp()
         {
-            FormStore Form = new FormStore(DB);
+            FormStore frm = new FormStore(DB);
             // PrioritySection 0 means no preferred section. Otherwise the dialog opens with that
             // section preselected, using a stub that carries only the ID.
             if (moveObj.PrioritySection != 0)
             {
                 ClassStore objStore = new ClassStore();
                 objStore.ID = moveObj.PrioritySection;
-                Form.SelectedStore = objStore;
+                frm.SelectedStore = objStore;
             }
-            if (Form.ShowDialog(this) != DialogResult.OK)
+            if (frm.ShowDialog(this) != DialogResult.OK)
                 return;
 
-            int id = Form.SelectedStore.ID;
+            int id = frm.SelectedStore.ID;
 
             // поверка выбранной секции склада
             if (id == moveObj.Store.ID)
@@ -471,8 +471,8 @@ namespace Comp
                 return;
             }
             // проверка на объем выбранной секции
-            if (Form.SelectedStore.Volume != 0 &&
-                 DB.StockCount(id) + moveNum > Form.SelectedStore.Volume)
+            if (frm.SelectedStore.Volume != 0 &&
+                 DB.StockCount(id) + moveNum > frm.SelectedStore.Volume)
             {
                 MessageBox.Show(
                    "Вместимости выбранной секции " +
@@ -513,9 +513,9 @@ namespace Comp
             // current row.
             ClassComponentEx obj =
                 (ClassComponentEx)grid.CurrentRow.DataBoundItem;
-            FormPhoto Form = new FormPhoto(obj.Name, obj.Photo,
+            FormPhoto frm = new FormPhoto(obj.Name, obj.Photo,
                 false);
-            Form.ShowDialog(this);
+            frm.ShowDialog(this);
         }
 
         // ============================================================
@@ -562,30 +562,30 @@ namespace Comp
         /// <summary>
         ///     Поиск узла 
         /// </summary>
-        /// <param name="ID"></param>
-        private TreeNode Find(TreeNodeCollection Nodes, int ID)
+        /// <param name="id"></param>
+        private TreeNode Find(TreeNodeCollection nodes, int id)
         {
             // проход по дочерним узлам на поиск ID
-            foreach (TreeNode Node in Nodes)
+            foreach (TreeNode node in nodes)
             {
                 // This is a depth-first search that returns the first match. Tags are cast to
                 // ClassStore, so it works only on section trees.
-                if (Node.Tag != null)
+                if (node.Tag != null)
                 {
-                    if (((ClassStore)Node.Tag).ID == ID)
+                    if (((ClassStore)node.Tag).ID == id)
                     {
-                        return Node;
+                        return node;
                     }
                 }
                 else
                 {
-                    if (ID == 0)
-                        return Node;
+                    if (id == 0)
+                        return node;
                 }
 
-                TreeNode nodeC = Find(Node.Nodes, ID);
-                if (nodeC != null)
-                    return nodeC;
+                TreeNode found = Find(node.Nodes, id);
+                if (found != null)
+                    return found;
             }
 
             return null;
@@ -595,15 +595,15 @@ namespace Comp
         /// <summary>
         ///     Выделить в таблице запчасть с заданным именем
         /// </summary>
-        /// <param name="CompName"></param>
-        private void SelectRow(string CompName)
+        /// <param name="compName"></param>
+        private void SelectRow(string compName)
         {
             // Rows are matched by displayed name, and the first row with that name becomes the
             // current row, so select, move and photo act on it.
             for (int i = 0; i < grid.RowCount; i++)
             {
                 if (grid.Rows[i].Cells["Name"].Value.ToString() ==
-                    CompName)
+                    compName)
                 {
                     grid.CurrentCell = grid.Rows[i].Cells["Name"];
                     break;
@@ -688,11 +688,11 @@ namespace Comp
         /// <param name="e"></param>
         private void btnManufact_Click(object sender, EventArgs e)
         {
-            FormManufact Form = new FormManufact(DB);
+            FormManufact frm = new FormManufact(DB);
 
             // Cancelling resets the filter to all manufacturers, even if one was chosen earlier,
             // while the check box stays checked.
-            if (Form.ShowDialog(this) != DialogResult.OK)
+            if (frm.ShowDialog(this) != DialogResult.OK)
             {
                 txtManufact.Text = "<Все производители>";
                 _Filter.Manufact = null;
@@ -700,8 +700,8 @@ namespace Comp
             }
 
             //запомнили то что выбрали, меняем _Filter
-            txtManufact.Text = Form.SelectedManufact.Name;
-            _Filter.Manufact = Form.SelectedManufact;
+            txtManufact.Text = frm.SelectedManufact.Name;
+            _Filter.Manufact = frm.SelectedManufact;
 
         }
     }
