@@ -166,11 +166,11 @@ namespace Comp
                     objRec.Price = (1 +  (float)Config.PriceProcent / 100) * objRec.Comp.Price;
                     break;
                 case ClassComponent.ePriceMethod.SpecialProcent:
-                    objRec.Price = (1 +  (float)objRec.Comp.PriceValue / 100) * objRec.Comp.Price;
+                    objRec.Price = (1 +  objRec.Comp.PriceValue / 100) * objRec.Comp.Price;
                     break;
                 case ClassComponent.ePriceMethod.FixPrice:
                     // A fixed price replaces the stock price entirely instead of marking it up.
-                    objRec.Price = (float)objRec.Comp.PriceValue;
+                    objRec.Price = objRec.Comp.PriceValue;
                     break;
             }
             Recs.Add(objRec);
