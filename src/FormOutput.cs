@@ -190,8 +190,7 @@ namespace Comp
         {
             if (MessageBox.Show("Удалить запись?", "Удалить",
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No) return;
-            ClassRec objRec = grid.CurrentRow.DataBoundItem as ClassRec;
-            Recs.Remove(objRec);
+            Recs.Remove(grid.CurrentRow.DataBoundItem as ClassRec);
             grid.Invalidate();
             ShowStatistic();
         }
