@@ -138,13 +138,13 @@ namespace Comp
                 objRec.Comp = f.SelectedObj;
             }
             // Ввод количества (уточнение количества, расчет цены)
-            using (FormCountEx ff = new FormCountEx(DB, objRec.Comp))
+            using (FormCountEx f = new FormCountEx(DB, objRec.Comp))
             {
                 // Cancelling here discards the record, so no row is added.
-                if (ff.ShowDialog(this) != DialogResult.OK) return;
-                objRec.Num = ff.Num;
-                objRec.Defect = ff.Defect;
-                objRec.Action = ff.Action;
+                if (f.ShowDialog(this) != DialogResult.OK) return;
+                objRec.Num = f.Num;
+                objRec.Defect = f.Defect;
+                objRec.Action = f.Action;
             }
             // Проверка
             int t = 0;
@@ -311,12 +311,12 @@ namespace Comp
         // Все параметры читаются из свежих таблиц
         //
         // ==================================================================
-        private void CalcMinQty(List<ClassRecPrim> Recs)
+        private void CalcMinQty(List<ClassRecPrim> RecsEx)
         {
             // Загрузка запасов
             BindingList<ClassComponentEx> Stocks = new BindingList<ClassComponentEx>();
-            // The parameter named Recs hides the field of the same name, so inside this method
-            // Recs is the output list and the dialog's records are reached only through RecsCopy.
+            // The dialog's own records were cleared on save, so inside this method they are
+            // reached only through RecsCopy.
             DB.StocksLoadAllComps(Stocks);
             // Объединение
             int StockOld = 0;
@@ -326,13 +326,13 @@ namespace Comp
             // with ID 7 and counts 2 and 3 become one entry with count 5.
             for (int i = 0; i < Stocks.Count; i++)
             {
-                ClassComponentEx objRec = Stocks[i];
-                if (objRec.ID != StockOld)
+                ClassComponentEx objComp = Stocks[i];
+                if (objComp.ID != StockOld)
                 {
-                    StocksEx.Add(objRec);
-                    StockOld = objRec.ID;
+                    StocksEx.Add(objComp);
+                    StockOld = objComp.ID;
                 }
-                else StocksEx[StocksEx.Count - 1].Num += objRec.Num;
+                else StocksEx[StocksEx.Count - 1].Num += objComp.Num;
             }
             // Проверка
             for (int i = 0; i < StocksEx.Count; i++)
@@ -357,7 +357,7 @@ namespace Comp
                     objRec.UnitName = objComp.sUnit;
                     objRec.Count = objComp.Num;
                     objRec.OrderCount = OrderCount;
-                    Recs.Add(objRec);
+                    RecsEx.Add(objRec);
                 }
             }
         }
