@@ -11,19 +11,19 @@ namespace Comp
         /// </summary>
         public static void CopyNode(TreeNode node, TreeNodeCollection dest)
         {
-            TreeNode dest1 = new TreeNode();
-            dest1.Name = node.Name;
-            dest1.Text = node.Text;
-            dest1.Tag = node.Tag;
-            dest1.ImageKey = node.ImageKey;
-            dest1.SelectedImageKey = node.SelectedImageKey;
-            dest1.BackColor = node.BackColor;
+            TreeNode eNode = new TreeNode();
+            eNode.Name = node.Name;
+            eNode.Text = node.Text;
+            eNode.Tag = node.Tag;
+            eNode.ImageKey = node.ImageKey;
+            eNode.SelectedImageKey = node.SelectedImageKey;
+            eNode.BackColor = node.BackColor;
             // The copy is added before its children so they are attached under a node already in
             // the target tree.
-            dest.Add(dest1);
+            dest.Add(eNode);
 
-            foreach (TreeNode n in node.Nodes)
-                ClassTree.CopyNode(n, dest1.Nodes);
+            foreach (TreeNode nodex in node.Nodes)
+                ClassTree.CopyNode(nodex, eNode.Nodes);
         }
     }
 }
