@@ -110,8 +110,8 @@ namespace Comp
 			{
 				if (ctrl is SplitContainer)
 				{
-					SplitContainer splt = (SplitContainer)(ctrl as SplitContainer);
-					if (splt != null) Splitters.Add(splt);
+					SplitContainer spt = (SplitContainer)(ctrl as SplitContainer);
+					if (spt != null) Splitters.Add(spt);
 				}
 				if (ctrl.HasChildren)
 				{
@@ -136,8 +136,8 @@ namespace Comp
 				}
 				if (ctrl is ListView)
 				{
-					ListView grid = (ListView)(ctrl as ListView);
-					if (grid != null) pListLoaded = grid;
+					ListView view = (ListView)(ctrl as ListView);
+					if (view != null) pListLoaded = view;
 				}
 				if (ctrl.HasChildren)
 				{
@@ -174,11 +174,11 @@ namespace Comp
 				}
 				if (ctrl is ListView)
 				{
-					ListView grid = (ListView)(ctrl as ListView);
-					if (grid != null)
+					ListView view = (ListView)(ctrl as ListView);
+					if (view != null)
 					{
-						pListLoaded = grid;
-						foreach (ColumnHeader col in grid.Columns)
+						pListLoaded = view;
+						foreach (ColumnHeader col in view.Columns)
 						{
 							ClassLColumn colx = new ClassLColumn();
 							colx.Name = col.Name;
