@@ -110,7 +110,7 @@ namespace Comp
 			{
 				if (ctrl is SplitContainer)
 				{
-					SplitContainer spt = (SplitContainer)(ctrl as SplitContainer);
+					SplitContainer spt = ctrl as SplitContainer;
 					if (spt != null) Splitters.Add(spt);
 				}
 				if (ctrl.HasChildren)
@@ -131,12 +131,12 @@ namespace Comp
 			{
 				if (ctrl is DataGridView)
 				{
-					DataGridView grid = (DataGridView)(ctrl as DataGridView);
+					DataGridView grid = ctrl as DataGridView;
 					if (grid != null) pGridLoaded = grid;
 				}
 				if (ctrl is ListView)
 				{
-					ListView view = (ListView)(ctrl as ListView);
+					ListView view = ctrl as ListView;
 					if (view != null) pListLoaded = view;
 				}
 				if (ctrl.HasChildren)
@@ -157,7 +157,7 @@ namespace Comp
 				// in two grids overwrite each other on restore.
 				if (ctrl is DataGridView)
 				{
-					DataGridView grid = (DataGridView)(ctrl as DataGridView);
+					DataGridView grid = ctrl as DataGridView;
 					if (grid != null)
 					{
 						pGridLoaded = grid;
@@ -174,7 +174,7 @@ namespace Comp
 				}
 				if (ctrl is ListView)
 				{
-					ListView view = (ListView)(ctrl as ListView);
+					ListView view = ctrl as ListView;
 					if (view != null)
 					{
 						pListLoaded = view;
