@@ -91,35 +91,35 @@ namespace Comp
 
             string s = "";
 
-            foreach (Row Row in Dictionary.Rows)
+            foreach (Row row in Dictionary.Rows)
             {
-                if (Row.RU == str)
+                if (row.RU == str)
                 {
                     switch (Lang)
                     {
                         case "en": 
-                            s = Row.EN;
+                            s = row.EN;
                             break;
                         case "de":
-                            s = Row.DE;
+                            s = row.DE;
                             break;
                         case "es":
-                            s = Row.ES;
+                            s = row.ES;
                             break;
                         case "fr":
-                            s = Row.FR;
+                            s = row.FR;
                             break;
                         case "ua":
-                            s = Row.UA;
+                            s = row.UA;
                             break;                        
                         default:
                             s = TranslatePhrase(str);
                             
                             if (s == str)
                             {
-                                if (Lang == "nl") s = Row.EN;
-                                if(Lang == "pl") s = Row.EN;
-                                if(Lang == "cs") s = Row.EN;
+                                if (Lang == "nl") s = row.EN;
+                                if(Lang == "pl") s = row.EN;
+                                if(Lang == "cs") s = row.EN;
                             }
 
                             break;
@@ -127,10 +127,10 @@ namespace Comp
 
                     if (s == null)
                     {
-                        if (Lang == "ua") s = Row.RU;
-                        else if (Row.EN != null)
-                            s = Row.EN;
-                        else s = Row.RU;
+                        if (Lang == "ua") s = row.RU;
+                        else if (row.EN != null)
+                            s = row.EN;
+                        else s = row.RU;
                     }
                     
                     #region добавление ...
@@ -400,7 +400,7 @@ namespace Comp
         }
 
         
-        public static bool LoadPhrases(string path, Dictionary<string, string> Phrases)
+        public static bool LoadPhrases(string path, Dictionary<string, string> phrases)
         {
             char Delimiter = '=';
 
@@ -426,13 +426,13 @@ namespace Comp
                         string val = buffer[1].Trim();
 
                         #region Проверка на дублирование ключа
-                        if (Phrases.ContainsKey(Key))
+                        if (phrases.ContainsKey(Key))
                         {
                             ClassLog.Write("Key '" + Key + "' is duplicated");
                         }
                         else
                         {
-                            Phrases.Add(Key, val);
+                            phrases.Add(Key, val);
                         }
                         #endregion
                     }
