@@ -1,4 +1,3 @@
-using Comp;
 using System.Windows.Forms;
 
 namespace Comp
