@@ -73,7 +73,7 @@ namespace Comp
             _ID = 0;
             _Parent = 0;
             // This default name is shown until the user renames the category.
-            _Name = "Новая категория"; ;
+            _Name = "Новая категория";
             _Description = "";
         }
 
