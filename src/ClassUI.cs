@@ -110,8 +110,8 @@ namespace Comp
 			{
 				if (ctrl is SplitContainer)
 				{
-					SplitContainer splt = (SplitContainer)(ctrl as SplitContainer);
-					if (splt != null) Splitters.Add(splt);
+					SplitContainer spt = ctrl as SplitContainer;
+					if (spt != null) Splitters.Add(spt);
 				}
 				if (ctrl.HasChildren)
 				{
@@ -131,13 +131,13 @@ namespace Comp
 			{
 				if (ctrl is DataGridView)
 				{
-					DataGridView grid = (DataGridView)(ctrl as DataGridView);
+					DataGridView grid = ctrl as DataGridView;
 					if (grid != null) pGridLoaded = grid;
 				}
 				if (ctrl is ListView)
 				{
-					ListView grid = (ListView)(ctrl as ListView);
-					if (grid != null) pListLoaded = grid;
+					ListView view = ctrl as ListView;
+					if (view != null) pListLoaded = view;
 				}
 				if (ctrl.HasChildren)
 				{
@@ -157,7 +157,7 @@ namespace Comp
 				// in two grids overwrite each other on restore.
 				if (ctrl is DataGridView)
 				{
-					DataGridView grid = (DataGridView)(ctrl as DataGridView);
+					DataGridView grid = ctrl as DataGridView;
 					if (grid != null)
 					{
 						pGridLoaded = grid;
@@ -174,11 +174,11 @@ namespace Comp
 				}
 				if (ctrl is ListView)
 				{
-					ListView grid = (ListView)(ctrl as ListView);
-					if (grid != null)
+					ListView view = ctrl as ListView;
+					if (view != null)
 					{
-						pListLoaded = grid;
-						foreach (ColumnHeader col in grid.Columns)
+						pListLoaded = view;
+						foreach (ColumnHeader col in view.Columns)
 						{
 							ClassLColumn colx = new ClassLColumn();
 							colx.Name = col.Name;
