@@ -94,28 +94,28 @@ namespace Comp
 
 		private void btnManufact_Click(object sender, EventArgs e)
 		{
-			FormManufact frm = new FormManufact(DB);
-			if (frm.ShowDialog(this) != DialogResult.OK) return;
-			_ManufID = frm.SelectedManufact.ID;
-			_ManufName = frm.SelectedManufact.Name;
+			FormManufact f = new FormManufact(DB);
+			if (f.ShowDialog(this) != DialogResult.OK) return;
+			_ManufID = f.SelectedManufact.ID;
+			_ManufName = f.SelectedManufact.Name;
 			txtManufact.Text = _ManufName;
 		}
 
 		private void btnStore_Click(object sender, EventArgs e)
 		{
-			FormStore frm = new FormStore(DB);
-			if (_Store.ID != 0) frm.SelectedStore = _Store;
-			if (frm.ShowDialog(this) != DialogResult.OK) return;
+			FormStore f = new FormStore(DB);
+			if (_Store.ID != 0) f.SelectedStore = _Store;
+			if (f.ShowDialog(this) != DialogResult.OK) return;
 			// The root (ID 0) clears the priority section.
-			_Store = frm.SelectedStore;
+			_Store = f.SelectedStore;
 			txtStore.Text = _Store.ID != 0 ? _Store.Name : "";
 		}
 
 		private void btnPhoto_Click(object sender, EventArgs e)
 		{
-			FormPhoto frm = new FormPhoto(txtName.Text, _Photo, true);
-			if (frm.ShowDialog(this) != DialogResult.OK) return;
-			_Photo = frm.Photo;
+			FormPhoto f = new FormPhoto(txtName.Text, _Photo, true);
+			if (f.ShowDialog(this) != DialogResult.OK) return;
+			_Photo = f.Photo;
 			pic.Image = _Photo;
 		}
 
