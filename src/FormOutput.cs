@@ -13,18 +13,18 @@ namespace Comp
         ClassConfig Config;
         BindingList<ClassRec> Recs;       // Сформированные записи списания по одной накладной
         List<ClassRec> RecsCopy;          // Резервная копия записей списания для использования в автоматическом заказе
-        private IContainer components = null;
-        private ToolStrip toolStrip1;
-        private ToolStripButton toolAdd;
-        private ToolStripButton toolDel;
-        private StatusStrip statusStrip1;
-        private ToolStripStatusLabel statusInfo;
-        private ToolStripStatusLabel statusSumma;
-        private DataGridView grid;
-        private ToolStripSeparator toolStripSeparator1;
-        private ToolStripDropDownButton toolSave;
-        private ToolStripMenuItem toolSaveNew;
-        private ToolStripMenuItem toolSaveOld;
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.ToolStrip toolStrip1;
+        private System.Windows.Forms.ToolStripButton toolAdd;
+        private System.Windows.Forms.ToolStripButton toolDel;
+        private System.Windows.Forms.StatusStrip statusStrip1;
+        private System.Windows.Forms.ToolStripStatusLabel statusInfo;
+        private System.Windows.Forms.ToolStripStatusLabel statusSumma;
+        private System.Windows.Forms.DataGridView grid;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
+        private System.Windows.Forms.ToolStripDropDownButton toolSave;
+        private System.Windows.Forms.ToolStripMenuItem toolSaveNew;
+        private System.Windows.Forms.ToolStripMenuItem toolSaveOld;
 
         // ==================================================================
         //
@@ -45,7 +45,7 @@ namespace Comp
         // Загрузка основной формы
         //
         // ==================================================================
-        private void FormOutput_Load(object sender, EventArgs e)
+        private void FormOutput_Load(object sender, System.EventArgs e)
         {
             // Зачистка панели состояния
             toolDel.Enabled = false;
@@ -373,109 +373,109 @@ namespace Comp
 
         private void InitializeComponent()
         {
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(FormOutput));
-            this.toolStrip1 = new ToolStrip();
-            this.toolAdd = new ToolStripButton();
-            this.toolDel = new ToolStripButton();
-            this.toolStripSeparator1 = new ToolStripSeparator();
-            this.toolSave = new ToolStripDropDownButton();
-            this.toolSaveNew = new ToolStripMenuItem();
-            this.toolSaveOld = new ToolStripMenuItem();
-            this.statusStrip1 = new StatusStrip();
-            this.statusInfo = new ToolStripStatusLabel();
-            this.statusSumma = new ToolStripStatusLabel();
-            this.grid = new DataGridView();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormOutput));
+            this.toolStrip1 = new System.Windows.Forms.ToolStrip();
+            this.toolAdd = new System.Windows.Forms.ToolStripButton();
+            this.toolDel = new System.Windows.Forms.ToolStripButton();
+            this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+            this.toolSave = new System.Windows.Forms.ToolStripDropDownButton();
+            this.toolSaveNew = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolSaveOld = new System.Windows.Forms.ToolStripMenuItem();
+            this.statusStrip1 = new System.Windows.Forms.StatusStrip();
+            this.statusInfo = new System.Windows.Forms.ToolStripStatusLabel();
+            this.statusSumma = new System.Windows.Forms.ToolStripStatusLabel();
+            this.grid = new System.Windows.Forms.DataGridView();
             this.toolStrip1.SuspendLayout();
             this.statusStrip1.SuspendLayout();
-            ((ISupportInitialize)(this.grid)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.grid)).BeginInit();
             this.SuspendLayout();
             // 
             // toolStrip1
             // 
-            this.toolStrip1.ImageScalingSize = new Size(32, 32);
-            this.toolStrip1.Items.AddRange(new ToolStripItem[] {
+            this.toolStrip1.ImageScalingSize = new System.Drawing.Size(32, 32);
+            this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolAdd,
             this.toolDel,
             this.toolStripSeparator1,
             this.toolSave});
-            this.toolStrip1.Location = new Point(0, 0);
+            this.toolStrip1.Location = new System.Drawing.Point(0, 0);
             this.toolStrip1.Name = "toolStrip1";
-            this.toolStrip1.Size = new Size(804, 39);
+            this.toolStrip1.Size = new System.Drawing.Size(804, 39);
             this.toolStrip1.TabIndex = 5;
             this.toolStrip1.Text = "toolStrip1";
             // 
             // toolAdd
             // 
-            this.toolAdd.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            this.toolAdd.Image = ((Image)(resources.GetObject("toolAdd.Image")));
-            this.toolAdd.ImageTransparentColor = Color.Magenta;
+            this.toolAdd.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.toolAdd.Image = ((System.Drawing.Image)(resources.GetObject("toolAdd.Image")));
+            this.toolAdd.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolAdd.Name = "toolAdd";
-            this.toolAdd.Size = new Size(36, 36);
+            this.toolAdd.Size = new System.Drawing.Size(36, 36);
             this.toolAdd.Text = "Добавить запчасть";
-            this.toolAdd.Click += new EventHandler(this.toolAdd_Click);
+            this.toolAdd.Click += new System.EventHandler(this.toolAdd_Click);
             // 
             // toolDel
             // 
-            this.toolDel.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            this.toolDel.Image = ((Image)(resources.GetObject("toolDel.Image")));
-            this.toolDel.ImageTransparentColor = Color.Magenta;
+            this.toolDel.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.toolDel.Image = ((System.Drawing.Image)(resources.GetObject("toolDel.Image")));
+            this.toolDel.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolDel.Name = "toolDel";
-            this.toolDel.Size = new Size(36, 36);
+            this.toolDel.Size = new System.Drawing.Size(36, 36);
             this.toolDel.Text = "Удалить запись";
-            this.toolDel.Click += new EventHandler(this.toolDel_Click);
+            this.toolDel.Click += new System.EventHandler(this.toolDel_Click);
             // 
             // toolStripSeparator1
             // 
             this.toolStripSeparator1.Name = "toolStripSeparator1";
-            this.toolStripSeparator1.Size = new Size(6, 39);
+            this.toolStripSeparator1.Size = new System.Drawing.Size(6, 39);
             // 
             // toolSave
             // 
-            this.toolSave.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            this.toolSave.DropDownItems.AddRange(new ToolStripItem[] {
+            this.toolSave.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.toolSave.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolSaveNew,
             this.toolSaveOld});
-            this.toolSave.Image = ((Image)(resources.GetObject("toolSave.Image")));
-            this.toolSave.ImageTransparentColor = Color.Magenta;
+            this.toolSave.Image = ((System.Drawing.Image)(resources.GetObject("toolSave.Image")));
+            this.toolSave.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.toolSave.Name = "toolSave";
-            this.toolSave.Size = new Size(45, 36);
+            this.toolSave.Size = new System.Drawing.Size(45, 36);
             this.toolSave.Text = "Сохранить накладную";
             // 
             // toolSaveNew
             // 
             this.toolSaveNew.Name = "toolSaveNew";
-            this.toolSaveNew.Size = new Size(300, 22);
+            this.toolSaveNew.Size = new System.Drawing.Size(300, 22);
             this.toolSaveNew.Text = "Создать новую накладную...";
-            this.toolSaveNew.Click += new EventHandler(this.toolSaveNew_Click);
+            this.toolSaveNew.Click += new System.EventHandler(this.toolSaveNew_Click);
             // 
             // toolSaveOld
             // 
             this.toolSaveOld.Name = "toolSaveOld";
-            this.toolSaveOld.Size = new Size(300, 22);
+            this.toolSaveOld.Size = new System.Drawing.Size(300, 22);
             this.toolSaveOld.Text = "Добавить в существующую накладную...";
-            this.toolSaveOld.Click += new EventHandler(this.toolSaveOld_Click);
+            this.toolSaveOld.Click += new System.EventHandler(this.toolSaveOld_Click);
             // 
             // statusStrip1
             // 
-            this.statusStrip1.Items.AddRange(new ToolStripItem[] {
+            this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.statusInfo,
             this.statusSumma});
-            this.statusStrip1.Location = new Point(0, 319);
+            this.statusStrip1.Location = new System.Drawing.Point(0, 319);
             this.statusStrip1.Name = "statusStrip1";
-            this.statusStrip1.Size = new Size(804, 22);
+            this.statusStrip1.Size = new System.Drawing.Size(804, 22);
             this.statusStrip1.TabIndex = 11;
             this.statusStrip1.Text = "statusStrip1";
             // 
             // statusInfo
             // 
             this.statusInfo.Name = "statusInfo";
-            this.statusInfo.Size = new Size(98, 17);
+            this.statusInfo.Size = new System.Drawing.Size(98, 17);
             this.statusInfo.Text = "Итого на сумму:";
             // 
             // statusSumma
             // 
             this.statusSumma.Name = "statusSumma";
-            this.statusSumma.Size = new Size(28, 17);
+            this.statusSumma.Size = new System.Drawing.Size(28, 17);
             this.statusSumma.Text = "0.00";
             // 
             // grid
@@ -483,23 +483,23 @@ namespace Comp
             this.grid.AllowUserToAddRows = false;
             this.grid.AllowUserToDeleteRows = false;
             this.grid.AllowUserToResizeRows = false;
-            this.grid.BorderStyle = BorderStyle.Fixed3D;
-            this.grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.grid.Dock = DockStyle.Fill;
-            this.grid.Location = new Point(0, 39);
+            this.grid.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.grid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.grid.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.grid.Location = new System.Drawing.Point(0, 39);
             this.grid.MultiSelect = false;
             this.grid.Name = "grid";
             this.grid.ReadOnly = true;
-            this.grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            this.grid.Size = new Size(804, 280);
+            this.grid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.grid.Size = new System.Drawing.Size(804, 280);
             this.grid.TabIndex = 12;
-            this.grid.CurrentCellChanged += new EventHandler(this.grid_CurrentCellChanged);
+            this.grid.CurrentCellChanged += new System.EventHandler(this.grid_CurrentCellChanged);
             // 
             // FormOutput
             // 
-            this.AutoScaleDimensions = new SizeF(6F, 13F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(804, 341);
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(804, 341);
             this.Controls.Add(this.grid);
             this.Controls.Add(this.statusStrip1);
             this.Controls.Add(this.toolStrip1);
@@ -508,15 +508,15 @@ namespace Comp
             this.Name = "FormOutput";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Списание запчастей";
-            this.Load += new EventHandler(this.FormOutput_Load);
-            this.FormClosing += new FormClosingEventHandler(this.FormOutput_FormClosing);
+            this.Load += new System.EventHandler(this.FormOutput_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormOutput_FormClosing);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
             this.statusStrip1.ResumeLayout(false);
             this.statusStrip1.PerformLayout();
-            ((ISupportInitialize)(this.grid)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.grid)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
