@@ -541,45 +541,45 @@ namespace Comp
 			return true;
 		}
 
-		public virtual int ManufacturerAdd(ClassManufacturer m)
+		public virtual int ManufacturerAdd(ClassManufacturer obj)
 		{
 			OleDbCommand Command = new OleDbCommand("INSERT INTO Manufact ([Name], [FullName], [Site], [Note]) VALUES (@Name, @FullName, @Site, @Note)", Connection);
-			Command.Parameters.AddWithValue("@Name", m.Name);
-			Command.Parameters.AddWithValue("@FullName", m.FullName);
-			Command.Parameters.AddWithValue("@Site", m.Site);
-			Command.Parameters.AddWithValue("@Note", m.Note);
+			Command.Parameters.AddWithValue("@Name", obj.Name);
+			Command.Parameters.AddWithValue("@FullName", obj.FullName);
+			Command.Parameters.AddWithValue("@Site", obj.Site);
+			Command.Parameters.AddWithValue("@Note", obj.Note);
 			try { Command.ExecuteNonQuery(); } catch { return 0; }
 
 			Command.CommandText = "SELECT @@IDENTITY";
 			int id = (int)Command.ExecuteScalar();
 			if (id != 0)
 			{
-				m.ID = id;
-				_Manufacturers.Add(m);
+				obj.ID = id;
+				_Manufacturers.Add(obj);
 			}
 			return id;
 		}
 
-		public virtual bool ManufacturerEdit(ClassManufacturer m)
+		public virtual bool ManufacturerEdit(ClassManufacturer obj)
 		{
 			OleDbCommand Command = new OleDbCommand("UPDATE Manufact SET [Name] = @Name, [FullName] = @FullName, [Site] = @Site, [Note] = @Note WHERE [ID] = @ID", Connection);
-			Command.Parameters.AddWithValue("@Name", m.Name);
-			Command.Parameters.AddWithValue("@FullName", m.FullName);
-			Command.Parameters.AddWithValue("@Site", m.Site);
-			Command.Parameters.AddWithValue("@Note", m.Note);
-			Command.Parameters.AddWithValue("@ID", m.ID);
+			Command.Parameters.AddWithValue("@Name", obj.Name);
+			Command.Parameters.AddWithValue("@FullName", obj.FullName);
+			Command.Parameters.AddWithValue("@Site", obj.Site);
+			Command.Parameters.AddWithValue("@Note", obj.Note);
+			Command.Parameters.AddWithValue("@ID", obj.ID);
 			try { Command.ExecuteNonQuery(); } catch { return false; }
 
 			return true;
 		}
 
-		public virtual bool ManufacturerDel(ClassManufacturer m)
+		public virtual bool ManufacturerDel(ClassManufacturer obj)
 		{
 			OleDbCommand Command = new OleDbCommand("DELETE FROM Manufact WHERE [ID] = @ID", Connection);
-			Command.Parameters.AddWithValue("@ID", m.ID);
+			Command.Parameters.AddWithValue("@ID", obj.ID);
 			try { Command.ExecuteNonQuery(); } catch { return false; }
 
-			_Manufacturers.Remove(m);
+			_Manufacturers.Remove(obj);
 
 			return true;
 		}
@@ -623,43 +623,43 @@ namespace Comp
 			return ProvidersLoad();
 		}
 
-		public virtual int ProviderAdd(ClassProvider p)
+		public virtual int ProviderAdd(ClassProvider obj)
 		{
 			OleDbCommand Command = new OleDbCommand("INSERT INTO Providers ([Name], [FullName], [City], [Address], [Mail], [Site], [Login], [Password], [Summa]) VALUES (@Name, @FullName, @City, @Address, @Mail, @Site, @Login, @Password, @Summa)", Connection);
-			Command.Parameters.AddWithValue("@Name", p.Name);
-			Command.Parameters.AddWithValue("@FullName", p.FullName);
-			Command.Parameters.AddWithValue("@City", p.City);
-			Command.Parameters.AddWithValue("@Address", p.Address);
-			Command.Parameters.AddWithValue("@Mail", p.Mail);
-			Command.Parameters.AddWithValue("@Site", p.Site);
-			Command.Parameters.AddWithValue("@Login", p.Login);
-			Command.Parameters.AddWithValue("@Password", p.Password);
-			Command.Parameters.AddWithValue("@Summa", p.Summa);
+			Command.Parameters.AddWithValue("@Name", obj.Name);
+			Command.Parameters.AddWithValue("@FullName", obj.FullName);
+			Command.Parameters.AddWithValue("@City", obj.City);
+			Command.Parameters.AddWithValue("@Address", obj.Address);
+			Command.Parameters.AddWithValue("@Mail", obj.Mail);
+			Command.Parameters.AddWithValue("@Site", obj.Site);
+			Command.Parameters.AddWithValue("@Login", obj.Login);
+			Command.Parameters.AddWithValue("@Password", obj.Password);
+			Command.Parameters.AddWithValue("@Summa", obj.Summa);
 			try { Command.ExecuteNonQuery(); } catch { return 0; }
 
 			Command.CommandText = "SELECT @@IDENTITY";
 			int id = (int)Command.ExecuteScalar();
 			if (id != 0)
 			{
-				p.ID = id;
-				_Providers.Add(p);
+				obj.ID = id;
+				_Providers.Add(obj);
 			}
 			return id;
 		}
 
-		public virtual bool ProviderEdit(ClassProvider p)
+		public virtual bool ProviderEdit(ClassProvider obj)
 		{
 			OleDbCommand Command = new OleDbCommand("UPDATE Providers SET [Name] = @Name, [FullName] = @FullName, [City] = @City, [Address] = @Address, [Mail] = @Mail, [Site] = @Site, [Login] = @Login, [Password] = @Password, [Summa] = @Summa WHERE [ID] = @ID", Connection);
-			Command.Parameters.AddWithValue("@Name", p.Name);
-			Command.Parameters.AddWithValue("@FullName", p.FullName);
-			Command.Parameters.AddWithValue("@City", p.City);
-			Command.Parameters.AddWithValue("@Address", p.Address);
-			Command.Parameters.AddWithValue("@Mail", p.Mail);
-			Command.Parameters.AddWithValue("@Site", p.Site);
-			Command.Parameters.AddWithValue("@Login", p.Login);
-			Command.Parameters.AddWithValue("@Password", p.Password);
-			Command.Parameters.AddWithValue("@Summa", p.Summa);
-			Command.Parameters.AddWithValue("@ID", p.ID);
+			Command.Parameters.AddWithValue("@Name", obj.Name);
+			Command.Parameters.AddWithValue("@FullName", obj.FullName);
+			Command.Parameters.AddWithValue("@City", obj.City);
+			Command.Parameters.AddWithValue("@Address", obj.Address);
+			Command.Parameters.AddWithValue("@Mail", obj.Mail);
+			Command.Parameters.AddWithValue("@Site", obj.Site);
+			Command.Parameters.AddWithValue("@Login", obj.Login);
+			Command.Parameters.AddWithValue("@Password", obj.Password);
+			Command.Parameters.AddWithValue("@Summa", obj.Summa);
+			Command.Parameters.AddWithValue("@ID", obj.ID);
 			try { Command.ExecuteNonQuery(); } catch { return false; }
 
 			return true;
@@ -788,8 +788,8 @@ namespace Comp
 				if (!row.IsNull("Volume")) obj.Volume = (int)row["Volume"];
 				obj.Full = (bool)row["Full"];
 
-				TreeNode N = _Stores.Add(ParentNode, obj);
-				StoreLoad(N, obj.ID);
+				TreeNode Node = _Stores.Add(ParentNode, obj);
+				StoreLoad(Node, obj.ID);
 			}
 		}
 
@@ -1901,10 +1901,10 @@ namespace Comp
 			if (Connection.State != ConnectionState.Open) return false;
 
 			// Формируем список всех подчиненных элементов дерева в виде строки, разделенной запятыми
-			string field = VehicleID.ToString();
-			VehicleSubset(VehicleID, ref field);
+			string Subset = VehicleID.ToString();
+			VehicleSubset(VehicleID, ref Subset);
 
-			OleDbCommand Command = new OleDbCommand("SELECT Rec.*, Doc.Data, [Doc.Vehicle], Component.Name, Component.PartNumber, Manufact.Name, [Vehicle.Name], [Vehicle.Parent] FROM Rec, Doc, Component, Manufact, Vehicle, Rec LEFT JOIN Doc ON (Rec.Doc = Doc.ID), Rec LEFT JOIN Component ON (Rec.Comp = Component.ID), Component LEFT JOIN Manufact ON (Component.Manufact = Manufact.ID), Doc LEFT JOIN Vehicle ON (Doc.Vehicle = Vehicle.ID) WHERE [Doc.Kind] = 2 AND [Doc.Data] >= @Begin AND [Doc.Data] <= @End AND [Doc.Vehicle] IN (" + field + ") ORDER BY [Vehicle.Name], [Doc.Data], [Component.Name]");
+			OleDbCommand Command = new OleDbCommand("SELECT Rec.*, Doc.Data, [Doc.Vehicle], Component.Name, Component.PartNumber, Manufact.Name, [Vehicle.Name], [Vehicle.Parent] FROM Rec, Doc, Component, Manufact, Vehicle, Rec LEFT JOIN Doc ON (Rec.Doc = Doc.ID), Rec LEFT JOIN Component ON (Rec.Comp = Component.ID), Component LEFT JOIN Manufact ON (Component.Manufact = Manufact.ID), Doc LEFT JOIN Vehicle ON (Doc.Vehicle = Vehicle.ID) WHERE [Doc.Kind] = 2 AND [Doc.Data] >= @Begin AND [Doc.Data] <= @End AND [Doc.Vehicle] IN (" + Subset + ") ORDER BY [Vehicle.Name], [Doc.Data], [Component.Name]");
 			Command.Connection = Connection;
 			Command.Parameters.AddWithValue("@Begin", dtBegin.Date);
 			Command.Parameters.AddWithValue("@End", dtEnd.Date);
@@ -2053,9 +2053,9 @@ namespace Comp
 				{
 					if (Filter.GroupID != 0)
 					{
-						string subset = Filter.GroupID.ToString();
-						GroupSubset(Filter.GroupID, ref subset);
-						sql += " AND [Groups.ID] IN (" + subset + ")";
+						string Subset = Filter.GroupID.ToString();
+						GroupSubset(Filter.GroupID, ref Subset);
+						sql += " AND [Groups.ID] IN (" + Subset + ")";
 					}
 				}
 				else
@@ -2069,9 +2069,9 @@ namespace Comp
 				{
 					if (Filter.StoreID != 0)
 					{
-						string subset = Filter.StoreID.ToString();
-						StoreSubset(Filter.StoreID, ref subset);
-						sql += " AND [Stock.Store] IN (" + subset + ")";
+						string Subset = Filter.StoreID.ToString();
+						StoreSubset(Filter.StoreID, ref Subset);
+						sql += " AND [Stock.Store] IN (" + Subset + ")";
 					}
 				}
 				else
