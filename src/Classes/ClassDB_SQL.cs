@@ -40,15 +40,15 @@ namespace Comp.Classes {
 		public override bool Open() {
 			// The connection string is rebuilt from FormMain.Conf on every Open, so configuration
 			// changes apply on the next Open.
-			string strCS = "Persist Security Info=False;" + "Server=" + FormMain.Conf.SQLServer + ";Integrated Security=";
+			string connstr = "Persist Security Info=False;" + "Server=" + FormMain.Conf.SQLServer + ";Integrated Security=";
 
 			// SQLCheck 0 selects Windows integrated authentication. Any other value sends the
 			// configured SQL login and password.
-			if (FormMain.Conf.SQLCheck == 0) strCS += "True";
-			else strCS += "False;User ID=" + FormMain.Conf.SQLLogin + ";Password=" + FormMain.Conf.SQLPassword;
+			if (FormMain.Conf.SQLCheck == 0) connstr += "True";
+			else connstr += "False;User ID=" + FormMain.Conf.SQLLogin + ";Password=" + FormMain.Conf.SQLPassword;
 
-			strCS += ";Database=" + FormMain.Conf.SQLDB;
-			this.Connection = new SqlConnection(strCS);
+			connstr += ";Database=" + FormMain.Conf.SQLDB;
+			this.Connection = new SqlConnection(connstr);
 
 			try {
 				this.Connection.Open();
@@ -224,16 +224,16 @@ namespace Comp.Classes {
 			// @@IDENTITY is read on the same connection right after the insert. It returns the
 			// last identity generated in this session, and that value becomes obj.ID.
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			int id = Convert.ToInt32(res);
 			// 0 is the failure value throughout this class, so a zero identity is treated as not
 			// added.
-			if (newID == 0) return 0;
+			if (id == 0) return 0;
 
-			obj.ID = newID;
+			obj.ID = id;
 			this._Users.Add(obj);
-			return newID;
+			return id;
 		}
 
 
@@ -295,15 +295,15 @@ namespace Comp.Classes {
 			this.Adapter.Fill(ds);
 
 			foreach (DataRow dr in ds.Tables[0].Rows) {
-				ClassManufacturer m = new ClassManufacturer();
-				m.ID = (int)dr["ID"];
-				m.Name = (string)dr["Name"];
-				m.FullName = (string)dr["FullName"];
+				ClassManufacturer obj = new ClassManufacturer();
+				obj.ID = (int)dr["ID"];
+				obj.Name = (string)dr["Name"];
+				obj.FullName = (string)dr["FullName"];
 				// Site and Note may be NULL. Such rows keep the class defaults for these fields.
-				if (!dr.IsNull("Site")) m.Site = (string)dr["Site"];
-				if (!dr.IsNull("Note")) m.Note = (string)dr["Note"];
+				if (!dr.IsNull("Site")) obj.Site = (string)dr["Site"];
+				if (!dr.IsNull("Note")) obj.Note = (string)dr["Note"];
 
-				this._Manufacturers.Add(m);
+				this._Manufacturers.Add(obj);
 			}
 
 			return true;
@@ -312,12 +312,12 @@ namespace Comp.Classes {
 		/// <summary>
 		/// Returns the new ID or 0. The manufacturer is cached only for a non-zero ID.
 		/// </summary>
-		public override int ManufacturerAdd(ClassManufacturer m) {
+		public override int ManufacturerAdd(ClassManufacturer obj) {
 			SqlCommand cmd = new SqlCommand("INSERT INTO Manufact ([Name], [FullName], [Site], [Note]) VALUES (@Name, @FullName, @Site, @Note)", this.Connection);
-			cmd.Parameters.AddWithValue("@Name", m.Name);
-			cmd.Parameters.AddWithValue("@FullName", m.FullName);
-			cmd.Parameters.AddWithValue("@Site", m.Site);
-			cmd.Parameters.AddWithValue("@Note", m.Note);
+			cmd.Parameters.AddWithValue("@Name", obj.Name);
+			cmd.Parameters.AddWithValue("@FullName", obj.FullName);
+			cmd.Parameters.AddWithValue("@Site", obj.Site);
+			cmd.Parameters.AddWithValue("@Note", obj.Note);
 
 			try {
 				cmd.ExecuteNonQuery();
@@ -327,24 +327,24 @@ namespace Comp.Classes {
 			}
 
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-			if (newID != 0) {
-				m.ID = newID;
-				this._Manufacturers.Add(m);
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			int id = Convert.ToInt32(res);
+			if (id != 0) {
+				obj.ID = id;
+				this._Manufacturers.Add(obj);
 			}
 
-			return newID;
+			return id;
 		}
 
-		public override bool ManufacturerEdit(ClassManufacturer m) {
+		public override bool ManufacturerEdit(ClassManufacturer obj) {
 			SqlCommand cmd = new SqlCommand("UPDATE Manufact SET [Name] = @Name, [FullName] = @FullName, [Site] = @Site, [Note] = @Note WHERE [ID] = @ID", this.Connection);
-			cmd.Parameters.AddWithValue("@Name", m.Name);
-			cmd.Parameters.AddWithValue("@FullName", m.FullName);
-			cmd.Parameters.AddWithValue("@Site", m.Site);
-			cmd.Parameters.AddWithValue("@Note", m.Note);
-			cmd.Parameters.AddWithValue("@ID", m.ID);
+			cmd.Parameters.AddWithValue("@Name", obj.Name);
+			cmd.Parameters.AddWithValue("@FullName", obj.FullName);
+			cmd.Parameters.AddWithValue("@Site", obj.Site);
+			cmd.Parameters.AddWithValue("@Note", obj.Note);
+			cmd.Parameters.AddWithValue("@ID", obj.ID);
 
 			try {
 				cmd.ExecuteNonQuery();
@@ -356,9 +356,9 @@ namespace Comp.Classes {
 			return true;
 		}
 
-		public override bool ManufacturerDel(ClassManufacturer m) {
+		public override bool ManufacturerDel(ClassManufacturer obj) {
 			SqlCommand cmd = new SqlCommand("DELETE FROM Manufact WHERE [ID] = @ID", this.Connection);
-			cmd.Parameters.AddWithValue("@ID", m.ID);
+			cmd.Parameters.AddWithValue("@ID", obj.ID);
 
 			try {
 				cmd.ExecuteNonQuery();
@@ -367,7 +367,7 @@ namespace Comp.Classes {
 				return false;
 			}
 
-			this._Manufacturers.Remove(m);
+			this._Manufacturers.Remove(obj);
 			return true;
 		}
 
@@ -386,20 +386,20 @@ namespace Comp.Classes {
 			this.Adapter.Fill(ds);
 
 			foreach (DataRow dr in ds.Tables[0].Rows) {
-				ClassProvider p = new ClassProvider();
-				p.ID = (int)dr["ID"];
-				p.Name = (string)dr["Name"];
-				p.FullName = (string)dr["FullName"];
-				p.City = (string)dr["City"];
-				p.Address = (string)dr["Address"];
+				ClassProvider obj = new ClassProvider();
+				obj.ID = (int)dr["ID"];
+				obj.Name = (string)dr["Name"];
+				obj.FullName = (string)dr["FullName"];
+				obj.City = (string)dr["City"];
+				obj.Address = (string)dr["Address"];
 				// Mail, Login and Password are nullable. Name, FullName, City, Address, Site and
 				// Summa are cast directly, so NULL in any of them throws.
-				if (!dr.IsNull("Mail")) p.Mail = (string)dr["Mail"];
-				p.Site = (string)dr["Site"];
-				if (!dr.IsNull("Login")) p.Login = (string)dr["Login"];
-				if (!dr.IsNull("Password")) p.Password = (string)dr["Password"];
-				p.Summa = (int)dr["Summa"];
-				this._Providers.Add(p);
+				if (!dr.IsNull("Mail")) obj.Mail = (string)dr["Mail"];
+				obj.Site = (string)dr["Site"];
+				if (!dr.IsNull("Login")) obj.Login = (string)dr["Login"];
+				if (!dr.IsNull("Password")) obj.Password = (string)dr["Password"];
+				obj.Summa = (int)dr["Summa"];
+				this._Providers.Add(obj);
 			}
 
 			return true;
@@ -426,17 +426,17 @@ namespace Comp.Classes {
 		/// Returns the new provider ID, or 0 on failure. The provider is cached only when an ID is
 		/// obtained.
 		/// </summary>
-		public override int ProviderAdd(ClassProvider p) {
+		public override int ProviderAdd(ClassProvider obj) {
 			SqlCommand cmd = new SqlCommand("INSERT INTO Providers ([Name], [FullName], [City], [Address], [Mail], [Site], [Login], [Password], [Summa]) VALUES (@Name, @FullName, @City, @Address, @Mail, @Site, @Login, @Password, @Summa)", this.Connection);
-			cmd.Parameters.AddWithValue("@Name", p.Name);
-			cmd.Parameters.AddWithValue("@FullName", p.FullName);
-			cmd.Parameters.AddWithValue("@City", p.City);
-			cmd.Parameters.AddWithValue("@Address", p.Address);
-			cmd.Parameters.AddWithValue("@Mail", p.Mail);
-			cmd.Parameters.AddWithValue("@Site", p.Site);
-			cmd.Parameters.AddWithValue("@Login", p.Login);
-			cmd.Parameters.AddWithValue("@Password", p.Password);
-			cmd.Parameters.AddWithValue("@Summa", p.Summa);
+			cmd.Parameters.AddWithValue("@Name", obj.Name);
+			cmd.Parameters.AddWithValue("@FullName", obj.FullName);
+			cmd.Parameters.AddWithValue("@City", obj.City);
+			cmd.Parameters.AddWithValue("@Address", obj.Address);
+			cmd.Parameters.AddWithValue("@Mail", obj.Mail);
+			cmd.Parameters.AddWithValue("@Site", obj.Site);
+			cmd.Parameters.AddWithValue("@Login", obj.Login);
+			cmd.Parameters.AddWithValue("@Password", obj.Password);
+			cmd.Parameters.AddWithValue("@Summa", obj.Summa);
 
 			try {
 				cmd.ExecuteNonQuery();
@@ -445,29 +445,29 @@ namespace Comp.Classes {
 				return 0;
 			}
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-			if (newID != 0) {
-				p.ID = newID;
-				this._Providers.Add(p);
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			int id = Convert.ToInt32(res);
+			if (id != 0) {
+				obj.ID = id;
+				this._Providers.Add(obj);
 			}
 
-			return newID;
+			return id;
 		}
 
-		public override bool ProviderEdit(ClassProvider p) {
+		public override bool ProviderEdit(ClassProvider obj) {
 			SqlCommand cmd = new SqlCommand("UPDATE Providers SET [Name] = @Name, [FullName] = @FullName, [City] = @City, [Address] = @Address, [Mail] = @Mail, [Site] = @Site, [Login] = @Login, [Password] = @Password, [Summa] = @Summa WHERE [ID] = @ID", this.Connection);
-			cmd.Parameters.AddWithValue("@Name", p.Name);
-			cmd.Parameters.AddWithValue("@FullName", p.FullName);
-			cmd.Parameters.AddWithValue("@City", p.City);
-			cmd.Parameters.AddWithValue("@Address", p.Address);
-			cmd.Parameters.AddWithValue("@Mail", p.Mail);
-			cmd.Parameters.AddWithValue("@Site", p.Site);
-			cmd.Parameters.AddWithValue("@Login", p.Login);
-			cmd.Parameters.AddWithValue("@Password", p.Password);
-			cmd.Parameters.AddWithValue("@Summa", p.Summa);
-			cmd.Parameters.AddWithValue("@ID", p.ID);
+			cmd.Parameters.AddWithValue("@Name", obj.Name);
+			cmd.Parameters.AddWithValue("@FullName", obj.FullName);
+			cmd.Parameters.AddWithValue("@City", obj.City);
+			cmd.Parameters.AddWithValue("@Address", obj.Address);
+			cmd.Parameters.AddWithValue("@Mail", obj.Mail);
+			cmd.Parameters.AddWithValue("@Site", obj.Site);
+			cmd.Parameters.AddWithValue("@Login", obj.Login);
+			cmd.Parameters.AddWithValue("@Password", obj.Password);
+			cmd.Parameters.AddWithValue("@Summa", obj.Summa);
+			cmd.Parameters.AddWithValue("@ID", obj.ID);
 
 			try {
 				cmd.ExecuteNonQuery();
@@ -536,15 +536,15 @@ namespace Comp.Classes {
 			}
 
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-			if (newID != 0) {
-				obj.ID = newID;
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			int id = Convert.ToInt32(res);
+			if (id != 0) {
+				obj.ID = id;
 				this._Units.Add(obj);
 			}
 
-			return newID;
+			return id;
 		}
 
 		public override bool UnitEdit(ClassUnit obj) {
@@ -643,21 +643,21 @@ namespace Comp.Classes {
 			this.Adapter.Fill(ds);
 
 			foreach (DataRow dr in ds.Tables[0].Rows) {
-				ClassStore s = new ClassStore();
-				s.ID = (int)dr["ID"];
-				s.Parent = (int)dr["Parent"];
-				s.Name = (string)dr["Name"];
+				ClassStore obj = new ClassStore();
+				obj.ID = (int)dr["ID"];
+				obj.Parent = (int)dr["Parent"];
+				obj.Name = (string)dr["Name"];
 				// Description and Name are cast directly. Volume is the only nullable column read
 				// here.
-				s.Description = (string)dr["Description"];
-				s.Block = (Boolean)dr["Block"];
-				if (!dr.IsNull("Volume")) s.Volume = (int)dr["Volume"];
-				s.Full = (Boolean)dr["Full"];
+				obj.Description = (string)dr["Description"];
+				obj.Block = (Boolean)dr["Block"];
+				if (!dr.IsNull("Volume")) obj.Volume = (int)dr["Volume"];
+				obj.Full = (Boolean)dr["Full"];
 
 				// _Stores.Add attaches the place under ParentNode and returns the new node, which
 				// becomes the parent for the next level.
-				TreeNode n = this._Stores.Add(ParentNode, s);
-				this.StoreLoad(n, s.ID);
+				TreeNode Node = this._Stores.Add(ParentNode, obj);
+				this.StoreLoad(Node, obj.ID);
 			}
 		}
 
@@ -700,11 +700,9 @@ namespace Comp.Classes {
 			}
 
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-
-			return newID;
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			return Convert.ToInt32(res);
 		}
 
 		public override bool StoreEdit(ClassStore obj) {
@@ -785,15 +783,15 @@ namespace Comp.Classes {
 				return 0;
 			}
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-			if (newID != 0) {
-				obj.ID = newID;
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			int id = Convert.ToInt32(res);
+			if (id != 0) {
+				obj.ID = id;
 				this._Persons.Add(obj);
 			}
 
-			return newID;
+			return id;
 		}
 		public override bool PersonEdit(ClassPerson obj) {
 			SqlCommand cmd = new SqlCommand("UPDATE [Person] SET [FIO] = @FIO, [Position] = @Position WHERE [ID] = @ID", this.Connection);
@@ -865,15 +863,15 @@ namespace Comp.Classes {
 			}
 
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-			if (newID != 0) {
-				obj.ID = newID;
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			int id = Convert.ToInt32(res);
+			if (id != 0) {
+				obj.ID = id;
 				this._Defects.Add(obj);
 			}
 
-			return newID;
+			return id;
 		}
 		public override bool DefectEdit(ClassDefect obj) {
 			SqlCommand cmd = new SqlCommand("UPDATE [Defects] SET [Name] = @Name, [Description] = @Description WHERE [ID] = @ID", this.Connection);
@@ -932,24 +930,24 @@ namespace Comp.Classes {
 			this.Adapter.Fill(ds);
 
 			foreach (DataRow dr in ds.Tables[0].Rows) {
-				ClassGroup g = new ClassGroup();
-				g.ID = (int)dr["ID"];
-				g.Parent = (int)dr["Parent"];
-				g.Name = (string)dr["Name"];
-				if (!dr.IsNull("Description")) g.Description = (string)dr["Description"];
+				ClassGroup obj = new ClassGroup();
+				obj.ID = (int)dr["ID"];
+				obj.Parent = (int)dr["Parent"];
+				obj.Name = (string)dr["Name"];
+				if (!dr.IsNull("Description")) obj.Description = (string)dr["Description"];
 
-				TreeNode n = new TreeNode();
+				TreeNode Node = new TreeNode();
 				// The node key is "z" followed by the group ID, so a group's node can be found by
 				// key. "z" is also the image key.
-				n.Name = "z" + g.ID;
-				n.Text = g.Name;
-				n.Tag = g;
-				n.ImageKey = "z";
-				n.SelectedImageKey = "z";
-				ParentNode.Nodes.Add(n);
+				Node.Name = "z" + obj.ID;
+				Node.Text = obj.Name;
+				Node.Tag = obj;
+				Node.ImageKey = "z";
+				Node.SelectedImageKey = "z";
+				ParentNode.Nodes.Add(Node);
 				this._Groups.Count++;
 
-				this.GroupLoad(n, g.ID);
+				this.GroupLoad(Node, obj.ID);
 			}
 		}
 
@@ -988,11 +986,9 @@ namespace Comp.Classes {
 			}
 
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-
-			return newID;
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			return Convert.ToInt32(res);
 		}
 
 		public override bool GroupEdit(ClassGroup obj) {
@@ -1115,7 +1111,7 @@ namespace Comp.Classes {
 				if (!dr.IsNull("PriceMethod")) obj.PriceMethod = (ClassComponent.ePriceMethod)dr["PriceMethod"];
 				// Convert.ToSingle accepts whatever numeric type the column returns and narrows it
 				// to float.
-				if (!dr.IsNull("PriceValue")) obj.PriceValue = System.Convert.ToSingle(dr["PriceValue"]);
+				if (!dr.IsNull("PriceValue")) obj.PriceValue = Convert.ToSingle(dr["PriceValue"]);
 				if (!dr.IsNull("Unit")) obj.Unit.ID = (int)dr["Unit"];
 				if (!dr.IsNull("u_sym")) obj.Unit.Symbol = (string)dr["u_sym"];
 				if (!dr.IsNull("VendorCode")) obj.VendorCode = (string)dr["VendorCode"];
@@ -1189,11 +1185,9 @@ namespace Comp.Classes {
 			}
 
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-
-			return newID;
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			return Convert.ToInt32(res);
 		}
 
 		public override bool ComponentEdit(ClassComponent obj) {
@@ -1265,8 +1259,8 @@ namespace Comp.Classes {
 			cmd.Parameters.AddWithValue("@ID", ID);
 
 			try {
-				object o = cmd.ExecuteScalar();
-				if (o != DBNull.Value) Img = (byte[])o;
+				object res = cmd.ExecuteScalar();
+				if (res != DBNull.Value) Img = (byte[])res;
 			}
 			catch (Exception e) {
 				return false;
@@ -1319,27 +1313,27 @@ namespace Comp.Classes {
 			this.Adapter.Fill(ds);
 
 			foreach (DataRow dr in ds.Tables[0].Rows) {
-				ClassVehicle v = new ClassVehicle();
-				v.ID = (int)dr["ID"];
-				v.Parent = (int)dr["Parent"];
-				v.Name = (string)dr["Name"];
-				v.Description = (string)dr["Description"];
+				ClassVehicle obj = new ClassVehicle();
+				obj.ID = (int)dr["ID"];
+				obj.Parent = (int)dr["Parent"];
+				obj.Name = (string)dr["Name"];
+				obj.Description = (string)dr["Description"];
 				// Year and Volume are strings here, unlike the store Volume.
-				if (!dr.IsNull("Year")) v.Year = (string)dr["Year"];
-				if (!dr.IsNull("Volume")) v.Volume = (string)dr["Volume"];
-				if (!dr.IsNull("Owner")) v.Owner = (string)dr["Owner"];
-				if (!dr.IsNull("Phone")) v.Phone = (string)dr["Phone"];
+				if (!dr.IsNull("Year")) obj.Year = (string)dr["Year"];
+				if (!dr.IsNull("Volume")) obj.Volume = (string)dr["Volume"];
+				if (!dr.IsNull("Owner")) obj.Owner = (string)dr["Owner"];
+				if (!dr.IsNull("Phone")) obj.Phone = (string)dr["Phone"];
 
-				TreeNode n = new TreeNode();
-				n.Name = "z" + v.ID;
-				n.Text = v.Name;
-				n.Tag = v;
-				n.ImageKey = "z";
-				n.SelectedImageKey = "z";
-				ParentNode.Nodes.Add(n);
+				TreeNode Node = new TreeNode();
+				Node.Name = "z" + obj.ID;
+				Node.Text = obj.Name;
+				Node.Tag = obj;
+				Node.ImageKey = "z";
+				Node.SelectedImageKey = "z";
+				ParentNode.Nodes.Add(Node);
 				this._Vehicles.Count++;
 
-				this.VehicleLoad(n, v.ID);
+				this.VehicleLoad(Node, obj.ID);
 			}
 		}
 
@@ -1398,11 +1392,9 @@ namespace Comp.Classes {
 			}
 
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-
-			return newID;
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			return Convert.ToInt32(res);
 		}
 
 		public override bool VehicleEdit(ClassVehicle obj) {
@@ -1507,15 +1499,15 @@ namespace Comp.Classes {
 			}
 
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-			if (newID != 0) {
-				obj.ID = newID;
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			int id = Convert.ToInt32(res);
+			if (id != 0) {
+				obj.ID = id;
 				this._Currencies.Add(obj);
 			}
 		
-			return newID;
+			return id;
 		}
 
 		public override bool CurrencyEdit(ClassCurrency obj) {
@@ -1584,13 +1576,13 @@ namespace Comp.Classes {
 
 		//Получение автоматического номера документа
 		public override int DocsGetAutoNo(ClassDoc.enumKind Kind) {
-			int n = 0;
+			int DocNo = 0;
 			SqlCommand cmd = new SqlCommand("SELECT TOP 1 [DocN] FROM [Doc] WHERE [Kind] = @Kind ORDER BY [ID] DESC", this.Connection);
 			cmd.Parameters.AddWithValue("@Kind", (int)Kind);
-			object o = cmd.ExecuteScalar();
-			if (o != DBNull.Value) int.TryParse((string)o, out n);
-			n++;
-			return n;
+			object res = cmd.ExecuteScalar();
+			if (res != DBNull.Value) int.TryParse((string)res, out DocNo);
+			DocNo++;
+			return DocNo;
 		}
 
 		/// <summary>
@@ -1615,31 +1607,31 @@ namespace Comp.Classes {
 			this.Adapter.Fill(ds);
 
 			foreach (DataRow dr in ds.Tables[0].Rows) {
-				ClassDoc doc = new ClassDoc();
-				doc.ID = (int)dr["ID"];
-				doc.Kind = (ClassDoc.enumKind)dr["Kind"];
-				doc.Data = (DateTime)dr["Data"];
-				doc.DocN = (string)dr["DocN"];
+				ClassDoc obj = new ClassDoc();
+				obj.ID = (int)dr["ID"];
+				obj.Kind = (ClassDoc.enumKind)dr["Kind"];
+				obj.Data = (DateTime)dr["Data"];
+				obj.DocN = (string)dr["DocN"];
 
 				// Only the columns selected for this kind are read. Reading p_name for other kinds
 				// would fail.
 				if (Kind == ClassDoc.enumKind.Input) {
-					if (!dr.IsNull("Provider")) doc.Provider = (int)dr["Provider"];
-					if (!dr.IsNull("p_name")) doc.ProviderName = (string)dr["p_name"];
+					if (!dr.IsNull("Provider")) obj.Provider = (int)dr["Provider"];
+					if (!dr.IsNull("p_name")) obj.ProviderName = (string)dr["p_name"];
 				}
 				else {
-					if (!dr.IsNull("Vehicle")) doc.Vehicle.ID = (int)dr["Vehicle"];
-					if (!dr.IsNull("v_name")) doc.Vehicle.Name = (string)dr["v_name"];
-					if (!dr.IsNull("v_parent")) doc.Vehicle.Parent = (int)dr["v_parent"];		
-					if (!dr.IsNull("p_fio")) doc.Person.FIO = (string)dr["p_fio"];
-					if (!dr.IsNull("p_pos")) doc.Person.Position = (string)dr["p_pos"];
+					if (!dr.IsNull("Vehicle")) obj.Vehicle.ID = (int)dr["Vehicle"];
+					if (!dr.IsNull("v_name")) obj.Vehicle.Name = (string)dr["v_name"];
+					if (!dr.IsNull("v_parent")) obj.Vehicle.Parent = (int)dr["v_parent"];		
+					if (!dr.IsNull("p_fio")) obj.Person.FIO = (string)dr["p_fio"];
+					if (!dr.IsNull("p_pos")) obj.Person.Position = (string)dr["p_pos"];
 				}
 
-				if (!dr.IsNull("cid")) doc.Curr.ID = (int)dr["cid"];
-				if (!dr.IsNull("c_name")) doc.Curr.Name = (string)dr["c_name"];
-				if (!dr.IsNull("Note")) doc.Note = (string)dr["Note"];
+				if (!dr.IsNull("cid")) obj.Curr.ID = (int)dr["cid"];
+				if (!dr.IsNull("c_name")) obj.Curr.Name = (string)dr["c_name"];
+				if (!dr.IsNull("Note")) obj.Note = (string)dr["Note"];
 		
-				Docs.Add(doc);
+				Docs.Add(obj);
 			}
 
 			return true;
@@ -1699,19 +1691,19 @@ namespace Comp.Classes {
 					return false;
 				}
 
-				bool res = true;
+				bool Res = true;
 				switch (Doc.Kind) {
 					case ClassDoc.enumKind.Input:
-						res = this.StockAdd(Doc.Store.ID, Recs[i].Comp.ID, Recs[i].Num, Recs[i].Price);
+						Res = this.StockAdd(Doc.Store.ID, Recs[i].Comp.ID, Recs[i].Num, Recs[i].Price);
 						break;
 					case ClassDoc.enumKind.Output:
-						res = this.StockSub(Recs[i].Comp.StockID, Recs[i].Num);
+						Res = this.StockSub(Recs[i].Comp.StockID, Recs[i].Num);
 						break;
 				}
 
 				// Any failed record or stock change rolls back the document and every earlier
 				// record.
-				if (!res) {
+				if (!Res) {
 					this.Transaction.Rollback();
 					return false;
 				}
@@ -1760,11 +1752,9 @@ namespace Comp.Classes {
 			}
 
 			cmd.CommandText = "SELECT @@IDENTITY";
-			object o = cmd.ExecuteScalar();
-			if (o == DBNull.Value) return 0;
-			int newID = System.Convert.ToInt32(o);
-
-			return newID;
+			object res = cmd.ExecuteScalar();
+			if (res == DBNull.Value) return 0;
+			return Convert.ToInt32(res);
 		}
 
 		/// <summary>
@@ -1865,7 +1855,7 @@ namespace Comp.Classes {
 				if (!dr.IsNull("m_name")) obj.Comp.ManufactName = (string)dr["m_name"];
 				obj.Num = (int)dr["Num"];
 				// Convert.ToSingle narrows the stored price to float whatever its SQL type.
-				obj.Price = System.Convert.ToSingle(dr["Price"]);
+				obj.Price = Convert.ToSingle(dr["Price"]);
 				if (!dr.IsNull("Store")) obj.Comp.Store.ID = (int)dr["Store"];
 				if (!dr.IsNull("s_name")) obj.Comp.Store.Name = (string)dr["s_name"];
 				if (!dr.IsNull("d_name")) obj.Defect.Name = (string)dr["d_name"];
@@ -1903,8 +1893,8 @@ namespace Comp.Classes {
 				// Records whose document has no provider are grouped under a NULL name and keep
 				// the default provider name.
 				if (!dr.IsNull("Name")) obj.Doc.ProviderName = (string)dr["Name"];
-				obj.Num = System.Convert.ToInt32(dr["Y"]);
-				obj.Price = System.Convert.ToSingle(dr["Z"]);
+				obj.Num = Convert.ToInt32(dr["Y"]);
+				obj.Price = Convert.ToSingle(dr["Z"]);
 
 				Recs.Add(obj);
 			}
@@ -1937,7 +1927,7 @@ namespace Comp.Classes {
 				obj.SN = n;
 				obj.Comp.Name = (string)dr["Name"];
 				obj.Num = (int)dr["Num"];
-				obj.Price = System.Convert.ToSingle(dr["Price"]);
+				obj.Price = Convert.ToSingle(dr["Price"]);
 				if (!dr.IsNull("uid")) obj.Comp.Unit.ID = (int)dr["uid"];
 				if (!dr.IsNull("Symbol")) obj.Comp.Unit.Symbol = (string)dr["Symbol"];
 				Recs.Add(obj);
@@ -1972,7 +1962,7 @@ namespace Comp.Classes {
 				if (!dr.IsNull("Symbol")) obj.Comp.Unit.Symbol = (string)dr["Symbol"];
 				obj.Doc.Kind = (ClassDoc.enumKind)dr["Kind"];
 				obj.Num = (int)dr["Num"];
-				obj.Price = System.Convert.ToSingle(dr["Price"]);
+				obj.Price = Convert.ToSingle(dr["Price"]);
 				Recs.Add(obj);
 			}
 
@@ -2010,7 +2000,7 @@ namespace Comp.Classes {
 				obj.Doc.Data = (DateTime)dr["Data"];
 				if (!dr.IsNull("Name")) obj.Doc.ProviderName = (string)dr["Name"];
 				obj.Num = (int)dr["Num"];
-				obj.Price = System.Convert.ToSingle(dr["Price"]);
+				obj.Price = Convert.ToSingle(dr["Price"]);
 				if (!dr.IsNull("uid")) obj.Comp.Unit.ID = (int)dr["uid"];
 				if (!dr.IsNull("Symbol")) obj.Comp.Unit.Symbol = (string)dr["Symbol"];
 				Recs.Add(obj);
@@ -2044,8 +2034,8 @@ namespace Comp.Classes {
 				if (!dr.IsNull("ID")) obj.Doc.Vehicle.ID = (int)dr["ID"];
 				if (!dr.IsNull("Parent")) obj.Doc.Vehicle.Parent = (int)dr["Parent"];
 				if (!dr.IsNull("Name")) obj.Doc.Vehicle.Name = (string)dr["Name"];
-				obj.Num = System.Convert.ToInt32(dr["X"]);
-				obj.Price = System.Convert.ToSingle(dr["Y"]);
+				obj.Num = Convert.ToInt32(dr["X"]);
+				obj.Price = Convert.ToSingle(dr["Y"]);
 				Recs.Add(obj);
 			}
 
@@ -2073,15 +2063,15 @@ namespace Comp.Classes {
 			this.Adapter.Fill(ds);
 
 			foreach (DataRow dr in ds.Tables[0].Rows) {
-				ClassRecPrim rec = new ClassRecPrim();
-				rec.CompName = (string)dr["c_name"];
-				if (!dr.IsNull("Symbol")) rec.UnitName = (string)dr["Symbol"];
-				if (!dr.IsNull("vid")) rec.Vehicle.ID = (int)dr["vid"];
-				if (!dr.IsNull("Parent")) rec.Vehicle.Parent = (int)dr["Parent"];
-				if (!dr.IsNull("v_name")) rec.Vehicle.Name = (string)dr["v_name"];
-				rec.Count = System.Convert.ToInt32(dr["X"]);
-				rec.Summa = System.Convert.ToSingle(dr["Y"]);
-				Recs.Add(rec);
+				ClassRecPrim obj = new ClassRecPrim();
+				obj.CompName = (string)dr["c_name"];
+				if (!dr.IsNull("Symbol")) obj.UnitName = (string)dr["Symbol"];
+				if (!dr.IsNull("vid")) obj.Vehicle.ID = (int)dr["vid"];
+				if (!dr.IsNull("Parent")) obj.Vehicle.Parent = (int)dr["Parent"];
+				if (!dr.IsNull("v_name")) obj.Vehicle.Name = (string)dr["v_name"];
+				obj.Count = Convert.ToInt32(dr["X"]);
+				obj.Summa = Convert.ToSingle(dr["Y"]);
+				Recs.Add(obj);
 			}
 
 			return true;
@@ -2116,7 +2106,7 @@ namespace Comp.Classes {
 				if (!dr.IsNull("PartNumber")) obj.Comp.PartNumber = (string)dr["PartNumber"];
 				if (!dr.IsNull("m_name")) obj.Comp.ManufactName = (string)dr["m_name"];
 				obj.Num = (int)dr["Num"];
-				obj.Price = System.Convert.ToSingle(dr["Price"]);
+				obj.Price = Convert.ToSingle(dr["Price"]);
 				if (!dr.IsNull("Vehicle")) obj.Vehicle.ID = (int)dr["Vehicle"];
 				if (!dr.IsNull("v_name")) obj.Vehicle.Name = (string)dr["v_name"];
 				if (!dr.IsNull("Parent")) obj.Vehicle.Parent = (int)dr["Parent"];
@@ -2171,7 +2161,7 @@ namespace Comp.Classes {
 			if (ds.Tables[0].Rows.Count == 0) { return false; }
 
 			DataRow dr = ds.Tables[0].Rows[0];
-			obj.Price = System.Convert.ToSingle(dr["Price"]);
+			obj.Price = Convert.ToSingle(dr["Price"]);
 			if (!dr.IsNull("Name")) obj.Comp.ProviderName = (string)dr["Name"];
 			return true;
 		}
@@ -2221,32 +2211,32 @@ namespace Comp.Classes {
 		}
 
 		public override int StockCount() {
-			int n = 0;
+			int Count = 0;
 
 			// SUM over no rows yields NULL, which is reported as 0.
 			SqlCommand cmd = new SqlCommand("SELECT SUM ([Num]) FROM Stock", this.Connection);
-			object o = cmd.ExecuteScalar();
-			if (o != DBNull.Value) n = System.Convert.ToInt32(o);
-			return n;
+			object res = cmd.ExecuteScalar();
+			if (res != DBNull.Value) Count = Convert.ToInt32(res);
+			return Count;
 		}
 
 		public override int StockCount(int StoreID) {
-			int n = 0;
+			int Count = 0;
 			SqlCommand cmd = new SqlCommand("SELECT SUM ([Num]) FROM Stock WHERE [Store] = @Store", this.Connection);
 			cmd.Parameters.AddWithValue("@Store", StoreID);
-			object o = cmd.ExecuteScalar();
-			if (o != DBNull.Value) n = System.Convert.ToInt32(o);
-			return n;
+			object res = cmd.ExecuteScalar();
+			if (res != DBNull.Value) Count = Convert.ToInt32(res);
+			return Count;
 		}
 
 		public override int StockSumma() {
-			int n = 0;
+			int sum = 0;
 
 			// The stock value is converted to int, so fractions are rounded to a whole number.
 			SqlCommand cmd = new SqlCommand("SELECT SUM ([Num] * [Price]) FROM Stock", this.Connection);
-			object o = cmd.ExecuteScalar();
-			if (o != DBNull.Value) n = System.Convert.ToInt32(o);
-			return n;
+			object res = cmd.ExecuteScalar();
+			if (res != DBNull.Value) sum = Convert.ToInt32(res);
+			return sum;
 		}
 
 		/// <summary>
@@ -2308,29 +2298,29 @@ namespace Comp.Classes {
 			int n = 0;
 			foreach (DataRow dr in ds.Tables[0].Rows) {
 				n++;
-				ClassComponentEx s = new ClassComponentEx();
-				s.SN = n;
+				ClassComponentEx obj = new ClassComponentEx();
+				obj.SN = n;
 				// StockID is the Stock row and ID is the component. Output documents use StockID
 				// to know which row to reduce.
-				s.StockID = (int)dr["ID"];
-				s.ID = (int)dr["cid"];
-				s.Name = (string)dr["c_name"];
+				obj.StockID = (int)dr["ID"];
+				obj.ID = (int)dr["cid"];
+				obj.Name = (string)dr["c_name"];
 				// PrioritySection is the component's own default store, which can differ from the
 				// store that holds this stock row.
-				if (!dr.IsNull("c_store")) s.PrioritySection = (int)dr["c_store"];
-				if (!dr.IsNull("PartNumber")) s.PartNumber = (string)dr["PartNumber"];
-				if (!dr.IsNull("m_name")) s.ManufactName = (string)dr["m_name"];
-				s.Num = (int)dr["Num"];
-				s.Price = System.Convert.ToSingle(dr["Price"]);
-				if (!dr.IsNull("PriceMethod")) s.PriceMethod = (ClassComponent.ePriceMethod)dr["PriceMethod"];
-				if (!dr.IsNull("PriceValue")) s.PriceValue = System.Convert.ToSingle(dr["PriceValue"]);
-				if (!dr.IsNull("sid")) s.Store.ID = (int)dr["sid"];
-				if (!dr.IsNull("s_name")) s.Store.Name = (string)dr["s_name"];
-				if (!dr.IsNull("Unit")) s.Unit.ID = (int)dr["Unit"];
-				if (!dr.IsNull("Symbol")) s.Unit.Symbol = (string)dr["Symbol"];
-				if (!dr.IsNull("VendorCode")) s.VendorCode = (string)dr["VendorCode"];
-				if (!dr.IsNull("Photo")) s.olePhoto = (byte[])dr["Photo"];
-				Stocks.Add(s);
+				if (!dr.IsNull("c_store")) obj.PrioritySection = (int)dr["c_store"];
+				if (!dr.IsNull("PartNumber")) obj.PartNumber = (string)dr["PartNumber"];
+				if (!dr.IsNull("m_name")) obj.ManufactName = (string)dr["m_name"];
+				obj.Num = (int)dr["Num"];
+				obj.Price = Convert.ToSingle(dr["Price"]);
+				if (!dr.IsNull("PriceMethod")) obj.PriceMethod = (ClassComponent.ePriceMethod)dr["PriceMethod"];
+				if (!dr.IsNull("PriceValue")) obj.PriceValue = Convert.ToSingle(dr["PriceValue"]);
+				if (!dr.IsNull("sid")) obj.Store.ID = (int)dr["sid"];
+				if (!dr.IsNull("s_name")) obj.Store.Name = (string)dr["s_name"];
+				if (!dr.IsNull("Unit")) obj.Unit.ID = (int)dr["Unit"];
+				if (!dr.IsNull("Symbol")) obj.Unit.Symbol = (string)dr["Symbol"];
+				if (!dr.IsNull("VendorCode")) obj.VendorCode = (string)dr["VendorCode"];
+				if (!dr.IsNull("Photo")) obj.olePhoto = (byte[])dr["Photo"];
+				Stocks.Add(obj);
 			}
 
 			return true;
@@ -2351,27 +2341,27 @@ namespace Comp.Classes {
 			int n = 0;
 			foreach (DataRow dr in ds.Tables[0].Rows) {
 				n++;
-				ClassComponentEx s = new ClassComponentEx();
-				s.SN = n;
-				if (!dr.IsNull("sid")) s.StockID = (int)dr["sid"];
-				s.ID = (int)dr["ID"];
-				s.Name = (string)dr["Name"];
-				if (!dr.IsNull("Group")) s.Group = (int)dr["Group"];
-				if (!dr.IsNull("Store")) s.PrioritySection = (int)dr["Store"];
-				if (!dr.IsNull("m_name")) s.ManufactName = (string)dr["m_name"];
-				if (!dr.IsNull("Num")) s.Num = (int)dr["Num"];
-				if (!dr.IsNull("Price")) s.Price = System.Convert.ToSingle(dr["Price"]);
-				if (!dr.IsNull("PriceMethod")) s.PriceMethod = (ClassComponent.ePriceMethod)dr["PriceMethod"];
-				if (!dr.IsNull("PriceValue")) s.PriceValue = System.Convert.ToSingle(dr["PriceValue"]);
-				if (!dr.IsNull("s_id")) s.Store.ID = (int)dr["s_id"];
-				if (!dr.IsNull("s_name")) s.Store.Name = (string)dr["s_name"];
-				if (!dr.IsNull("PartNumber")) s.PartNumber = (string)dr["PartNumber"];
-				if (!dr.IsNull("VendorCode")) s.VendorCode = (string)dr["VendorCode"];
-				if (!dr.IsNull("Photo")) s.olePhoto = (byte[])dr["Photo"];
-				if (!dr.IsNull("MinQty")) s.MinQty = (int)dr["MinQty"];
-				if (!dr.IsNull("Unit")) s.Unit.ID = (int)dr["Unit"];
-				if (!dr.IsNull("Symbol")) s.Unit.Symbol = (string)dr["Symbol"];
-				Stocks.Add(s);
+				ClassComponentEx obj = new ClassComponentEx();
+				obj.SN = n;
+				if (!dr.IsNull("sid")) obj.StockID = (int)dr["sid"];
+				obj.ID = (int)dr["ID"];
+				obj.Name = (string)dr["Name"];
+				if (!dr.IsNull("Group")) obj.Group = (int)dr["Group"];
+				if (!dr.IsNull("Store")) obj.PrioritySection = (int)dr["Store"];
+				if (!dr.IsNull("m_name")) obj.ManufactName = (string)dr["m_name"];
+				if (!dr.IsNull("Num")) obj.Num = (int)dr["Num"];
+				if (!dr.IsNull("Price")) obj.Price = Convert.ToSingle(dr["Price"]);
+				if (!dr.IsNull("PriceMethod")) obj.PriceMethod = (ClassComponent.ePriceMethod)dr["PriceMethod"];
+				if (!dr.IsNull("PriceValue")) obj.PriceValue = Convert.ToSingle(dr["PriceValue"]);
+				if (!dr.IsNull("s_id")) obj.Store.ID = (int)dr["s_id"];
+				if (!dr.IsNull("s_name")) obj.Store.Name = (string)dr["s_name"];
+				if (!dr.IsNull("PartNumber")) obj.PartNumber = (string)dr["PartNumber"];
+				if (!dr.IsNull("VendorCode")) obj.VendorCode = (string)dr["VendorCode"];
+				if (!dr.IsNull("Photo")) obj.olePhoto = (byte[])dr["Photo"];
+				if (!dr.IsNull("MinQty")) obj.MinQty = (int)dr["MinQty"];
+				if (!dr.IsNull("Unit")) obj.Unit.ID = (int)dr["Unit"];
+				if (!dr.IsNull("Symbol")) obj.Unit.Symbol = (string)dr["Symbol"];
+				Stocks.Add(obj);
 			}
 
 			return true;
@@ -2466,15 +2456,15 @@ namespace Comp.Classes {
 			DataSet ds = new DataSet();
 			this.Adapter.Fill(ds);
 
-			bool res = false;
+			bool Res = false;
 
 			if (ds.Tables[0].Rows.Count > 0) {
 				int ID = (int)ds.Tables[0].Rows[0]["ID"];
-				res = this.StockUpdate(ID, true, Num, Price);
+				Res = this.StockUpdate(ID, true, Num, Price);
 			}
-			else res = this.StockInsert(StoreID, CompID, Num, Price);
+			else Res = this.StockInsert(StoreID, CompID, Num, Price);
 
-			if (!res) return false;
+			if (!Res) return false;
 			return true;
 		}
 
@@ -2487,13 +2477,13 @@ namespace Comp.Classes {
 			SqlCommand cmd = new SqlCommand("SELECT [Num] FROM Stock WHERE [ID] = @ID", this.Connection);
 			cmd.Transaction = this.Transaction;
 			cmd.Parameters.AddWithValue("@ID", StockID);
-			object o = cmd.ExecuteScalar();
+			object res = cmd.ExecuteScalar();
 
-			if (o == null || o == DBNull.Value || System.Convert.ToInt32(o) < SubNum) return false;
-			bool res = false;
-			if (System.Convert.ToInt32(o) > SubNum) res = this.StockUpdate(StockID, false, SubNum, 0);
-			else res = this.StockDelete(StockID);
-			if (!res) return false;
+			if (res == null || res == DBNull.Value || Convert.ToInt32(res) < SubNum) return false;
+			bool Result = false;
+			if (Convert.ToInt32(res) > SubNum) Result = this.StockUpdate(StockID, false, SubNum, 0);
+			else Result = this.StockDelete(StockID);
+			if (!Result) return false;
 
 			return true;
 		}
