@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.IO;
 using System.Xml;
-using Comp;
 
 namespace Comp
 {
