@@ -453,8 +453,7 @@ public class FormMain : Form
 
     private void menuAbout_Click(object sender, EventArgs e)
     {
-        FormAbout ownerForm = new FormAbout();
-        ownerForm.ShowDialog(this);
+        new FormAbout().ShowDialog(this);
     }
 
     private void timerSec_Tick(object sender, EventArgs e)
@@ -465,80 +464,67 @@ public class FormMain : Form
 
     private void menuStore_Click(object sender, EventArgs e)
     {
-        FormStore ownerForm = new FormStore(db);
-        ownerForm.ShowDialog(this);
+        new FormStore(db).ShowDialog(this);
     }
 
     private void menuGroup_Click(object sender, EventArgs e)
     {
-        FormGroup ownerForm = new FormGroup(db);
-        ownerForm.ShowDialog(this);
+        new FormGroup(db).ShowDialog(this);
     }
 
     private void menuComponent_Click(object sender, EventArgs e)
     {
-        FormComponents ownerForm = new FormComponents(db, config);
-        ownerForm.ShowDialog(this);
+        new FormComponents(db, config).ShowDialog(this);
     }
 
     private void menuVehicles_Click(object sender, EventArgs e)
     {
-        FormVehicles ownerForm = new FormVehicles(db, config);
-        ownerForm.ShowDialog(this);
+        new FormVehicles(db, config).ShowDialog(this);
     }
 
     private void menuActionInput_Click(object sender, EventArgs e)
     {
-        FormInputs ownerForm = new FormInputs(db, config);
-        ownerForm.ShowDialog(this);
+        new FormInputs(db, config).ShowDialog(this);
     }
 
     private void menuActionFind_Click(object sender, EventArgs e)
     {
-        FormStock ownerForm = new FormStock(db, config);
-        ownerForm.ShowDialog(this);
+        new FormStock(db, config).ShowDialog(this);
     }
 
     private void menuActionOutput_Click(object sender, EventArgs e)
     {
-        FormOutput ownerForm = new FormOutput(db, config);
-        ownerForm.ShowDialog(this);
+        new FormOutput(db, config).ShowDialog(this);
     }
 
     private void menuNaclIn_Click(object sender, EventArgs e)
     {
-        FormNacl ownerForm = new FormNacl(db, config, ClassDoc.enumKind.Input, false);
-        ownerForm.ShowDialog(this);
+        new FormNacl(db, config, ClassDoc.enumKind.Input, false).ShowDialog(this);
     }
 
     private void menuNaclOut_Click(object sender, EventArgs e)
     {
-        FormNacl ownerForm = new FormNacl(db, config, ClassDoc.enumKind.Output, false);
-        ownerForm.ShowDialog(this);
+        new FormNacl(db, config, ClassDoc.enumKind.Output, false).ShowDialog(this);
     }
 
     private void menuVedNal_Click(object sender, EventArgs e)
     {
-        FormVedNal ownerForm = new FormVedNal(db, config);
-        ownerForm.ShowDialog(this);
+        new FormVedNal(db, config).ShowDialog(this);
     }
 
     private void menuParam_Click(object sender, EventArgs e)
     {
-        FormParam ownerForm = new FormParam(config);
-        ownerForm.ShowDialog(this);
+        new FormParam(config).ShowDialog(this);
     }
 
     private void menuManufact_Click(object sender, EventArgs e)
     {
-        FormManufact ownerForm = new FormManufact(db);
-        ownerForm.ShowDialog(this);
+        new FormManufact(db).ShowDialog(this);
     }
 
     private void menuProvider_Click(object sender, EventArgs e)
     {
-        FormProvider ownerForm = new FormProvider(db);
-        ownerForm.ShowDialog(this);
+        new FormProvider(db).ShowDialog(this);
     }
 
     private void menuPage_Click(object sender, EventArgs e)
@@ -551,86 +537,72 @@ public class FormMain : Form
 
     private void menuDelete_Click(object sender, EventArgs e)
     {
-        FormDelete ownerForm = new FormDelete(db);
-        ownerForm.ShowDialog(this);
+        new FormDelete(db).ShowDialog(this);
     }
 
     private void menuObComp_Click(object sender, EventArgs e)
     {
-        FormOborot ownerForm = new FormOborot(FormOborot.enumKind.Components, db, config);
-        ownerForm.ShowDialog(this);
+        new FormOborot(FormOborot.enumKind.Components, db, config).ShowDialog(this);
     }
 
     private void menuObProv_Click(object sender, EventArgs e)
     {
-        FormOborot ownerForm = new FormOborot(FormOborot.enumKind.Providers, db, config);
-        ownerForm.ShowDialog(this);
+        new FormOborot(FormOborot.enumKind.Providers, db, config).ShowDialog(this);
     }
 
     private void menuAnNom_Click(object sender, EventArgs e)
     {
-        FormAnalitic ownerForm = new FormAnalitic(FormAnalitic.enumKind.Nomenclatura, db, config);
-        ownerForm.ShowDialog(this);
+        new FormAnalitic(FormAnalitic.enumKind.Nomenclatura, db, config).ShowDialog(this);
     }
 
     private void menuObProd_Click(object sender, EventArgs e)
     {
-        FormOborot ownerForm = new FormOborot(FormOborot.enumKind.Products, db, config);
-        ownerForm.ShowDialog(this);
+        new FormOborot(FormOborot.enumKind.Products, db, config).ShowDialog(this);
     }
 
     private void menuAnSpis_Click(object sender, EventArgs e)
     {
-        FormAnalitic ownerForm = new FormAnalitic(FormAnalitic.enumKind.PartsToAuto, db, config);
-        ownerForm.ShowDialog(this);
+        new FormAnalitic(FormAnalitic.enumKind.PartsToAuto, db, config).ShowDialog(this);
     }
 
     private void menuAnPrim_Click(object sender, EventArgs e)
     {
-        FormPrim ownerForm = new FormPrim(db, config);
-        ownerForm.ShowDialog(this);
+        new FormPrim(db, config).ShowDialog(this);
     }
 
     private void menuAnDyn_Click(object sender, EventArgs e)
     {
-        FormAnalitic ownerForm = new FormAnalitic(FormAnalitic.enumKind.Dynamic, db, config);
-        ownerForm.ShowDialog(this);
+        new FormAnalitic(FormAnalitic.enumKind.Dynamic, db, config).ShowDialog(this);
     }
 
     private void menuDefects_Click(object sender, EventArgs e)
     {
-        FormDefects ownerForm = new FormDefects(db);
-        ownerForm.ShowDialog(this);
+        new FormDefects(db).ShowDialog(this);
     }
 
     private void menuPerson_Click(object sender, EventArgs e)
     {
-        FormPersons ownerForm = new FormPersons(db);
-        ownerForm.ShowDialog(this);
+        new FormPersons(db).ShowDialog(this);
     }
 
     private void menuAct_Click(object sender, EventArgs e)
     {
-        FormActs ownerForm = new FormActs(db, config);
-        ownerForm.ShowDialog(this);
+        new FormActs(db, config).ShowDialog(this);
     }
 
     private void menuUsers_Click(object sender, EventArgs e)
     {
-        FormUsers ownerForm = new FormUsers(db);
-        ownerForm.ShowDialog(this);
+        new FormUsers(db).ShowDialog(this);
     }
 
     private void menuCurrencies_Click(object sender, EventArgs e)
     {
-        FormCurrencies ownerForm = new FormCurrencies(db, config);
-        ownerForm.ShowDialog(this);
+        new FormCurrencies(db, config).ShowDialog(this);
     }
 
     private void menuUnits_Click(object sender, EventArgs e)
     {
-        FormUnits ownerForm = new FormUnits(db);
-        ownerForm.ShowDialog(this);
+        new FormUnits(db).ShowDialog(this);
     }
 
     private void menuSystem_Click(object sender, EventArgs e)
