@@ -393,7 +393,7 @@ public class FormMain : Form
                 db.InfoLoad();
                 // Any version other than 12, older or newer, leads to the update prompt. The
                 // default button is No, which ends the program.
-                if (db.Info.Version != 12)
+                if (db.Info.Version != ClassDB.Version)
                 {
                     if (MessageBox.Show("База данных не соответствует версии программы.\r\nДля продолжения работы необходимо обновление базы.\r\nРекомендуется иметь резервную копию файла базы данных.\r\nВыполнить обновление прямо сейчас?\r\n'Да' - обновить базу данных, 'Нет' - завершить программу", "Контроль версии", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                     {

@@ -57,8 +57,8 @@ namespace Comp
                 // The ClassUser itself is stored in Tag, and edit and delete read it back from
                 // there.
                 fNode.Tag = DB.Users.Items[i];
-                // Only the account with ID 1 gets the distinct icon and tooltip.
-                if (DB.Users.Items[i].ID == 1)
+                // Only the default account (ID 1) gets the distinct icon and tooltip.
+                if (DB.Users.Items[i].IsDefault)
                 {
                     fNode.ImageKey = "user_go";
                     fNode.SelectedImageKey = "user_go";
