@@ -385,9 +385,9 @@ namespace Comp
 			if (!File.Exists(FileName)) return null;
 			XmlSerializer x = new XmlSerializer(typeof(ClassConfig));
 			using TextReader r = new StreamReader(FileName);
-			ClassConfig a = x.Deserialize(r) as ClassConfig;
+			ClassConfig obj = x.Deserialize(r) as ClassConfig;
 			r.Close();
-			return a;
+			return obj;
 		}
 	}
 }

@@ -21,10 +21,10 @@ namespace Comp
 		/// <summary>
 		/// Конструктор
 		/// </summary>
-		public FormLogin(ClassDB db)
+		public FormLogin(ClassDB objDB)
 		{
 			InitializeComponent();
-			DB = db;
+			DB = objDB;
 			cbUser.DisplayMember = "Name";
 			foreach (ClassUser obj in DB.Users.Items)
 			{

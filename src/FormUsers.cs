@@ -102,19 +102,19 @@ namespace Comp
 
         private void toolAdd_Click(object sender, EventArgs e)
         {
-            ClassUser fEl = new ClassUser();
-            fEl.Name = "Новый пользователь";
-            fEl.Grants = 255;
-            using (FormUser fForm = new FormUser(DB, fEl))
+            ClassUser fUser = new ClassUser();
+            fUser.Name = "Новый пользователь";
+            fUser.Grants = 255;
+            using (FormUser fForm = new FormUser(DB, fUser))
             {
                 // The new user goes into the tree only when the dialog returns OK. The count is
                 // reread from DB.Users, not from the tree.
                 if (fForm.ShowDialog(this) == DialogResult.OK)
                 {
                     TreeNode fNode = new TreeNode();
-                    fNode.Name = "u" + fEl.ID.ToString();
-                    fNode.Text = fEl.Name;
-                    fNode.Tag = fEl;
+                    fNode.Name = "u" + fUser.ID.ToString();
+                    fNode.Text = fUser.Name;
+                    fNode.Tag = fUser;
                     fNode.ImageKey = "user";
                     fNode.SelectedImageKey = "user";
                     tree.Nodes[0].Nodes.Add(fNode);
@@ -126,14 +126,14 @@ namespace Comp
         private void toolEdit_Click(object sender, EventArgs e)
         {
             TreeNode curNode = tree.SelectedNode;
-            ClassUser fEl = (ClassUser)curNode.Tag;
+            ClassUser fUser = (ClassUser)curNode.Tag;
             // FormUser works on the same ClassUser instance held in Tag, so only the node text
             // needs refreshing.
-            using (FormUser fForm = new FormUser(DB, fEl))
+            using (FormUser fForm = new FormUser(DB, fUser))
             {
                 if (fForm.ShowDialog(this) == DialogResult.OK)
                 {
-                    curNode.Text = fEl.Name;
+                    curNode.Text = fUser.Name;
                 }
             }
         }
