@@ -9,7 +9,6 @@ namespace Comp
     {
         private static ClassConfig config;
         private static Form _Form;
-        private static Keys key;
         /// <summary>
         /// Получение конфигурации, формы и нажатой комбинации
         /// </summary>
@@ -28,13 +27,12 @@ namespace Comp
         /// </summary>
         private static void frm_KeyDown(object sender, KeyEventArgs e)
         {
-            // The static fields are reset from the form raising the event, so the last key press
-            // decides which form they point to.
+            // _Form is reset from the form raising the event, so the last key press decides which
+            // form it points to.
             _Form = (Form)sender;
-            key = e.KeyData;
             // The key goes down as an argument: a dialog opened by a button below takes keys of
             // its own, and they must not reach this form's buttons when it closes.
-            FindControls(((Form)sender).Controls, key);
+            FindControls(((Form)sender).Controls, e.KeyData);
         }
 
         /// <summary>
